@@ -1,0 +1,38 @@
+using System.Data;
+
+namespace AnalysisMD.dsBind
+{
+    /// <summary>
+    /// 操作履歴の表示用データセット
+    /// </summary>
+    public partial class dsOpRecord : DataSet
+    {
+    }
+
+    /// <summary>
+    /// 警報履歴の表示用データセット
+    /// </summary>
+    public partial class dsAlarm : DataSet
+    {
+    }
+}
+
+namespace AnalysisMD.dsBind.dsOpRecordTableAdapters
+{
+    /// <summary>
+    /// 名前空間の定義用(TableAdapter は履歴画面とともに追加)
+    /// </summary>
+    internal static class dsOpRecordTableAdaptersAnchor
+    {
+    }
+}
+
+namespace AnalysisMD.dsBind.dsAlarmTableAdapters
+{
+    /// <summary>
+    /// 名前空間の定義用(TableAdapter は履歴画面とともに追加)
+    /// </summary>
+    internal static class dsAlarmTableAdaptersAnchor
+    {
+    }
+}
