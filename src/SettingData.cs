@@ -323,7 +323,7 @@ namespace AnalysisMD
             m_ini.Write("PC", "wz", _cky.EncryptString(pc.IsWizard.ToString(), DECRYPTPASSWARD), this.m_ini_path);//ウィザード済み状態
 
             m_ini.Write("PC", "in", _cky.EncryptString(pc.Interface, DECRYPTPASSWARD), this.m_ini_path);//インターフェース
-            m_ini.Write("PC", "ap ", _cky.EncryptString(pc.AutoPort.ToString(), DECRYPTPASSWARD), this.m_ini_path);//オートポート
+            m_ini.Write("PC", "ap", _cky.EncryptString(pc.AutoPort.ToString(), DECRYPTPASSWARD), this.m_ini_path);//オートポート
             
             m_ini.Write("PC", "sp", _cky.EncryptString(pc.SerialPort, DECRYPTPASSWARD), this.m_ini_path);//シリアルポート
             m_ini.Write("PC", "bd", _cky.EncryptString(pc.BaudRate.ToString(), DECRYPTPASSWARD), this.m_ini_path);//ボーレート

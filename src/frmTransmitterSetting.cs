@@ -138,7 +138,7 @@ namespace AnalysisMD
         private bool m_isTreeupdate;
         private PCData m_PC;
         private TotalFlag m_totalflag = new TotalFlag();
-        private AnalysisMD.clsData.UserData m_user;
+        private UserData m_user;
         private int m_terminallevel;
         private TransmitterData m_transmitter = new TransmitterData();
         private ExTreeNode m_readnod = new ExTreeNode();
@@ -4270,7 +4270,7 @@ namespace AnalysisMD
             }
         }
 
-        public AnalysisMD.clsData.UserData User
+        public UserData User
         {
             get
             {
