@@ -12,3 +12,5 @@ namespace AnalysisMD.lib { }
 namespace AnalysisMD.clsCom { }
 
 namespace AnalysisMD.clsData { }
+
+namespace AnalysisMD.ctl { }
