@@ -12,5 +12,3 @@ namespace AnalysisMD.lib { }
 namespace AnalysisMD.clsCom { }
 
 namespace AnalysisMD.clsData { }
-
-namespace AnalysisMD.ctl { }
