@@ -667,7 +667,7 @@ namespace AnalysisMD
             {
                 using (LogDataDb db = new LogDataDb())
                 {
-                    string key = "RESTORE_KEY_PLACEHOLDER";
+                    string key = LogDataDb.PasswardSQLServer;
                     if (!commonKey.DecryptFile(restorefilepath.ToString(), backupPath, key))
                     {
                         this.m_IsRestoreOK = false;

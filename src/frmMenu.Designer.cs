@@ -7,21 +7,6 @@ namespace AnalysisMD
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
-        /// <summary>
-        /// 使用中のリソースをすべてクリーンアップします。
-        /// </summary>
-        /// <param name="disposing">マネージ リソースが破棄される場合 true、破棄されない場合は false です。</param>
-        protected override void Dispose(bool disposing)
-        {
-                DbAccess.Close();
-
-                if (disposing && (components != null))
-                {
-                        components.Dispose();
-                }
-                base.Dispose(disposing);
-        }
-
         #region Windows フォーム デザイナで生成されたコード
 
         /// <summary>

@@ -1203,7 +1203,7 @@ namespace AnalysisMD
                     db.DeleteDB();
 
                     //★mdbak,mdb作成
-                    com.DecryptFile(filepath1, DecryptFile, "YOUR_BACKUP_KEY");
+                    com.DecryptFile(filepath1, DecryptFile, LogDataDb.PasswardSQLServer);
 
                     db.RestoreDB(DecryptFile);
 

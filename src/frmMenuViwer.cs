@@ -711,6 +711,7 @@ namespace AnalysisMD
       this.Text = m_data.Instance.Replace( @"\MD8DATA" , "" ) + m_strversion;
 
       LogDataDb logdb = new LogDataDb( );
+      logdb.InstanceName = m_data.Instance;
       if ( logdb.SqlServerInstanceCheck( ) )
       {
         //各ボタンを有効にする

@@ -489,7 +489,7 @@ namespace AnalysisMD
                 m_nodNoneTransmitter[cnt2].ImageIndex = 2;
                 m_nodNoneTransmitter[cnt2].Transmitter.GroupNo = 1;
                 m_nodNoneTransmitter[cnt2].BackColor = m_data.Group.GroupColor1;
-                CHData[] _datas3 = _nodroots1[cnt2].Transmitter.GetChs();
+                _datas3 = _nodroots1[cnt2].Transmitter.GetChs();
                 for (int num = 0; num < _datas3.Length; num++)
                 {
                     _datas3[num].Unit = "V";

@@ -142,7 +142,7 @@ namespace AnalysisMD {
 						return new string[] { node.Text };
 					}
 					string line1 = "ID:" + exnode.Transmitter.ID.ToString("X6") + "  " + exnode.Transmitter.Name;
-					if (exnode.Transmitter.Terminal) {
+					if (!exnode.Transmitter.Terminal) {
 						line1 += "  [中継器]";
 					}
 					string line2 = string.Empty;
