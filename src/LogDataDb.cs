@@ -931,7 +931,7 @@ namespace AnalysisMD
                 //LDFのパス名
                 string LDFName = string.Empty;
                 //ルートパス
-                string RootPath = System.IO.Path.GetPathRoot(Environment.SystemDirectory);
+                string RootPath = System.IO.Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar);
                 //DataPath
                 string DataPath = string.Empty;
                 for (int index = 0; index < 3; index++)
@@ -1043,7 +1043,7 @@ namespace AnalysisMD
             SqlCommand cmd;
 
             //ルートパス
-            string RootPath = System.IO.Path.GetPathRoot(Environment.SystemDirectory);
+            string RootPath = System.IO.Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar);
             //DataPath
             string DataPath = string.Empty;
             for (int index = 0; index < 3; index++)
