@@ -1311,6 +1311,10 @@ namespace AnalysisMD
             for (int i = 0; i < n; i++)
             {
                 ExTreeNode node = new ExTreeNode();
+                //ツリーの送信器ノード（ImageIndex 2:送信器）
+                node.Text = SettingData.NODE_WIDTH;
+                node.ImageIndex = 2;
+                node.SelectedImageIndex = 2;
                 TransmitterData t = node.Transmitter;
                 t.ID = ID(data, 1 + i * 3);
                 int flags = Reg(data, 3 + i * 3);

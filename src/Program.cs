@@ -162,7 +162,7 @@ namespace AnalysisMD {
 		/// 
 		/// </summary>
 		/// <param name="data"></param>
-		static bool HardDiskCheck(GlobalData data) {
+		internal static bool HardDiskCheck(GlobalData data) {
 			// 保存先のルートパスを取得
 			string rootPath = System.IO.Path.GetPathRoot(data.PC.DEFAULT_SETTINGPATH);
 

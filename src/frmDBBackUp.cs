@@ -84,6 +84,11 @@ namespace AnalysisMD
 
         private void frmDBBackUp_Shown(object sender, EventArgs e)
         {
+            // Load で閉じた時も Shown が来る（Mono）のでバックアップしない
+            if (m_backuppath == string.Empty)
+            {
+                return;
+            }
             BackUpStatus(0);
 
             string datetime = DateTime.Now.ToString("yyyyMMddHHmmss");

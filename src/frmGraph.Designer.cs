@@ -298,7 +298,7 @@ namespace AnalysisMD
             dataGridViewCellStyle2.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             this.dgvgraph.RowsDefaultCellStyle = dataGridViewCellStyle2;
             this.dgvgraph.RowTemplate.DefaultCellStyle.Font = new System.Drawing.Font("MS UI Gothic", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-            this.dgvgraph.RowTemplate.Height = 18;
+            this.dgvgraph.RowTemplate.Height = 19;
             this.dgvgraph.RowTemplate.Resizable = System.Windows.Forms.DataGridViewTriState.False;
             this.dgvgraph.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
             this.dgvgraph.Size = new System.Drawing.Size(980, 197);

@@ -919,7 +919,7 @@ namespace AnalysisMD
             bmp = new Bitmap(pnPrint.Width, pnPrint.Height);
             try
             {
-                 pnPrint.DrawToBitmap(bmp, new Rectangle(0, 0, pnPrint.Width, pnPrint.Height));
+                 clsGraphic.DrawControlToBitmap(pnPrint, bmp, new Rectangle(0, 0, pnPrint.Width, pnPrint.Height));
                 float p_Extent = 90;
                 float p_Height = 110;
                 BmpDraw(e, bmp, p_Extent, p_Height);

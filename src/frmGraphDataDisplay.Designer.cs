@@ -71,7 +71,7 @@ namespace AnalysisMD
             dataGridViewCellStyle3.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             this.dgvGraphData.RowsDefaultCellStyle = dataGridViewCellStyle3;
             this.dgvGraphData.RowTemplate.DefaultCellStyle.Font = new System.Drawing.Font("MS UI Gothic", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-            this.dgvGraphData.RowTemplate.Height = 18;
+            this.dgvGraphData.RowTemplate.Height = 19;
             this.dgvGraphData.RowTemplate.Resizable = System.Windows.Forms.DataGridViewTriState.False;
             this.dgvGraphData.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
             this.dgvGraphData.Size = new System.Drawing.Size(890, 621);

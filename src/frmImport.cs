@@ -89,6 +89,7 @@ namespace AnalysisMD
             DialogResult result = m_msg.MessageShowDefault2(this, "ファイルのデータ容量によっては結合に30分以上かかる場合がありますがよろしいですか？", "収録データファイル結合", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Asterisk);
             if (result != DialogResult.Yes)
             {
+                m_importpath = string.Empty;
                 this.Close();
                 return;
             }
@@ -107,6 +108,11 @@ namespace AnalysisMD
         }
         private void frmImport_Shown(object sender, EventArgs e)
         {
+            // Load で閉じた時も Shown が来る（Mono）ので結合しない
+            if (m_importpath == string.Empty)
+            {
+                return;
+            }
             clsCommonKey key = new clsCommonKey();
 
             ImportStatus(enImportStatus.Import);

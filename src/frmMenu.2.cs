@@ -155,6 +155,7 @@ namespace AnalysisMD
             m_frmTransmitter.TerminalLevel = nodeSelect.Level - 1;
             m_frmTransmitter.p_MenuForm = this;
             m_frmTransmitter.p_Com = m_com;
+            m_frmTransmitter.p_data = m_data;
             m_frmTransmitter.TotalFlag = m_flag;
             m_frmTransmitter.ShowDialog();
             m_frmTransmitter.Dispose();

@@ -464,6 +464,7 @@ namespace AnalysisMD
                     terminals[index].LogData.LogStatus = BufferData.LogData.LogStatusIndex.Deficit;
                   else if (terminals[index].LogData.LogStatus == BufferData.LogData.LogStatusIndex.Com)
                     terminals[index].LogData.LogStatus = BufferData.LogData.LogStatusIndex.Success;
+                  this.DebugLogData(terminals[index]);
                   this.MenuUpdate(frmMenu.UpdateType.Tree);
                   switch (terminals[index].LogData.LogStatus)
                   {

@@ -338,6 +338,14 @@ namespace AnalysisMD
         }
 
         /// <summary>
+        /// 警報監視中（一覧画面が一覧データに警報を書くか）
+        /// </summary>
+        public bool p_IsWarningStart
+        {
+            get { return m_iswarningStart; }
+        }
+
+        /// <summary>
         /// 監視処理中
         /// </summary>
         public bool p_IsWatch

@@ -4124,6 +4124,11 @@ namespace AnalysisMD
         /// </summary>
         private void ZeroSpanCulc()
         {
+            // スケーリングを読み込んでいない送信器（電圧入力以外）は計算しない
+            if (this.cmbScalingDecimal.SelectedIndex < 0)
+            {
+                return;
+            }
             decimal x = (decimal) this.txtx1.dValue;
             decimal num2 = (decimal) this.txty1.dValue;
             decimal num3 = (decimal) this.txtx2.dValue;

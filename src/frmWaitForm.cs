@@ -27,6 +27,8 @@ namespace AnalysisMD
     public frmWaitForm()
     {
       InitializeComponent();
+      // ウィンドウ作成前に設定する（Load で初めて変えると Mono はウィンドウを作り直し、古い窓が残る）
+      this.ShowInTaskbar = false;
       m_ProgressNum = 4;
     }
 
@@ -38,6 +40,22 @@ namespace AnalysisMD
       // ProgressNum is read only here, so set it before Show; later changes have no effect.
       lblWait.ProgressNum = m_ProgressNum;
       lblWait.StartWatch( 500 );
+    }
+
+    /// <summary>
+    /// 閉じる（閉じられなかった時は破棄して消す）
+    /// </summary>
+    /// <remarks>
+    /// Mono は別のモーダル画面（ShowDialog で開いたビューアーのメニュー、設定画面など）がアクティブな間、
+    /// モードレス画面の Close を無視するので、待ち画面が残らないように破棄する。
+    /// </remarks>
+    public new void Close()
+    {
+      base.Close();
+      if ( !this.IsDisposed )
+      {
+        this.Dispose();
+      }
     }
   }
 }

@@ -1,5 +1,8 @@
+using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Reflection;
+using System.Windows.Forms;
 
 namespace AnalysisMD
 {
@@ -266,6 +269,50 @@ namespace AnalysisMD
             p.StartCap = cap;
             p.EndCap = cap;
             return p;
+        }
+        #endregion
+
+        #region "コントロールの画像"
+        /// <summary>
+        /// コントロールを子コントロールも含めてビットマップに描く（印刷用）
+        /// Mono の Control.DrawToBitmap はそのコントロール自身しか描かないので、Mono では子を奥から順に描き重ねる。
+        /// </summary>
+        public static void DrawControlToBitmap(Control c, Bitmap bmp, Rectangle rect)
+        {
+            if (Type.GetType("Mono.Runtime") == null)
+            {
+                c.DrawToBitmap(bmp, rect);
+                return;
+            }
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                g.SetClip(rect);
+                PaintControl(c, g, rect.Location);
+            }
+        }
+
+        /// <summary>
+        /// コントロールの背景と内容を (x, y) に描き、子コントロールを続けて描く
+        /// </summary>
+        private static void PaintControl(Control c, Graphics g, Point p)
+        {
+            GraphicsState state = g.Save();
+            g.TranslateTransform(p.X, p.Y);
+            g.IntersectClip(new Rectangle(0, 0, c.Width, c.Height));
+            PaintEventArgs pe = new PaintEventArgs(g, new Rectangle(0, 0, c.Width, c.Height));
+            typeof(Control).GetMethod("OnPaintBackground", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { pe });
+            typeof(Control).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { pe });
+            g.Restore(state);
+
+            // Controls[0] が最前面なので、後ろから描く
+            for (int i = c.Controls.Count - 1; i >= 0; i--)
+            {
+                Control child = c.Controls[i];
+                if (child.Visible)
+                {
+                    PaintControl(child, g, new Point(p.X + child.Left, p.Y + child.Top));
+                }
+            }
         }
         #endregion
     }

@@ -2,6 +2,7 @@
 // 受信器と数台の送信器(ID・経路・設定・CH・収録バッファ・フラグ・時計・警報)を模擬し、
 // 応答はすべてその状態から作る。レジスタ配置は src/ModbusCommand.cs と同じ。
 // 使い方: mono Md8StandIn.exe <ptyのパス> [--job-seconds N] [--version N] [--timeout] [--monitor-seconds N]
+// 動作中の状態変更: <ptyのフォルダ>/cmd にコマンドを書く (route ID / unreg ID / alarm ID on|off / clock 秒、Receiver.Command)
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,7 +31,20 @@ namespace Md8StandIn
                     case "--monitor-seconds": rcv.SetMonitor(int.Parse(args[++i])); break;
                 }
             }
-            Thread tick = new Thread(() => { while (true) { Thread.Sleep(500); rcv.Tick(); } });
+            //動作中の状態変更: <ptyのフォルダ>/cmd に書いたコマンドを読んで消す (Receiver.Command)
+            string cmdfile = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(args[0])), "cmd");
+            Thread tick = new Thread(() =>
+            {
+                while (true)
+                {
+                    Thread.Sleep(500);
+                    rcv.Tick();
+                    if (!File.Exists(cmdfile)) continue;
+                    string[] lines = File.ReadAllLines(cmdfile);
+                    File.Delete(cmdfile);
+                    foreach (string line in lines) Console.WriteLine("md8-standin: " + line + " -> " + rcv.Command(line));
+                }
+            });
             tick.IsBackground = true;
             tick.Start();
             new Link(args[0], rcv).Run();
@@ -263,6 +277,68 @@ namespace Md8StandIn
             UpdateWarnings();
             m_warningUpdate = m_warning;
             m_contact = m_warning;
+        }
+
+        /// <summary>
+        /// 動作中の状態変更
+        ///   route ID   : 送信器IDを新しい経路(受信器直下の端末)として登録する (検出数が増える)
+        ///   unreg ID   : 送信器IDを経路未登録の一覧に加える
+        ///   alarm ID on|off : 送信器のCH1上限警報(10.0)を設定/解除する
+        ///   clock 秒   : 受信器の時計をPCの時計からずらす
+        /// IDは16進。結果の文字列を返す
+        /// </summary>
+        public string Command(string line)
+        {
+            string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length < 2) return "?";
+            if (w[0] == "clock")
+            {
+                lock (m_lock) { m_clockOffset = TimeSpan.FromSeconds(double.Parse(w[1])); }
+                return "ok";
+            }
+            int id;
+            try { id = Convert.ToInt32(w[1], 16); } catch (FormatException) { return "bad id"; }
+            lock (m_lock)
+            {
+                switch (w[0])
+                {
+                    case "route":
+                        for (int k = 1; k <= 60; k++)
+                        {
+                            if (m_reg[0x3000 + (k - 1) * 0x20] != 0) continue;
+                            Transmitter t = Tx(id);
+                            t.RecordStart = DateTime.Now.AddHours(-2);
+                            SetRoute(k, new[] { id }, new[] { false }, new[] { k });
+                            for (int s = 0; s < 10; s++) if (GetID(0x1E00 + s * 2) == id) SetID(0x1E00 + s * 2, NoID);
+                            return "terminal " + k;
+                        }
+                        return "full";
+                    case "unreg":
+                        for (int s = 0; s < 10; s++)
+                        {
+                            if (GetID(0x1E00 + s * 2) != NoID) continue;
+                            Tx(id);
+                            SetID(0x1E00 + s * 2, id);
+                            return "slot " + s;
+                        }
+                        return "full";
+                    case "alarm":
+                        Transmitter a;
+                        if (!m_tx.TryGetValue(id, out a)) return "unknown";
+                        if (w.Length > 2 && w[2] == "off")
+                        {
+                            a.Ch[0][5] &= unchecked((ushort)~0x02);
+                        }
+                        else
+                        {
+                            a.Ch[0][5] |= 0x02;
+                            a.Ch[0][7] = 100;
+                        }
+                        UpdateWarnings();
+                        return "ok";
+                }
+            }
+            return "?";
         }
 
         public void SetMonitor(int seconds)

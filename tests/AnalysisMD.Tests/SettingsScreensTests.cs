@@ -1,0 +1,409 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using AnalysisMD.ds;
+using Xunit;
+
+namespace AnalysisMD.Tests
+{
+    /// <summary>
+    /// 設定画面のテスト用の受信器スタンドイン (Md8StandInFixture と同じ起動方法で、作業フォルダだけ別。
+    /// ComMDTests と並んで動いても互いのスタンドインを止めない)
+    /// </summary>
+    public class SettingsStandInFixture : IDisposable
+    {
+        public string Port { get; private set; }
+        private readonly string m_dir;
+        private readonly string m_run;
+
+        public SettingsStandInFixture()
+        {
+            string preload = Environment.GetEnvironmentVariable("LD_PRELOAD") ?? string.Empty;
+            if (!preload.Contains("ptyshim"))
+            {
+                throw new InvalidOperationException("settings screen tests need LD_PRELOAD=<run dir>/ptyshim.so (build it with stubs/md8-standin/start.sh --build)");
+            }
+            m_dir = Path.Combine(TestSupport.RepoRoot(), "stubs", "md8-standin");
+            m_run = Path.Combine(Path.GetTempPath(), "md8-standin-settings");
+            Port = Script("start.sh", "--job-seconds 1").Split('\n')[0].Trim();
+        }
+
+        private string Script(string name, string args)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("/bin/sh", Path.Combine(m_dir, name) + " " + args)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            psi.EnvironmentVariables["MD8_RUN"] = m_run;
+            using (Process p = Process.Start(psi))
+            {
+                string output = p.StandardOutput.ReadToEnd();
+                string error = p.StandardError.ReadToEnd();
+                p.WaitForExit();
+                if (p.ExitCode != 0)
+                {
+                    throw new InvalidOperationException(name + " failed: " + error);
+                }
+                return output;
+            }
+        }
+
+        public void Dispose()
+        {
+            Script("stop.sh", string.Empty);
+        }
+    }
+
+    /// <summary>
+    /// アプリケーションの設定画面 (A23 パスワード変更, A25 バージョン情報, A28/A38 送信器手動登録,
+    /// A29 グループ設定, A30 受信器設定)。画面はメニュー画面と同じく p_data/p_Com/p_MenuForm を渡して開き、
+    /// ボタンを押す。受信器はスタンドイン、データベースは Md8TestEnv。
+    /// </summary>
+    [Collection("MD8 database")]
+    public class SettingsScreensTests : IClassFixture<SettingsStandInFixture>
+    {
+        private const int T1 = 0x00010001;
+        private const int T2 = 0x00010002;
+        private readonly SettingsStandInFixture m_fx;
+
+        public SettingsScreensTests(SettingsStandInFixture fx)
+        {
+            m_fx = fx;
+        }
+
+        //PCComSetting と同じく、ポートを設定して自動検索で受信器を確かめた ComMD
+        private ComMD Com()
+        {
+            ComMD com = new ComMD();
+            com.PC.AutoPort = false;
+            com.PC.SerialPort = m_fx.Port;
+            com.PC.BaudRate = 115200;
+            com.IsErrorMessage = false;
+            Assert.Equal(m_fx.Port, com.PortAutoSerach());
+            return com;
+        }
+
+        //メニュー画面 (frmMenu_Load と同じく InitData で排他制御のカウンタと子画面を作る。ポート・タイマは開かない)
+        private static frmMenu Menu(GlobalData data)
+        {
+            frmMenu menu = new frmMenu(data, 1, string.Empty);
+            typeof(frmMenu).GetMethod("InitData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, null);
+            return menu;
+        }
+
+        private static void Click(Form form, string name)
+        {
+            FormDriver.Find<Button>(form, name).PerformClick();
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void ReceiverSetting_ReadsWritesAndSavesTheName()
+        {
+            using (new Md8TestEnv())
+            using (ModalCloser closer = new ModalCloser())
+            {
+                GlobalData data = new GlobalData();
+                ComMD com = Com();
+                TotalFlag flag = new TotalFlag();
+                using (frmMenu menu = Menu(data))
+                using (frmReceiverSetting form = new frmReceiverSetting())
+                {
+                    // 受信器設定ToolStripMenuItem_Click と同じ渡し方
+                    form.TotalFlag = flag;
+                    form.PC = data.PC;
+                    form.p_MenuForm = menu;
+                    form.p_Com = com;
+                    form.p_data = data;
+                    Label id = FormDriver.Find<Label>(form, "lblID");
+                    form.Show();
+                    FormDriver.PumpUntil(() => id.Text != string.Empty);
+                    Assert.Equal("FE0001", id.Text);
+
+                    NumericUpDown monitor = FormDriver.Find<NumericUpDown>(form, "numMonitor");
+                    Assert.Equal(60, monitor.Value);
+                    monitor.Value = 30;
+                    FormDriver.Find<CheckBox>(form, "chkKeyLock").Checked = true;
+                    FormDriver.Find<TextBox>(form, "txtName").Text = "本社受信器";
+                    Click(form, "btnOk");
+
+                    Assert.Equal(DialogResult.OK, form.DialogResult);
+                    ReceiverData written = form.WriteReadReceiver;
+                    Assert.Equal(0x00FE0001, written.ID);
+                    Assert.Equal(30, written.Monitor);
+                    Assert.True(written.KeyLock);
+                    Assert.Equal("本社受信器", written.Name);
+                    // メニュー画面が読む PC.TbRcv とデータベース
+                    Assert.Equal("本社受信器", ((dsLogData.受信器設定Row)data.PC.TbRcv.Rows.Find(0x00FE0001)).受信器名称);
+                    using (LogDataDb db = new LogDataDb())
+                    {
+                        Assert.Equal("本社受信器", ((dsLogData.受信器設定Row)db.ReadReciverData().Rows.Find(0x00FE0001)).受信器名称);
+                    }
+                }
+                // 受信器に残っている
+                ReceiverData check = new ReceiverData();
+                Assert.True(com.MonitorRead(check));
+                Assert.True(com.ReceiverKeyLockPolarityRead(check));
+                Assert.Equal(30, check.Monitor);
+                Assert.True(check.KeyLock);
+                Assert.Equal(0, closer.Closed);
+            }
+        }
+
+        [Fact]
+        public void TriggerNum_FromReceiverSetting_IsWrittenToTheReceiver()
+        {
+            using (ModalCloser closer = new ModalCloser())
+            {
+                GlobalData data = new GlobalData();
+                ComMD com = Com();
+                using (frmMenu menu = Menu(data))
+                using (frmTriggerNum form = new frmTriggerNum())
+                {
+                    form.p_MenuForm = menu;
+                    form.p_Com = com;
+                    form.p_data = data;
+                    form.Show();
+                    FormDriver.PumpUntil(() => form.cmbTrigger.Text != string.Empty);
+                    form.cmbTrigger.Text = "4";
+                    Click(form, "btnOk");
+                    // 「設定を適用しました。」は ModalCloser が閉じる
+                    Assert.Equal(1, closer.Closed);
+                }
+                ReceiverData check = new ReceiverData();
+                Assert.True(com.ReceiverTriggerNumProcessModeRead(check));
+                Assert.Equal(4, check.TriggerNum);
+            }
+        }
+
+        [Fact]
+        public void ManualRegTrn_RegistersTheIDAndFollowsTheDetectedCount()
+        {
+            using (ModalCloser closer = new ModalCloser())
+            {
+                GlobalData data = new GlobalData();
+                ComMD com = Com();
+                TotalFlag flag = new TotalFlag();
+                Assert.True(com.TerminalCountRead(flag));
+                Assert.True(com.NoTerminalCountRead(flag));
+                int before = flag.NoTerminalCount;
+                ExTreeNode registered = new ExTreeNode();
+                registered.Transmitter.ID = T1;
+                data.Terminals = new[] { registered };
+                using (frmMenu menu = Menu(data))
+                using (frmManualRegTrn form = new frmManualRegTrn())
+                {
+                    form.p_data = data;
+                    form.p_Com = com;
+                    form.p_MenuForm = menu;
+                    form.p_NoTransmitterNode = new ExTreeNode[0];
+                    form.Flag = flag;
+                    form.Show();
+                    Application.DoEvents();
+                    TextBox id = FormDriver.Find<TextBox>(form, "txtID");
+                    Button reg = FormDriver.Find<Button>(form, "btnReg");
+
+                    // 経路に登録済みの送信器は送らない
+                    id.Text = T1.ToString("X");
+                    Click(form, "btnReg");
+                    FormDriver.PumpUntil(() => closer.Closed >= 1, 3000);
+                    Assert.True(com.NoTerminalCountRead(flag));
+                    Assert.Equal(before, flag.NoTerminalCount);
+
+                    id.Text = "1000A";
+                    Click(form, "btnReg");
+                    FormDriver.PumpUntil(() => closer.Closed >= 2, 3000);
+                    Assert.True(com.NoTerminalCountRead(flag));
+                    Assert.Equal(before + 1, flag.NoTerminalCount);
+                    Assert.Equal(string.Empty, id.Text);
+
+                    // ComFlag が検出数を渡す
+                    form.RegEnable(60);
+                    Assert.False(reg.Enabled);
+                    form.RegEnable(flag.TerminalCount);
+                    Assert.True(reg.Enabled);
+                }
+            }
+        }
+
+        [Fact]
+        public void Version_ShowsTheApplicationAndTheReceiverVersion()
+        {
+            ComMD com = Com();
+            using (frmMenu menu = Menu(new GlobalData()))
+            using (frmVersion form = new frmVersion())
+            {
+                form.p_MenuForm = menu;
+                form.p_Com = com;
+                form.p_data = new GlobalData();
+                form.Show();
+                Application.DoEvents();
+                Assert.Equal("Ver.2.16 (コマンド体系2)", FormDriver.Find<Label>(form, "lblReceiverVersion").Text);
+                Assert.StartsWith("Version ", FormDriver.Find<Label>(form, "lblVersion").Text);
+            }
+        }
+
+        [Fact]
+        public void Passward_SetChangeAndClear_AreSavedForTheNextStart()
+        {
+            using (new Md8TestEnv())
+            using (ModalCloser closer = new ModalCloser())
+            {
+                GlobalData data = new GlobalData();
+                PCData pc = data.PC;
+
+                Passward(data, string.Empty, "abc123", "abc123");
+                Assert.Same(pc, data.PC);
+                Assert.Equal("abc123", data.PC.Passward);
+                Assert.Equal("abc123", SavedPassward());
+
+                // 現在のパスワードが違う・確認が違う時は変えない
+                Passward(data, "wrong", "xyz", "xyz");
+                Passward(data, "abc123", "xyz", "xy");
+                Assert.Equal(2, closer.Closed);
+                Assert.Equal("abc123", SavedPassward());
+
+                Passward(data, "abc123", "xyz", "xyz");
+                Assert.Equal("xyz", SavedPassward());
+
+                // 解除 (確認は ModalCloser が閉じるので「いいえ」扱い → そのまま)
+                Passward(data, "xyz", string.Empty, string.Empty);
+                Assert.Equal(3, closer.Closed);
+                Assert.Equal("xyz", data.PC.Passward);
+            }
+        }
+
+        private static void Passward(GlobalData data, string current, string newpassward, string check)
+        {
+            using (frmMenu menu = Menu(data))
+            using (frmPassward form = new frmPassward())
+            {
+                form.p_MenuForm = menu;
+                form.p_data = data;
+                form.Show();
+                Application.DoEvents();
+                FormDriver.Find<TextBox>(form, "txtPassward").Text = current;
+                FormDriver.Find<TextBox>(form, "txtNewPassward").Text = newpassward;
+                FormDriver.Find<TextBox>(form, "txtChkPassward").Text = check;
+                Click(form, "btnOk");
+            }
+        }
+
+        //次の起動と同じく GetALLSettingData で読む
+        private static string SavedPassward()
+        {
+            using (LogDataDb db = new LogDataDb())
+            {
+                db.Data = new GlobalData();
+                db.GetALLSettingData();
+                return db.Data.PC.Passward;
+            }
+        }
+
+        [Fact]
+        public void ManualCom_WritesTheRouteAndShowsTheTransmitterInfo()
+        {
+            GlobalData data = new GlobalData();
+            ComMD com = Com();
+            TotalFlag flag = new TotalFlag();
+            // ツリーと同じ親子: パソコン → 受信器 → 送信器T1 (経路1、中継なし)
+            ExTreeNode pc = new ExTreeNode();
+            ExTreeNode receiver = new ExTreeNode();
+            receiver.ImageIndex = 1;
+            ExTreeNode terminal = new ExTreeNode();
+            terminal.ImageIndex = 2;
+            terminal.Transmitter.ID = T1;
+            pc.Nodes.Add(receiver);
+            receiver.Nodes.Add(terminal);
+            using (frmMenu menu = Menu(data))
+            using (frmManualCom form = new frmManualCom())
+            using (System.Windows.Forms.Timer watch = new System.Windows.Forms.Timer())
+            {
+                // メニュー画面の監視と同じく、通信していない間にマニュアル通信フラグを読む
+                // 待ちはフォームの中で回るので、終わらない時はキャンセルを押して抜ける
+                DateTime deadline = DateTime.Now.AddSeconds(30);
+                Button cancel = FormDriver.Find<Button>(form, "btnCancel");
+                watch.Interval = 200;
+                watch.Tick += delegate
+                {
+                    if (DateTime.Now > deadline && cancel.Text != "閉じる")
+                    {
+                        cancel.PerformClick();
+                    }
+                    else if (!menu.p_IsWatch)
+                    {
+                        com.ManualFlagRead(flag);
+                    }
+                };
+                watch.Start();
+                // 無線テスト通信ToolStripMenuItem1_Click と同じ渡し方
+                form.Terminal = terminal;
+                form.Flag = flag;
+                form.p_MenuForm = menu;
+                form.p_Com = com;
+                form.p_data = data;
+                form.TerminalLevel = terminal.Level - 1;
+                form.Show();
+                FormDriver.PumpUntil(() => cancel.Text == "閉じる", 30000);
+                watch.Stop();
+
+                Assert.Equal("閉じる", cancel.Text);
+                Assert.Equal("通信完了", FormDriver.Find<Label>(form, "lblStatus").Text);
+                Assert.NotNull(terminal.Info);
+                Assert.Equal(4, terminal.Info.Battery);
+            }
+        }
+
+        [Fact]
+        public void GroupSetting_RenamesGroupsAndAssignsTransmitters()
+        {
+            GlobalData data = new GlobalData();
+            PCData pc = new PCData();
+            foreach (int id in new[] { T1, T2 })
+            {
+                dsLogData.送信器設定Row row = pc.TbTrn.New送信器設定Row();
+                row.送信器ID = id;
+                row.送信器名称 = "送信器" + id.ToString("X");
+                pc.TbTrn.Add送信器設定Row(row);
+            }
+            GroupData group = new GroupData();
+            group.GroupName1 = "グループ1";
+            group.GroupName2 = "グループ2";
+            group.GroupName3 = "グループ3";
+            group.GroupName4 = "グループ4";
+            group.GroupName5 = "グループ5";
+            group.GroupName6 = "グループ6";
+            using (frmMenu menu = Menu(data))
+            using (frmGroupSetting form = new frmGroupSetting())
+            {
+                // btnGroup_Click と同じ渡し方
+                form.p_MenuForm = menu;
+                form.PC = pc.Clone();
+                form.Group = group.Clone();
+                form.Terminals = new ExTreeNode[0];
+                form.Show();
+                Application.DoEvents();
+                FormDriver.Find<TextBox>(form, "txtGroup3").Text = "冷凍庫";
+                DataGridView grid = FormDriver.Find<DataGridView>(form, "dgvGroup");
+                Assert.Equal(2, grid.Rows.Count);
+                grid.Rows[1].Cells["colグループ"].Value = "3:冷凍庫";
+                Click(form, "btnOk");
+
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.Equal("冷凍庫", form.Group.GroupName3);
+                Assert.Equal("グループ3", group.GroupName3);
+                dsLogData.送信器設定Row[] rows = (dsLogData.送信器設定Row[])form.PC.TbTrn.Select();
+                Assert.Equal(1, rows[0].グループ番号);
+                Assert.Equal(3, rows[1].グループ番号);
+                Assert.Equal(3, Convert.ToInt32(form.Group.GroupID[T2.ToString()]));
+                Assert.Same(form.Group, form.GetData().Group);
+            }
+        }
+    }
+}
