@@ -30,6 +30,7 @@ namespace AnalysisMD
         private void frmWarning_Load(object sender, EventArgs e)
         {
             WarningText();
+            this.ActiveControl = btnUpdate;
         }
 
         #region 表示

@@ -3,9 +3,10 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Windows.Forms;
 using AnalysisMD;
 using Xunit;
 
@@ -23,8 +24,18 @@ namespace AnalysisMD.Tests
 
         public MailStandInFixture()
         {
-            m_dir = Path.Combine(RepoRoot(), "stubs", "mail");
-            string output = Run("start.sh", 600000);
+            m_dir = Path.Combine(TestSupport.RepoRoot(), "stubs", "mail");
+            string output;
+            try
+            {
+                output = Run("start.sh", 600000);
+            }
+            catch (InvalidOperationException)
+            {
+                // 途中まで起動した分 (時刻サーバーが起動できない時のメールサーバーなど) を残さない
+                Run("stop.sh", 60000);
+                throw;
+            }
             foreach (string line in output.Split('\n'))
             {
                 int i = line.IndexOf('=');
@@ -59,18 +70,15 @@ namespace AnalysisMD.Tests
                 }
                 return output;
             }
-        }
-
-        private static string RepoRoot([CallerFilePath] string path = "")
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(path), "..", ".."));
-        }
-    }
+        }    }
 
     /// <summary>
-    /// 警報メール・データ欠損メール・テストメール (frmMenu.SendMailData が clsMailClient で送る) と
-    /// SNTP の時刻取得 (clsSntpClient) をスタンドインに対して動かす。
+    /// 警報メール・データ欠損メール・テストメールと SNTP の時計同期を、プログラムの呼び方のままスタンドインに対して動かす。
+    /// メニュー画面は DataScreensTests と同じく コンストラクタ → InitData で作り (ポート・タイマは開かない)、
+    /// frmMenu.SendWarningMail / SendDataLoss / SendMailData、PC設定のテストメール一斉送信、ComMD.GetDateTime / frmMenu.GetDateTime を呼ぶ。
+    /// A47 テストメール連続送信 (frmMailTest) は DebugScreensTests.cs の DebugMailTests にある。
     /// </summary>
+    [Collection("MD8 database")]
     public class MailTests : IClassFixture<MailStandInFixture>
     {
         private readonly MailStandInFixture m_f;
@@ -80,54 +88,52 @@ namespace AnalysisMD.Tests
             m_f = f;
         }
 
-        #region 手順
-        /// <summary>
-        /// frmMenu.SendMailData (frmMenu.3.cs) が PC設定 から clsMailClient を組み立てて送る手順 (再試行は除く)
-        /// </summary>
-        private static string SendMailData(PCData pc, string senderaddr, string[] recipientaddr, string subject, string body)
+        #region 準備
+        /// <summary>メニュー画面 (コンストラクタ → InitData、BeginInvoke のためハンドルを作る)</summary>
+        private static frmMenu Menu(GlobalData data)
         {
-            clsMailClient smtp = new clsMailClient();
-            smtp.SmtpUserID = pc.SmtpUserName;
-            smtp.SmtpPassward = pc.SmtpPassward;
-            smtp.PopUserID = pc.PopUserID;
-            smtp.PopPassward = pc.PopPassword;
-            smtp.SmtpServer = pc.SmtpServer;
-            smtp.SmtpPort = pc.SmtpPort;
-            smtp.IsSsl = pc.SSLTSL;
-            smtp.IsLogin = pc.IsSmtpAuthLogin;
-            smtp.IsPlain = pc.IsSmtpAuthPlain;
-            smtp.IsCramMd5 = pc.IsSmtpAuthCramMd5;
-            smtp.SmtpWaitTime = pc.SmtpWaitTime;
-            smtp.SmtpTimeOut = pc.SmtpTimeOut;
-            smtp.IsAllLine = pc.IsAllLine;
-            smtp.PopServer = pc.PopServer;
-            smtp.PopPort = pc.PopPort;
+            frmMenu menu = new frmMenu(data, 1, string.Empty);
+            Call(menu, "InitData");
+            Assert.NotEqual(IntPtr.Zero, menu.Handle);
+            return menu;
+        }
 
-            string echo = string.Empty;
-            long conntime = 0;
-            string message = smtp.SmtpConnect(pc.SmtpEnable, ref echo, ref conntime);
-            if (message != "")
+        private static object Call(object o, string method, params object[] args)
+        {
+            MethodInfo m = o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            try
             {
-                return "SMTPサーバへの接続に失敗しました。\r\n\r\n" + message;
+                return m.Invoke(o, args);
             }
-            message = smtp.SendMail(senderaddr, recipientaddr, subject, body, string.Empty, string.Empty, pc.SmtpEnable, ref echo);
-            if (message != "")
+            catch (TargetInvocationException ex)
             {
-                return message;
+                throw ex.InnerException;
             }
-            return smtp.SmtpClose();
+        }
+
+        private static object Field(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (f != null)
+                {
+                    return f.GetValue(o);
+                }
+            }
+            throw new MissingFieldException(o.GetType().Name, name);
         }
 
         /// <summary>
-        /// スタンドインに向けた PC設定 (SMTP 認証あり、全方式オン、全行受信)
+        /// PC設定をスタンドインに向ける (SMTP 認証あり、全方式オン、全行受信。POP も同じ利用者)
         /// </summary>
-        private PCData Pc(string portKey)
+        private PCData Pc(PCData pc, string portKey)
         {
-            PCData pc = new PCData();
             pc.FromAddress = "md8@example.com";
             pc.SmtpServer = m_f.Settings["SMTP_SERVER"];
             pc.SmtpPort = m_f.Port(portKey);
             pc.SmtpEnable = true;
+            pc.SSLTSL = 0;
             pc.SmtpUserName = m_f.Settings["MAIL_USER"];
             pc.SmtpPassward = m_f.Settings["MAIL_PASS"];
             pc.IsSmtpAuthLogin = true;
@@ -138,7 +144,44 @@ namespace AnalysisMD.Tests
             pc.PopPort = m_f.Port("POP3_PORT");
             pc.PopUserID = m_f.Settings["MAIL_USER"];
             pc.PopPassword = m_f.Settings["MAIL_PASS"];
+            pc.IsWarningMail = true;
             return pc;
+        }
+
+        /// <summary>送信先 (番号 0〜4) を有効にしてグループを選ぶ</summary>
+        private static MailSetting Address(PCData pc, int no, string address, int group)
+        {
+            MailSetting m = pc.Mails[no];
+            m.IsSendAddress = true;
+            m.SendAddress = address;
+            m.IsGroup1 = group == 1;
+            m.IsGroup2 = group == 2;
+            return m;
+        }
+
+        /// <summary>受信器ノード (名称は受信器設定の表から)</summary>
+        private static ExTreeNode Receiver(PCData pc)
+        {
+            ExTreeNode node = new ExTreeNode();
+            node.Receiver.ID = 1;
+            System.Data.DataRow row = pc.TbRcv.NewRow();
+            row["受信器ID"] = 1;
+            row["受信器名称"] = "倉庫";
+            pc.TbRcv.Rows.Add(row);
+            return node;
+        }
+
+        private static ExTreeNode Transmitter(int id, int group)
+        {
+            ExTreeNode node = new ExTreeNode();
+            node.Transmitter.ID = id;
+            node.Transmitter.GroupNo = group;
+            return node;
+        }
+
+        private static string History(string content)
+        {
+            return Convert.ToString(Md8TestEnv.Execute("MD8", "SELECT COUNT(*) FROM 操作履歴 WHERE 操作内容 = '" + content + "'"));
         }
 
         private class Mail
@@ -154,126 +197,282 @@ namespace AnalysisMD.Tests
         }
 
         /// <summary>
-        /// 送信して、スタンドインが保存したメールを読む (件名と本文は ISO-2022-JP)
+        /// before の後にスタンドインが保存したメールを、受け取った順に読む (件名と本文は ISO-2022-JP)
         /// </summary>
-        private Mail SendAndRead(PCData pc, string[] to, string subject, string body)
+        private Mail[] NewMails(string[] before)
         {
-            string[] before = Files();
-            Assert.Equal(string.Empty, SendMailData(pc, pc.FromAddress, to, subject, body));
-            string file = Assert.Single(Files().Except(before));
-            byte[] raw = File.ReadAllBytes(file);
             Encoding jis = Encoding.GetEncoding("ISO-2022-JP");
-            string all = Encoding.ASCII.GetString(raw);
-            int split = all.IndexOf("\r\n\r\n");
-            Mail m = new Mail();
-            m.Head = all.Substring(0, split);
-            Match sm = Regex.Match(m.Head, @"Subject:=\?ISO-2022-JP\?B\?([^?]*)\?=");
-            m.Subject = jis.GetString(Convert.FromBase64String(sm.Groups[1].Value));
-            m.Body = jis.GetString(raw, split + 4, raw.Length - split - 4);
-            return m;
+            List<Mail> mails = new List<Mail>();
+            foreach (string file in Files().Except(before).OrderBy(f => File.GetLastWriteTimeUtc(f)).ThenBy(f => f))
+            {
+                byte[] raw = File.ReadAllBytes(file);
+                string all = Encoding.ASCII.GetString(raw);
+                int split = all.IndexOf("\r\n\r\n");
+                Mail m = new Mail();
+                m.Head = all.Substring(0, split);
+                Match sm = Regex.Match(m.Head, @"Subject:=\?ISO-2022-JP\?B\?([^?]*)\?=");
+                m.Subject = jis.GetString(Convert.FromBase64String(sm.Groups[1].Value));
+                m.Body = jis.GetString(raw, split + 4, raw.Length - split - 4);
+                mails.Add(m);
+            }
+            return mails.ToArray();
         }
         #endregion
 
+        #region 警報メール (A3)・データ欠損メール (A4)・テストメール一斉送信
         [Fact]
-        public void TestMail_WithoutAuthentication_ReachesEveryAddress()
+        public void A3_AlarmMail_GoesToTheAddressesOfTheAlarmingGroup()
         {
-            // PC設定のテストメール一斉送信: 認証を出さないサーバーへ、選んだ送信先すべてに 1 通
-            string[] to = { "a@example.com", "b@example.com" };
-            Mail m = SendAndRead(Pc("SMTP_OPEN_PORT"), to, "ワイヤレスウォッチャテストメール", "テストメールです。\r\n.\r\n終わり");
-
-            Assert.Contains("X-Stand-In-Auth: none", m.Head);
-            Assert.Contains("X-Stand-In-Rcpt-To: a@example.com, b@example.com", m.Head);
-            Assert.Contains("To:<b@example.com>", m.Head);
-            Assert.Equal("ワイヤレスウォッチャテストメール", m.Subject);
-            // "." だけの行は ".." で送られ、サーバーが元に戻す
-            Assert.Equal("テストメールです。\r\n.\r\n終わり\r\n", m.Body);
-        }
-
-        [Theory]
-        [InlineData(true, true, true, "LOGIN")]
-        [InlineData(false, true, true, "PLAIN")]
-        [InlineData(false, false, true, "CRAM-MD5")]
-        public void AlarmMail_SmtpAuth_UsesTheFirstMethodTheSettingsAllow(bool login, bool plain, bool cram, string method)
-        {
-            PCData pc = Pc("SMTP_PORT");
-            pc.IsSmtpAuthLogin = login;
-            pc.IsSmtpAuthPlain = plain;
-            pc.IsSmtpAuthCramMd5 = cram;
-            Mail m = SendAndRead(pc, new[] { "alarm@example.com" }, "「受信器1」からの警報", "2026/01/01 00:00:00 送信\r\n上限警報\r\n");
-
-            Assert.Contains("X-Stand-In-Auth: " + method + " " + pc.SmtpUserName, m.Head);
-            Assert.Equal("「受信器1」からの警報", m.Subject);
-            Assert.Equal("2026/01/01 00:00:00 送信\r\n上限警報\r\n\r\n", m.Body);
-        }
-
-        [Fact]
-        public void DataLossMail_PopBeforeSmtp()
-        {
-            // SMTP 認証オフ: 先に POP3 でログインし、その後で同じ SMTP 接続で送る
-            PCData pc = Pc("SMTP_POP_PORT");
-            pc.SmtpEnable = false;
-            Mail m = SendAndRead(pc, new[] { "loss@example.com" }, "「受信器1」からの警報", "データ欠損警報が発生しました。");
-
-            Assert.Contains("X-Stand-In-Auth: pop-before-smtp", m.Head);
-            Assert.Equal("データ欠損警報が発生しました。\r\n", m.Body);
-        }
-
-        [Theory]
-        [InlineData(1, "SMTPS_PORT")]
-        [InlineData(2, "SMTP_PORT")]
-        public void Mail_OverSslOrStartTls(int ssltsl, string portKey)
-        {
-            PCData pc = Pc(portKey);
-            pc.SSLTSL = ssltsl;
-            Mail m = SendAndRead(pc, new[] { "tls@example.com" }, "TLS", "暗号化");
-
-            Assert.Contains("X-Stand-In-Auth: LOGIN", m.Head);
-        }
-
-        [Fact]
-        public void WrongPassword_GivesTheErrorAndSendsNothing()
-        {
-            string[] before = Files();
-
-            // SMTP 認証: サーバーの 535 応答が接続失敗の文言の後に返る (3 方式とも)
-            foreach (bool[] flags in new[] { new[] { true, true, true }, new[] { false, true, true }, new[] { false, false, true } })
+            using (new Md8TestEnv())
             {
-                PCData pc = Pc("SMTP_PORT");
-                pc.SmtpPassward = "wrong";
-                pc.IsSmtpAuthLogin = flags[0];
-                pc.IsSmtpAuthPlain = flags[1];
-                pc.IsSmtpAuthCramMd5 = flags[2];
-                string msg = SendMailData(pc, pc.FromAddress, new[] { "x@example.com" }, "件名", "本文");
-                Assert.StartsWith("SMTPサーバへの接続に失敗しました。\r\n\r\n535 ", msg);
+                GlobalData data = new GlobalData();
+                frmMenu menu = Menu(data);
+                try
+                {
+                    PCData pc = Pc(data.PC, "SMTP_PORT");
+                    Address(pc, 0, "group1@example.com", 1);
+                    Address(pc, 1, "group2@example.com", 2);
+                    Address(pc, 3, "other1@example.com", 1);
+                    // 警報はグループ1の送信器だけ (WarnngMessage が作った本文)
+                    ExTreeNode alarm = Transmitter(0x10001, 1);
+                    alarm.Warning.WarningAbnormal = "電池電圧低下";
+                    alarm.Warning.Message = "「倉庫」で警報を更新しました。\r\n送信器名称\r\n「冷蔵庫」\r\n";
+                    ExTreeNode quiet = Transmitter(0x10002, 2);
+                    quiet.Warning.Message = "出ない本文\r\n";
+
+                    string[] before = Files();
+                    Call(menu, "SendWarningMail", pc, Receiver(pc), new[] { alarm, quiet });
+
+                    Mail[] mails = NewMails(before);
+                    Assert.Equal(2, mails.Length);
+                    Assert.Contains("X-Stand-In-Rcpt-To: group1@example.com\r\n", mails[0].Head + "\r\n");
+                    Assert.Contains("X-Stand-In-Rcpt-To: other1@example.com\r\n", mails[1].Head + "\r\n");
+                    Assert.Contains("X-Stand-In-Auth: LOGIN md8user", mails[0].Head);
+                    Assert.Equal("「倉庫」からの警報", mails[0].Subject);
+                    Assert.Matches(@"^\d{4}/\d\d/\d\d \d\d:\d\d:\d\d 送信\r\n「倉庫」で警報を更新しました。\r\n送信器名称\r\n「冷蔵庫」\r\n\r\n$", mails[0].Body);
+                    Assert.DoesNotContain("出ない本文", mails[1].Body);
+                    Assert.Equal("1", History("警報メール送信 送信先1,4"));
+                }
+                finally
+                {
+                    menu.Dispose();
+                }
             }
-
-            // POP before SMTP: POP のパスワード違い
-            PCData pop = Pc("SMTP_POP_PORT");
-            pop.SmtpEnable = false;
-            pop.PopPassword = "wrong";
-            string popmsg = SendMailData(pop, pop.FromAddress, new[] { "x@example.com" }, "件名", "本文");
-            Assert.StartsWith("SMTPサーバへの接続に失敗しました。\r\n\r\nPOPサーバーのユーザ名またはパスワードが違います。\r\n-ERR", popmsg);
-
-            Assert.Empty(Files().Except(before));
         }
 
         [Fact]
-        public void Sntp_ReadsTheServerTime_AndFailsWhenNoServerAnswers()
+        public void A4_DataLossMail_GoesToTheAddressesWithLossMailOn()
         {
-            // 時計同期: chrony (このマシンの時計を配る) から読む
-            clsSntpClient sntp = new clsSntpClient(m_f.Settings["SNTP_SERVER"]);
-            DateTime dt = new DateTime();
-            Assert.True(sntp.GetCurrentTime(ref dt));
-            Assert.Equal(DateTimeKind.Local, dt.Kind);
-            Assert.InRange((dt - DateTime.Now).TotalSeconds, -2.0, 2.0);
+            using (new Md8TestEnv())
+            {
+                GlobalData data = new GlobalData();
+                frmMenu menu = Menu(data);
+                try
+                {
+                    PCData pc = Pc(data.PC, "SMTP_PORT");
+                    pc.DataLoss = 2;
+                    Address(pc, 0, "loss@example.com", 1).IsLossLogDataMail = true;
+                    Address(pc, 1, "noloss@example.com", 1).IsLossLogDataMail = false;
+                    ExTreeNode t = Transmitter(0x10001, 1);
+                    t.Transmitter.TotalFlag.IsLossLogDataMail = true;
+                    t.Transmitter.TotalFlag.IsLossLogData = true;
+                    t.Transmitter.TotalFlag.LogDataElapsedNum = 3;
+                    t.LogData.LastSampling.Text = "10min";
 
-            // 答えるサーバーが無いときは false (呼び出し側が PC の時計に切り替える)
-            DateTime none = new DateTime(2000, 1, 1);
-            sntp.Server = "127.0.0.2";
-            Assert.False(sntp.GetCurrentTime(ref none));
-            Assert.Equal(new DateTime(2000, 1, 1), none);
-            sntp.Server = string.Empty;
-            Assert.False(sntp.GetCurrentTime(ref none));
+                    string[] before = Files();
+                    Call(menu, "SendDataLoss", pc, Receiver(pc), new[] { t });
+
+                    Mail m = Assert.Single(NewMails(before));
+                    Assert.Contains("X-Stand-In-Rcpt-To: loss@example.com", m.Head);
+                    Assert.Equal("「倉庫」からの警報", m.Subject);
+                    Assert.Matches(@"^\d{4}/\d\d/\d\d \d\d:\d\d:\d\d送信\r\n「倉庫」でデータ欠損警報が発生しました。\r\n送信器名称\r\n「ID:10001」\r\n"
+                        + @"警報発生数\r\n「残り2」\r\n収録間隔\r\n「10min」\r\n欠損からの経過測定数\r\n「3」\r\n\r\n\r\n$", m.Body);
+                    Assert.Equal("1", History("データ欠損警報メール送信"));
+                }
+                finally
+                {
+                    menu.Dispose();
+                }
+            }
         }
+
+        [Fact]
+        public void PCSetting_TestMail_SendsOneMailToEveryTickedAddress()
+        {
+            using (new Md8TestEnv())
+            using (ModalCloser closer = new ModalCloser())
+            {
+                GlobalData data = new GlobalData();
+                frmMenu menu = Menu(data);
+                try
+                {
+                    // 認証を出さないサーバー、送信先1と3 (2は外す)
+                    PCData pc = Pc(data.PC, "SMTP_OPEN_PORT");
+                    Address(pc, 0, "a@example.com", 1);
+                    Address(pc, 1, "b@example.com", 1).IsSendAddress = false;
+                    Address(pc, 2, "c@example.com", 1);
+
+                    // PC設定を開く (frmMenu の PC設定 と同じ設定)
+                    using (frmPCSetting form = new frmPCSetting())
+                    {
+                        form.p_MenuForm = menu;
+                        form.p_data = data.Clone();
+                        form.p_MDBopr = menu.p_MDBopr;
+                        form.p_Com = (ComMD)Field(menu, "m_com");
+                        form.TotalFlag = (TotalFlag)Field(menu, "m_flag");
+                        form.Show();
+                        Application.DoEvents();
+                        Assert.Equal(0, closer.Closed);
+
+                        string[] before = Files();
+                        Call(form, "btnTestMail_Click", form, EventArgs.Empty);
+
+                        Mail m = Assert.Single(NewMails(before));
+                        Assert.Contains("X-Stand-In-Auth: none", m.Head);
+                        Assert.Contains("X-Stand-In-Rcpt-To: a@example.com, c@example.com", m.Head);
+                        Assert.Equal("ワイヤレスウォッチャテストメール", m.Subject);
+                        Assert.Equal("このメールはテストメールです。\r\n", m.Body);
+                        // 「送信先1、3へテストメールを送信しました。」を閉じた (閉じ終わる前に数え直すことがある)
+                        Assert.True(closer.Closed > 0);
+                        Assert.True(form.Enabled);
+                        form.Close();
+                    }
+                }
+                finally
+                {
+                    menu.Dispose();
+                }
+            }
+        }
+        #endregion
+
+        #region 認証方式とパスワード違い (frmMenu.SendMailData)
+        [Theory]
+        [InlineData("SMTP_OPEN_PORT", true, 0, true, true, true, "none")]
+        [InlineData("SMTP_PORT", true, 0, true, true, true, "LOGIN md8user")]
+        [InlineData("SMTP_PORT", true, 0, false, true, true, "PLAIN md8user")]
+        [InlineData("SMTP_PORT", true, 0, false, false, true, "CRAM-MD5 md8user")]
+        [InlineData("SMTP_POP_PORT", false, 0, false, false, false, "pop-before-smtp")]
+        [InlineData("SMTPS_PORT", true, 1, true, true, true, "LOGIN md8user")]
+        [InlineData("SMTP_PORT", true, 2, true, true, true, "LOGIN md8user")]
+        public void SendMailData_EachAuthentication(string portKey, bool smtpauth, int ssltsl, bool login, bool plain, bool cram, string auth)
+        {
+            GlobalData data = new GlobalData();
+            frmMenu menu = Menu(data);
+            try
+            {
+                PCData pc = Pc(data.PC, portKey);
+                pc.SmtpEnable = smtpauth;
+                pc.SSLTSL = ssltsl;
+                pc.IsSmtpAuthLogin = login;
+                pc.IsSmtpAuthPlain = plain;
+                pc.IsSmtpAuthCramMd5 = cram;
+
+                string[] before = Files();
+                string echo = string.Empty;
+                Assert.Equal(string.Empty, menu.SendMailData(pc, pc.FromAddress, new[] { "to@example.com" }, "件名", "本文です。\r\n.\r\n終わり", ref echo));
+
+                Mail m = Assert.Single(NewMails(before));
+                Assert.Contains("X-Stand-In-Auth: " + auth, m.Head);
+                Assert.Equal("件名", m.Subject);
+                // "." だけの行は ".." で送られ、サーバーが元に戻す
+                Assert.Equal("本文です。\r\n.\r\n終わり\r\n", m.Body);
+                Assert.Contains("250", echo);
+            }
+            finally
+            {
+                menu.Dispose();
+            }
+        }
+
+        [Fact]
+        public void WrongPassword_GivesTheConnectErrorAndSendsNothing()
+        {
+            GlobalData data = new GlobalData();
+            frmMenu menu = Menu(data);
+            try
+            {
+                string[] before = Files();
+
+                // SMTP 認証: サーバーの 535 応答が接続失敗の文言の後に返る (3 方式とも)
+                foreach (bool[] flags in new[] { new[] { true, true, true }, new[] { false, true, true }, new[] { false, false, true } })
+                {
+                    PCData pc = Pc(data.PC, "SMTP_PORT");
+                    pc.SmtpPassward = "wrong";
+                    pc.IsSmtpAuthLogin = flags[0];
+                    pc.IsSmtpAuthPlain = flags[1];
+                    pc.IsSmtpAuthCramMd5 = flags[2];
+                    string msg = menu.SendMailData(pc, pc.FromAddress, new[] { "x@example.com" }, "件名", "本文");
+                    Assert.StartsWith("SMTPサーバへの接続に失敗しました。\r\n\r\n535 ", msg);
+                }
+
+                // POP before SMTP: POP のパスワード違い
+                PCData pop = Pc(data.PC, "SMTP_POP_PORT");
+                pop.SmtpEnable = false;
+                pop.PopPassword = "wrong";
+                string popmsg = menu.SendMailData(pop, pop.FromAddress, new[] { "x@example.com" }, "件名", "本文");
+                Assert.StartsWith("SMTPサーバへの接続に失敗しました。\r\n\r\nPOPサーバーのユーザ名またはパスワードが違います。\r\n-ERR", popmsg);
+
+                Assert.Empty(NewMails(before));
+            }
+            finally
+            {
+                menu.Dispose();
+            }
+        }
+        #endregion
+
+        #region 時計同期 (A6)
+        [Fact]
+        public void A6_ClockSync_ReadsTheSntpTime_AndFallsBackToThePcClock()
+        {
+            using (ModalCloser closer = new ModalCloser())
+            {
+                GlobalData data = new GlobalData();
+                frmMenu menu = Menu(data);
+                try
+                {
+                    // 監視中の補正 (ComMD.GetDateTime): chrony (このマシンの時計を配る) から読む
+                    ComMD com = (ComMD)Field(menu, "m_com");
+                    PCData pc = new PCData();
+                    pc.ClockSync = true;
+                    pc.SntpCompensation = true;
+                    pc.SntpPrimary = m_f.Settings["SNTP_SERVER"];
+                    pc.Clock = new DateTime(2000, 1, 1);
+                    Assert.True(com.GetDateTime(pc));
+                    Assert.InRange((pc.Clock - DateTime.Now).TotalSeconds, -2.0, 2.0);
+                    Assert.Equal(0, closer.Closed);
+
+                    // 1次も2次も答えない: メッセージを出して PC の時計
+                    pc.SntpPrimary = "127.0.0.2";
+                    pc.SntpSecondary = string.Empty;
+                    pc.Clock = new DateTime(2000, 1, 1);
+                    Assert.False(com.GetDateTime(pc));
+                    Assert.InRange((pc.Clock - DateTime.Now).TotalSeconds, -5.0, 1.0);
+                    int shown = closer.Closed;
+                    Assert.True(shown > 0);
+
+                    // 起動時 (frmMenu.GetDateTime) も同じ
+                    data.PC.ClockSync = true;
+                    data.PC.SntpPrimary = m_f.Settings["SNTP_SERVER"];
+                    data.PC.Clock = new DateTime(2000, 1, 1);
+                    menu.GetDateTime();
+                    Assert.InRange((data.PC.Clock - DateTime.Now).TotalSeconds, -2.0, 2.0);
+                    Assert.Equal(shown, closer.Closed);
+
+                    data.PC.SntpPrimary = "127.0.0.2";
+                    data.PC.SntpSecondary = "127.0.0.2";
+                    data.PC.Clock = new DateTime(2000, 1, 1);
+                    menu.GetDateTime();
+                    Assert.InRange((data.PC.Clock - DateTime.Now).TotalSeconds, -5.0, 1.0);
+                    Assert.True(closer.Closed > shown);
+                }
+                finally
+                {
+                    menu.Dispose();
+                }
+            }
+        }
+        #endregion
     }
 }
