@@ -6,9 +6,19 @@ namespace AnalysisMD
     /// データベース操作クラス
     /// DataBaseData の引数で LogDataDb の処理を呼び出し、結果とエラー文を DataBaseData に返す
     /// </summary>
-    public partial class DataBaseOperations : IDisposable
+    public class DataBaseOperations : IDisposable
     {
         #region Property
+        private ComMD m_com;
+        /// <summary>
+        /// 通信クラス
+        /// </summary>
+        public ComMD p_Com
+        {
+            get { return m_com; }
+            set { m_com = value; }
+        }
+
         private volatile bool m_isBackGroundSaveLogData = false;
         /// <summary>
         /// 収録データを保存中かどうか
@@ -376,18 +386,14 @@ namespace AnalysisMD
         }
         #endregion
 
-        /// <summary>
-        /// 通信クラスの参照を解放する (DataBaseOperations.Com.cs)
-        /// </summary>
-        partial void ReleaseCom();
-
         #region IDisposable メンバ
         /// <summary>
         /// Disposeメソド
         /// </summary>
         public void Dispose()
         {
-            ReleaseCom();
+            //通信クラスの参照を解放する
+            m_com = null;
         }
         #endregion
     }
