@@ -1406,6 +1406,7 @@ namespace AnalysisMD
         }
 
         //警報情報1 [IDhi, IDlo, バージョン, CH数, 日時×3, サンプリング, 収録方法, 機器異常] CH毎 +0x0A+c×0x1A
+        //  単位(4),小数点,警報チェック,上上限～下偏差(6),積算上限(2),積算下限(2),警報種別,データ(6),直近値,積算(2)
         private static void DecodeWarning(byte[] data, BufferData.WarningData warning)
         {
             warning.ID = ID(data, 0);
@@ -1446,6 +1447,8 @@ namespace AnalysisMD
                 int types = Reg(data, p + 16);
                 c.WarningMea = types;
                 c.WarningType = BitsText(types, m_warningTypes);
+                c.NearValue = Value(Reg(data, p + 23), dec);
+                c.AdditionValue = Value32(data, p + 24, dec);
                 c.Data.Clear();
                 if (c.Enabled)
                 {

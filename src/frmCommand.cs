@@ -60,6 +60,7 @@ namespace AnalysisMD
             dialog.p_Filter = "テキストファイル|*.txt";
             dialog.p_Title = "Modbus出力の保存";
             dialog.p_FileName = "modbus_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".txt";
+            dialog.p_CheckFileExists = false;
             string path = dialog.fnc_strSaveFile(this);
             if (path == string.Empty)
             {

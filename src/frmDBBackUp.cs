@@ -112,7 +112,7 @@ namespace AnalysisMD
                     // throwing.
                     using (LogDataDb log = new LogDataDb())
                     {
-                        log.InsertOperationHistory(m_data.User.UserID, m_data.User.FullName, "システムバックアップ", "システムバックアップ完了", m_data.User.Comment, "[作成したファイルパス]" + "\r\n" + favoritesPath);
+                        log.InsertOperationHistory(m_data.User.UserID, m_data.User.FullName, "システムバックアップ", "システムバックアップ完了", m_data.User.Comment, "[作成したファイルパス]" + "\r\n" + m_backuppath);
                     }
 
 

@@ -153,6 +153,7 @@ namespace AnalysisMD
             dialog.p_Filter = "テキストファイル|*.txt";
             dialog.p_Title = "収録データテキストの保存";
             dialog.p_FileName = "logdata_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".txt";
+            dialog.p_CheckFileExists = false;
             string path = dialog.fnc_strSaveFile(this);
             if (path == string.Empty)
             {

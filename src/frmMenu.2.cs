@@ -550,6 +550,7 @@ namespace AnalysisMD
 
         private void 送信器登録NToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            m_frmMannualTrn.Dispose();
             m_frmMannualTrn = new frmManualRegTrn();
             m_frmMannualTrn.p_data = m_data;
             m_frmMannualTrn.p_Com = m_com;

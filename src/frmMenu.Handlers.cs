@@ -52,8 +52,6 @@ namespace AnalysisMD
                 LogAutoCollectionRestart();
                 Title();
                 WarningState(Alarm.Start);
-                //ログデータ欠落警報確認 (再接続時と同じ)
-                LogDataLossWarningAll(m_data.Terminals, m_data.PC);
                 lstRooting.MouseClick += lstRooting_MouseClick;
                 lstRooting.ItemSelectionChanged += lstRooting_ItemSelectionChanged;
             }

@@ -86,8 +86,8 @@ namespace AnalysisMD
         private DateTime m_baseTime;
         private DateTime m_clock;
         private bool m_sntpCompensation;
-        private string m_sntpPrimary = string.Empty;
-        private string m_sntpSecondary = string.Empty;
+        private string m_sntpPrimary = "time.nist.gov";
+        private string m_sntpSecondary = "time.windows.com";
 
         //一覧
         private MailSetting[] m_mails;

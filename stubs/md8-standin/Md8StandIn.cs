@@ -976,6 +976,7 @@ namespace Md8StandIn
                 Array.Copy(ch, 12, v, p + 12, 4);
                 v[p + 16] = (ushort)WarningBits(t, c);
                 for (int i = 0; i < 6; i++) v[p + 17 + i] = c < t.ChNum ? t.Raw(c, start.AddSeconds(i * t.Sampling)) : (ushort)NoID;
+                v[p + 23] = c < t.ChNum ? t.Raw(c, last) : (ushort)NoID;
             }
             return v;
         }
