@@ -20,9 +20,7 @@ namespace AnalysisMD
         private const int COL_NAME = 2;
         private const int COL_GROUP = 3;
         private const int COL_CH1 = 4;
-        private const int COL_CH2 = 5;
         private const int COL_ADD1 = 6;
-        private const int COL_ADD2 = 7;
         private const int COL_DENPA = 8;
         private const int COL_BATTERY = 9;
         private const int COL_RECORDING = 10;

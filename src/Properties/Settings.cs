@@ -1,4 +1,4 @@
-// アプリケーション設定 (Visual Studio の設定デザイナーが生成する形で手書きしたもの)
+// アプリケーション設定 (ユーザーごとに保存する値と既定値)
 namespace AnalysisMD.Properties
 {
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]

@@ -20,7 +20,7 @@ namespace AnalysisMD.dsBind
 namespace AnalysisMD.dsBind.dsOpRecordTableAdapters
 {
     /// <summary>
-    /// 名前空間の定義用(TableAdapter は履歴画面とともに追加)
+    /// 名前空間の定義用(frmMenuViwer の using が参照する)
     /// </summary>
     internal static class dsOpRecordTableAdaptersAnchor
     {
@@ -30,7 +30,7 @@ namespace AnalysisMD.dsBind.dsOpRecordTableAdapters
 namespace AnalysisMD.dsBind.dsAlarmTableAdapters
 {
     /// <summary>
-    /// 名前空間の定義用(TableAdapter は履歴画面とともに追加)
+    /// 名前空間の定義用(frmMenuViwer の using が参照する)
     /// </summary>
     internal static class dsAlarmTableAdaptersAnchor
     {

@@ -6,7 +6,6 @@ namespace AnalysisMD.ds
     /// <summary>
     /// 型指定データセット dsLogData
     /// 機能：収録データベース(MD8)と収録ファイル(m8lg.mdb)の各テーブルを型指定の DataTable/DataRow で扱う。
-    /// (Visual Studio のデータセットデザイナが生成する形に合わせ、プログラムで使うテーブル・列だけを記述)
     /// </summary>
     public partial class dsLogData : DataSet
     {
@@ -27,14 +26,6 @@ namespace AnalysisMD.ds
                 this.BeginInit();
                 this.InitClass();
                 this.EndInit();
-            }
-
-            /// <summary>
-            /// 行数
-            /// </summary>
-            public int Count
-            {
-                get { return this.Rows.Count; }
             }
 
             /// <summary>
@@ -100,11 +91,6 @@ namespace AnalysisMD.ds
             {
                 return typeof(TRow);
             }
-
-            public override DataTable Clone()
-            {
-                return base.Clone();
-            }
         }
 
         /// <summary>
@@ -166,8 +152,6 @@ namespace AnalysisMD.ds
                 SetPrimaryKey("日付", "送信器ID");
             }
 
-            public 収録データRow New収録データRow() { return (収録データRow)this.NewRow(); }
-            public void Add収録データRow(収録データRow row) { this.Rows.Add(row); }
             protected override DataTable CreateInstance() { return new 収録データDataTable(); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new 収録データRow(builder); }
         }
@@ -175,14 +159,6 @@ namespace AnalysisMD.ds
         public partial class 収録データRow : dsLogDataRowBase
         {
             internal 収録データRow(DataRowBuilder rb) : base(rb) { }
-
-            public DateTime 日付 { get { return GetValue<DateTime>("日付"); } set { this["日付"] = value; } }
-            public int 送信器ID { get { return GetValue<int>("送信器ID"); } set { this["送信器ID"] = value; } }
-            public float CH1 { get { return GetValue<float>("CH1"); } set { this["CH1"] = value; } }
-            public string 単位1 { get { return GetString("単位1"); } set { this["単位1"] = value; } }
-            public float CH2 { get { return GetValue<float>("CH2"); } set { this["CH2"] = value; } }
-            public string 単位2 { get { return GetString("単位2"); } set { this["単位2"] = value; } }
-            public int 収録間隔 { get { return GetValue<int>("収録間隔"); } set { this["収録間隔"] = value; } }
         }
 
         #endregion
@@ -228,9 +204,6 @@ namespace AnalysisMD.ds
             public string 単位2 { get { return GetString("単位2"); } set { this["単位2"] = value; } }
             public int 収録間隔 { get { return GetValue<int>("収録間隔"); } set { this["収録間隔"] = value; } }
             public bool 警報 { get { return GetValue<bool>("警報"); } set { this["警報"] = value; } }
-            public DateTime 最古日付 { get { return GetValue<DateTime>("最古日付"); } set { this["最古日付"] = value; } }
-            public int 総データ数 { get { return GetValue<int>("総データ数"); } set { this["総データ数"] = value; } }
-            public int データ数 { get { return GetValue<int>("データ数"); } set { this["データ数"] = value; } }
         }
 
         #endregion
@@ -759,7 +732,6 @@ namespace AnalysisMD.ds
             public DateTime 発生日時 { get { return GetValue<DateTime>("発生日時"); } set { this["発生日時"] = value; } }
             public int 送信器ID { get { return GetValue<int>("送信器ID"); } set { this["送信器ID"] = value; } }
             public string 送信器名 { get { return GetString("送信器名"); } set { this["送信器名"] = value; } }
-            public string 警報内容 { get { return GetString("警報内容"); } set { this["警報内容"] = value; } }
             public int 機器異常警報 { get { return GetValue<int>("機器異常警報"); } set { this["機器異常警報"] = value; } }
             public int データ欠損警報 { get { return GetValue<int>("データ欠損警報"); } set { this["データ欠損警報"] = value; } }
             public int CH1測定警報 { get { return GetValue<int>("CH1測定警報"); } set { this["CH1測定警報"] = value; } }
@@ -791,8 +763,6 @@ namespace AnalysisMD.ds
                 SetPrimaryKey("No");
             }
 
-            public 操作履歴Row New操作履歴Row() { return (操作履歴Row)this.NewRow(); }
-            public void Add操作履歴Row(操作履歴Row row) { this.Rows.Add(row); }
             protected override DataTable CreateInstance() { return new 操作履歴DataTable(); }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new 操作履歴Row(builder); }
         }
@@ -801,13 +771,8 @@ namespace AnalysisMD.ds
         {
             internal 操作履歴Row(DataRowBuilder rb) : base(rb) { }
 
-            public int No { get { return GetValue<int>("No"); } set { this["No"] = value; } }
             public DateTime 日時 { get { return GetValue<DateTime>("日時"); } set { this["日時"] = value; } }
-            public string ユーザーID { get { return GetString("ユーザーID"); } set { this["ユーザーID"] = value; } }
-            public string フルネーム { get { return GetString("フルネーム"); } set { this["フルネーム"] = value; } }
-            public string 分類 { get { return GetString("分類"); } set { this["分類"] = value; } }
             public string 操作内容 { get { return GetString("操作内容"); } set { this["操作内容"] = value; } }
-            public string コメント { get { return GetString("コメント"); } set { this["コメント"] = value; } }
             public string 詳細情報 { get { return GetString("詳細情報"); } set { this["詳細情報"] = value; } }
         }
 

@@ -1,4 +1,4 @@
-// スタンドイン: 警報メール・データ欠損メール・テストメールの送信先となるメールサーバーの代わり。
+// 代用品（スタンドイン）: 警報メール・データ欠損メール・テストメールの送信先となるメールサーバーの代わり。
 // clsMailClient (frmMenu.SendMailData) が話す相手として、127.0.0.1 で次を受け付ける。
 //   SMTP (認証あり)        : AUTH LOGIN / PLAIN / CRAM-MD5、STARTTLS も可 (SSL/TSL 設定 0 と 2)
 //   SMTPS (認証あり)       : 接続直後から TLS (SSL/TSL 設定 1)

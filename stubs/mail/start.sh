@@ -1,5 +1,5 @@
 #!/bin/sh
-# スタンドインの起動スクリプト: メールサーバー (SMTP と POP3、mail-standin.js / npm の smtp-server) と
+# 代用品（スタンドイン）の起動スクリプト: メールサーバー (SMTP と POP3、mail-standin.js / npm の smtp-server) と
 # 時刻サーバー (Debian の chrony) を 127.0.0.1 で起動し、アプリの PC設定に使う値を KEY=値 で表示する。
 # 必要なもの: node と npm (npm ci で smtp-server を入れる)、openssl (STARTTLS/SMTPS 用の自己署名証明書)、
 # cert-sync (Debian の ca-certificates-mono、mono-devel と一緒に入る)、

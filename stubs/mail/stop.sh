@@ -1,5 +1,5 @@
 #!/bin/sh
-# スタンドインの停止スクリプト: start.sh が起動したメールサーバー (node) と時刻サーバー (chronyd) を PID で止める。
+# 代用品（スタンドイン）の停止スクリプト: start.sh が起動したメールサーバー (node) と時刻サーバー (chronyd) を PID で止める。
 RUN=${MAIL_RUN:-/tmp/mail-standin}
 for p in mail chrony; do
     if [ -f "$RUN/$p.pid" ]; then

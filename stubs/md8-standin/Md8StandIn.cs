@@ -1,4 +1,4 @@
-// 受信器(MD8)のスタンドイン: 実機の受信器の代わりに、擬似端末(pty)の一端で Modbus RTU 要求に答える。
+// 受信器(MD8)の代用品（スタンドイン）: 実機の受信器の代わりに、擬似端末(pty)の一端で Modbus RTU 要求に答える。
 // 受信器と数台の送信器(ID・経路・設定・CH・収録バッファ・フラグ・時計・警報)を模擬し、
 // 応答はすべてその状態から作る。レジスタ配置は src/ModbusCommand.cs と同じ。
 // 使い方: mono Md8StandIn.exe <ptyのパス> [--job-seconds N] [--version N] [--timeout] [--monitor-seconds N]

@@ -1,4 +1,4 @@
-/* 受信器(MD8)スタンドイン用の LD_PRELOAD シム: Mono の SerialPort が擬似端末(pty)を開けるようにする。
+/* 受信器(MD8)の代用品（スタンドイン）用の LD_PRELOAD シム: Mono の SerialPort が擬似端末(pty)を開けるようにする。
    pty が ENOTTY で拒むモデム線の ioctl (TIOCMGET/TIOCMSET/TIOCMBIS/TIOCMBIC) を成功として答え、
    TIOCMGET には DSR/CTS/CD/DTR/RTS が立っていると返す。それ以外の ioctl はそのまま通す。
    ビルド: gcc -shared -fPIC -o ptyshim.so ptyshim.c -ldl (start.sh が行う) */

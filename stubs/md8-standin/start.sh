@@ -1,5 +1,5 @@
 #!/bin/sh
-# 受信器(MD8)スタンドインの起動スクリプト: 実機の受信器の代わりに、socat の擬似端末(pty)の組の一端で
+# 受信器(MD8)の代用品（スタンドイン）の起動スクリプト: 実機の受信器の代わりに、socat の擬似端末(pty)の組の一端で
 # Md8StandIn (Modbus RTU スレーブ) を動かし、アプリが開くもう一端のパスを表示する。
 # 必要なもの: dotnet, mono, socat, gcc
 #   start.sh [--usb] [Md8StandIn のオプション...]    (例: --job-seconds 2 --version 534 --timeout)

@@ -1,5 +1,5 @@
 #!/bin/sh
-# 受信器(MD8)スタンドインの停止スクリプト: start.sh が起動したプロセスを PID で止め、リンクを消す。
+# 受信器(MD8)の代用品（スタンドイン）の停止スクリプト: start.sh が起動したプロセスを PID で止め、リンクを消す。
 RUN=${MD8_RUN:-/tmp/md8-standin}
 for p in standin socat; do
     if [ -f "$RUN/$p.pid" ]; then

@@ -1,7 +1,6 @@
-// Stand-in for a third-party control: BarSoft.Controls.ExControls.ExLabel (commercial WinForms
-// label library, not available as a package). Written from its callers (frmWaitForm): a Label
-// with ProgressNum, ProgressText, StartWatch(ms) and StopWatch(), the same surface as the
-// project's own AnalysisMD.ExLabel, which does the work.
+// 代用品（スタンドイン）：他社製コントロール BarSoft.Controls.ExControls.ExLabel（市販の WinForms ラベル）の代わり。
+// frmWaitForm が使う ProgressNum、ProgressText、StartWatch(ミリ秒)、StopWatch() を持つ Label で、
+// 処理はプロジェクトの AnalysisMD.ExLabel が行う。
 namespace BarSoft.Controls.ExControls
 {
     /// <summary>

@@ -1,4 +1,4 @@
-// 代替品: ADOX (Microsoft ADO Ext. for DDL and Security) と ADODB (Microsoft ActiveX Data Objects) の COM 相互運用型のうち
+// 代用品（スタンドイン）: ADOX (Microsoft ADO Ext. for DDL and Security) と ADODB (Microsoft ActiveX Data Objects) の COM 相互運用型のうち
 // clsAccessMdb.Create が使うメンバー。CatalogClass.Create は .mdb のパスに新しい SQLite ファイルを作り
 // (接続文字列に Jet OLEDB:Database Password があればそのパスワードを保存)、開いた接続を ActiveConnection に置く。
 using System;

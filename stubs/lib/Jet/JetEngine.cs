@@ -1,4 +1,4 @@
-// 代替品: Microsoft Jet 4.0 データベースエンジン (Access の .mdb と テキストドライバ) の内部処理。
+// 代用品（スタンドイン）: Microsoft Jet 4.0 データベースエンジン (Access の .mdb と テキストドライバ) の内部処理。
 // OleDb.cs / Adox.cs から使う。.mdb のパスには SQLite ファイルを置き、Mono.Data.Sqlite で読み書きする。
 // Jet の SQL (long, single, byte, add primary key, ALTER DATABASE PASSWORD) を SQLite の SQL に直し、
 // データベースパスワードはファイル内のシステムテーブル MSysDbPassword に与えられたとおりに保存して照合する。

@@ -1,4 +1,4 @@
-// 代替品: clsAccessMdb が呼ぶ Marshal.ReleaseComObject。ADOX/ADODB の代替型 (Adox.cs) は COM オブジェクトでは
+// 代用品（スタンドイン）: clsAccessMdb が呼ぶ Marshal.ReleaseComObject。ADOX/ADODB の代替型 (Adox.cs) は COM オブジェクトでは
 // ないため、Mono の System.Runtime.InteropServices.Marshal.ReleaseComObject は ArgumentException を投げる。
 // 名前空間 AnalysisMD にこの型を置くと、AnalysisMD 内の "Marshal" はこちらに解決される (using より優先)。
 // 代替型は参照カウント 0 (解放済み) を返し、それ以外は本物の Marshal に渡す。

@@ -1,4 +1,4 @@
-// 代替品: System.Data.OleDb (Microsoft.Jet.OLEDB.4.0 プロバイダ) のうちコードが使うメンバー。
+// 代用品（スタンドイン）: System.Data.OleDb (Microsoft.Jet.OLEDB.4.0 プロバイダ) のうちコードが使うメンバー。
 // フレームワークの System.Data.OleDb の型をコンパイル時に置き換える (CS0436 は抑止)。
 // .mdb は SQLite ファイル (Mono.Data.Sqlite, Journal Mode=WAL)、Extended Properties が text の接続は
 // Data Source のフォルダにある CSV を読むテキストドライバ。Jet の処理は JetEngine.cs。
