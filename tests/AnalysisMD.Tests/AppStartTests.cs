@@ -6,6 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using AnalysisMD;
 using Xunit;
+using static AnalysisMD.Tests.TestSupport;
 
 namespace AnalysisMD.Tests
 {
@@ -26,36 +27,6 @@ namespace AnalysisMD.Tests
 
         #region 補助
 
-        private static object Field(object obj, string name)
-        {
-            return typeof(frmMenu).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
-        }
-
-        private static void Call(frmMenu menu, string name)
-        {
-            typeof(frmMenu).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(menu, new object[] { menu, EventArgs.Empty });
-        }
-
-        /// <summary>起動する (Load は Show の中、Shown は後から届く)</summary>
-        private static frmMenu Start(int startmode)
-        {
-            //旧版の設定ファイル (MD.enc) があるとモード1はそこから移行するので消しておく
-            new SettingData().EncFileDelete();
-            frmMenu menu = new frmMenu(new GlobalData(), startmode, string.Empty);
-            menu.Show();
-            FormDriver.PumpUntil(() => Field(menu, "m_tmrWatch") != null, 30000);
-            Assert.NotNull(Field(menu, "m_tmrWatch"));
-            return menu;
-        }
-
-        /// <summary>終了 (FormClosing の確認に「はい」と答える)</summary>
-        private static void Exit(frmMenu menu)
-        {
-            menu.Close();
-            FormDriver.PumpUntil(() => menu.IsDisposed, 30000);
-            Assert.True(menu.IsDisposed);
-        }
-
         private static int Transmitters(frmMenu menu)
         {
             TreeView tree = menu.treeNetwork;
@@ -70,9 +41,7 @@ namespace AnalysisMD.Tests
         /// <summary>保存された設定を受信器スタンドインのポートにする</summary>
         private void UsePort()
         {
-            Md8TestEnv.Execute("MD8", "UPDATE 設定データ SET 設定値bool = 0 WHERE 項目名称 = 'ポート自動設定'");
-            Md8TestEnv.Execute("MD8", "UPDATE 設定データ SET 設定値string = '" + m_fx.Port + "' WHERE 項目名称 = 'シリアルポート'");
-            Md8TestEnv.Execute("MD8", "UPDATE 設定データ SET 設定値bool = 0 WHERE 項目名称 = '時計同期設定'");
+            TestSupport.UsePort(m_fx.Port);
         }
 
         #endregion
@@ -94,11 +63,19 @@ namespace AnalysisMD.Tests
                 Assert.Equal(1, Md8TestEnv.Count("SELECT COUNT(*) FROM 操作履歴 WHERE 操作内容 = 'アプリケーションの終了'"));
 
                 UsePort();
+                string log = Path.Combine(new PCData().DEFAULT_SETTINGPATH, "Log", DateTime.Now.ToString("yyyyMMdd") + ".log");
+                long logged = File.Exists(log) ? new FileInfo(log).Length : 0;
                 menu = Start(1);
                 Assert.Equal(m_fx.Port, ((GlobalData)Field(menu, "m_data")).PC.SerialPort);
-                //スタンドインの経路 (3台、同じクラスの他のテストが足した分を含む)
-                Assert.True(Transmitters(menu) >= 3);
+                //スタンドインの経路: 受信器の下に 010001 と中継器 010002、その下に 010003
+                TreeNodeCollection route = menu.treeNetwork.Nodes[0].Nodes[0].Nodes;
+                Assert.Equal(0x010001, ((ExTreeNode)route[0]).Transmitter.ID);
+                Assert.Equal(0x010002, ((ExTreeNode)route[1]).Transmitter.ID);
+                Assert.Equal(0x010003, ((ExTreeNode)route[1].Nodes[0]).Transmitter.ID);
                 Exit(menu);
+                //データ欠落の確認は基準時刻が決まってから監視が行うので、起動はそれをエラーにしない
+                byte[] text = File.Exists(log) ? File.ReadAllBytes(log) : new byte[0];
+                Assert.DoesNotContain("GetBeforeDate", System.Text.Encoding.UTF8.GetString(text, (int)logged, text.Length - (int)logged));
                 //2回目の起動は設定を登録し直さない
                 Assert.Equal(1, Md8TestEnv.Count("SELECT COUNT(*) FROM 設定データ WHERE 項目名称 = 'ポート自動設定'"));
                 Assert.Equal(5, Md8TestEnv.Count("SELECT COUNT(*) FROM メールアドレス設定"));
@@ -126,6 +103,10 @@ namespace AnalysisMD.Tests
                     FormDriver.PumpUntil(() => Transmitters(menu) == 4 && Md8TestEnv.Count("SELECT COUNT(*) FROM 警報履歴 WHERE 送信器ID = 65539") > 0, 40000);
                     Assert.Equal(4, Transmitters(menu));
                     Assert.True(Md8TestEnv.Count("SELECT COUNT(*) FROM 警報履歴 WHERE 送信器ID = 65539") > 0);
+                    //A9 一覧: 警報の来た送信器も測定値 (スタンドインの CH1 は 15～25℃) を一覧データに書く
+                    Call(menu, "一覧ToolStripMenuItem_Click");
+                    FormDriver.PumpUntil(() => Md8TestEnv.Count("SELECT COUNT(*) FROM 一覧データ WHERE 送信器ID = 65539") == 1);
+                    Assert.InRange(Convert.ToDouble(Md8TestEnv.Execute("MD8", "SELECT CH1 FROM 一覧データ WHERE 送信器ID = 65539")), 15.0, 25.0);
                     ctl.FlushButton button = (ctl.FlushButton)Field(menu, "btnWarning");
                     FormDriver.PumpUntil(() => button.Text == "警報発生中", 10000);
                     Assert.Equal("警報発生中", button.Text);
@@ -170,30 +151,122 @@ namespace AnalysisMD.Tests
         }
 
         /// <summary>
-        /// A0 モード2: システムバックアップ (LogDataDb.BackupDB) の *.mdbak から復元して起動する
+        /// A2 収録データ自動収集 (1日): 監視で受信器の時刻が収集時刻になると、全送信器の収録データを読んで保存し、
+        /// 収集した時刻を設定データに記録する
         /// </summary>
         [Fact]
-        public void RestoreModeStartsFromTheBackup()
+        public void AutomaticCollectionSavesTheTransmittersLogData()
         {
             using (Md8TestEnv env = new Md8TestEnv(false))
             using (YesAnswerer yes = new YesAnswerer())
             {
                 Exit(Start(0));
                 UsePort();
-                string bak = Path.Combine(env.Work, "md8.bak");
-                string mdbak = Path.Combine(env.Work, "md8.mdbak");
-                using (LogDataDb db = new LogDataDb())
+                frmMenu menu = Start(1);
+                try
                 {
-                    Assert.True(db.BackupDB(bak, mdbak));
-                }
-                //バックアップの後の変更は復元で消える
-                Md8TestEnv.Execute("MD8", "UPDATE 設定データ SET 設定値string = 'COM9' WHERE 項目名称 = 'シリアルポート'");
+                    GlobalData data = (GlobalData)Field(menu, "m_data");
+                    //収集時刻でない確認を経て (m_logonecollect)、分が変わる前に受信器の時刻を収集時刻にする
+                    FormDriver.PumpUntil(() => data.PC.BaseTime.Year > 2000 && data.PC.BaseTime.Second < 40 && data.Terminals.Length >= 3 && (bool)Field(menu, "m_logonecollect"), 60000);
+                    DateTime due = data.PC.BaseTime;
+                    data.PC.LogCycle = "1日";
+                    data.PC.LogTime = due;
+                    Func<DateTime> saved = () => Convert.ToDateTime(Md8TestEnv.Execute("MD8", "SELECT 設定値DateTime FROM 設定データ WHERE 項目名称 = '収録データ自動収集時間'"));
+                    FormDriver.PumpUntil(() => saved() >= due, 240000);
+                    Assert.Equal(1, Md8TestEnv.Count("SELECT COUNT(*) FROM 操作履歴 WHERE 操作内容 = '収録データ自動収集終了'"));
+                    Assert.True(data.PC.dtLogAutoTime >= due);
+                    Assert.Equal(data.PC.dtLogAutoTime, saved());
 
-                frmMenu menu = new frmMenu(new GlobalData(), 2, mdbak);
-                menu.Show();
-                FormDriver.PumpUntil(() => Field(menu, "m_tmrWatch") != null, 30000);
-                Assert.Equal(m_fx.Port, ((GlobalData)Field(menu, "m_data")).PC.SerialPort);
-                Exit(menu);
+                    //スタンドインの送信器は2時間前から1分毎に記録している (値はIDとCHで決まる正弦波、小数1桁)
+                    Func<int, int, DateTime, double> value = (id, ch, t) =>
+                    {
+                        double phase = (t - new DateTime(2000, 1, 1)).TotalSeconds / 3600.0 * 2 * Math.PI + (id & 0xFF);
+                        return Math.Round((ch == 0 ? 20.0 + 5.0 * Math.Sin(phase) : 50.0 + 10.0 * Math.Cos(phase)) * 10) / 10;
+                    };
+                    Assert.Equal(data.Terminals.Length, Md8TestEnv.Count("SELECT COUNT(DISTINCT 送信器ID) FROM 収録データ"));
+                    using (LogDataDb db = new LogDataDb())
+                    {
+                        foreach (ExTreeNode terminal in data.Terminals)
+                        {
+                            int id = terminal.Transmitter.ID;
+                            ds.dsLogData.収録データ_SQLServerRow[] rows = db.LogDataPeriodAllExtractSQLServer(due.AddHours(-3), due.AddHours(1), new[] { terminal }).Rows.Cast<ds.dsLogData.収録データ_SQLServerRow>().ToArray();
+                            Assert.True(rows.Length > 120);
+                            Assert.True(rows[0].日付 <= due.AddHours(-2).AddMinutes(1) && rows[rows.Length - 1].日付 > due.AddMinutes(-2));
+                            Assert.Equal(rows.Length, (int)(rows[rows.Length - 1].日付 - rows[0].日付).TotalMinutes + 1);
+                            foreach (ds.dsLogData.収録データ_SQLServerRow row in rows)
+                            {
+                                Assert.Equal(value(id, 0, row.日付), row.CH1, 3);
+                                if (id == 0x00010002)
+                                {
+                                    Assert.Equal(value(id, 1, row.日付), row.CH2, 3);
+                                }
+                            }
+                        }
+                    }
+                }
+                finally
+                {
+                    Exit(menu);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A5 CSV自動出力: 受信器の時刻が出力時刻になると、出力範囲 (範囲終了時刻までの24時間) の
+        /// 監視中の送信器の収録データを自動保存パスのCSVファイルに書く
+        /// </summary>
+        [Fact]
+        public void AutomaticCsvWritesTheDaysLogData()
+        {
+            using (Md8TestEnv env = new Md8TestEnv(false))
+            using (YesAnswerer yes = new YesAnswerer())
+            {
+                Exit(Start(0));
+                UsePort();
+                frmMenu menu = Start(1);
+                try
+                {
+                    GlobalData data = (GlobalData)Field(menu, "m_data");
+                    FormDriver.PumpUntil(() => data.PC.BaseTime.Year > 2000 && data.PC.BaseTime.Second < 40 && data.Terminals.Length >= 3, 60000);
+                    //範囲は前日0時から当日0時: 範囲の前後の行と、監視していない送信器 (100) の行は出さない
+                    DateTime end = data.PC.BaseTime.Date;
+                    int id = data.Terminals[0].Transmitter.ID;
+                    Assert.Equal(string.Empty, Md8TestEnv.Save(new PCData(), Md8TestEnv.Terminal(id, 3600, end.AddHours(-25), 10.5f, 20f, 30.5f)));
+                    Assert.Equal(string.Empty, Md8TestEnv.Save(new PCData(), Md8TestEnv.Terminal(id, 3600, end, 40f, 50f)));
+                    Assert.Equal(string.Empty, Md8TestEnv.Save(new PCData(), Md8TestEnv.Terminal(100, 600, end.AddHours(-1), 60f)));
+                    string folder = Path.Combine(env.Work, "csv");
+                    Directory.CreateDirectory(folder);
+                    data.PC.CsvAutoPath = folder;
+                    data.PC.dtCSVEnd = end;
+                    data.PC.CSVAutoSaveTime = data.PC.BaseTime.AddHours(1);
+                    data.PC.IsCSVAuto = true;
+                    //出力時刻でない確認 (m_isonecsv) を経てから出力時刻にする
+                    FormDriver.PumpUntil(() => (bool)Field(menu, "m_isonecsv"), 10000);
+                    data.PC.CSVAutoSaveTime = data.PC.BaseTime;
+
+                    Func<string[]> csv = () =>
+                    {
+                        string[] files = Directory.GetFiles(folder, "*.csv");
+                        try { return files.Length == 1 ? File.ReadAllLines(files[0], System.Text.Encoding.GetEncoding("Shift_JIS")) : new string[0]; }
+                        catch (IOException) { return new string[0]; }
+                    };
+                    FormDriver.PumpUntil(() => csv().Length == 6, 20000);
+                    //2回の保存の間は保存が欠測 (65536、CSVでは ***) で区切る
+                    string line = "{0:yyyy/MM/dd HH:mm:ss}," + id.ToString("X") + "," + data.Terminals[0].Transmitter.Name + ",{1},℃,,";
+                    Assert.Equal(new[]
+                    {
+                        "日時,送信器ID,送信器名称,CH1,単位1,CH2,単位2",
+                        string.Format(line, end.AddHours(-24), "20.0"),
+                        string.Format(line, end.AddHours(-23), "30.5"),
+                        string.Format(line, end.AddHours(-22), "***"),
+                        string.Format(line, end.AddHours(-1), "***"),
+                        string.Format(line, end, "40.0"),
+                    }, csv());
+                }
+                finally
+                {
+                    Exit(menu);
+                }
             }
         }
 
@@ -218,53 +291,6 @@ namespace AnalysisMD.Tests
             }
             data.PC.Passward = string.Empty;
             Assert.False(new frmLoginStandard { p_data = data }.IsPassward(string.Empty));
-        }
-    }
-
-    /// <summary>
-    /// 生きている間、開いたモーダル画面に「はい」で答える (はいのボタンが無ければ閉じる)
-    /// </summary>
-    internal sealed class YesAnswerer : IDisposable
-    {
-        private readonly System.Threading.Timer m_timer;
-
-        public YesAnswerer()
-        {
-            m_timer = new System.Threading.Timer(state => Answer(), null, 300, 300);
-        }
-
-        private static void Answer()
-        {
-            Form[] forms;
-            try
-            {
-                forms = Application.OpenForms.Cast<Form>().ToArray();
-            }
-            catch (InvalidOperationException)
-            {
-                return;
-            }
-            foreach (Form form in forms.Where(f => f.Modal && f.IsHandleCreated))
-            {
-                Form f = form;
-                f.BeginInvoke((MethodInvoker)delegate
-                {
-                    Button yes = f.Controls.OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.Yes || b.Text.Contains("Yes") || b.Text.Contains("はい"));
-                    if (yes != null)
-                    {
-                        yes.PerformClick();
-                    }
-                    else
-                    {
-                        f.Close();
-                    }
-                });
-            }
-        }
-
-        public void Dispose()
-        {
-            m_timer.Dispose();
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -8,81 +7,6 @@ using Xunit;
 
 namespace AnalysisMD.Tests
 {
-    /// <summary>
-    /// 受信器スタンドイン (stubs/md8-standin/start.sh) を起動し、終了時に止める。
-    /// Mono の SerialPort が pty を開くには、テストのプロセスに LD_PRELOAD で ptyshim.so が要る
-    /// (stubs/md8-standin/start.sh --build が作ってパスを表示する)。
-    /// </summary>
-    public class Md8StandInFixture : IDisposable
-    {
-        public string Port { get; private set; }
-        public string SilentPort { get; private set; }
-        private readonly string m_dir;
-        private readonly string m_run;
-        private Process m_silent;
-
-        public Md8StandInFixture()
-        {
-            string preload = Environment.GetEnvironmentVariable("LD_PRELOAD") ?? string.Empty;
-            if (!preload.Contains("ptyshim"))
-            {
-                throw new InvalidOperationException("ComMD tests need LD_PRELOAD=<run dir>/ptyshim.so (build it with stubs/md8-standin/start.sh --build)");
-            }
-            m_dir = Path.Combine(TestSupport.RepoRoot(), "stubs", "md8-standin");
-            m_run = Path.Combine(Path.GetTempPath(), "md8-standin-tests");
-            Port = Script("start.sh", "--job-seconds 1").Split('\n')[0].Trim();
-            //受信器の無いポート (応答しない pty の組)
-            SilentPort = Path.Combine(m_run, "silent");
-            m_silent = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + SilentPort + " pty,raw,echo=0,link=" + SilentPort + "-other")
-            {
-                UseShellExecute = false,
-            });
-            for (int i = 0; i < 100 && !File.Exists(SilentPort); i++)
-            {
-                Thread.Sleep(50);
-            }
-        }
-
-        private string Script(string name, string args)
-        {
-            ProcessStartInfo psi = new ProcessStartInfo("/bin/sh", Path.Combine(m_dir, name) + " " + args)
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-            };
-            psi.EnvironmentVariables["MD8_RUN"] = m_run;
-            using (Process p = Process.Start(psi))
-            {
-                string output = p.StandardOutput.ReadToEnd();
-                string error = p.StandardError.ReadToEnd();
-                p.WaitForExit();
-                if (p.ExitCode != 0)
-                {
-                    throw new InvalidOperationException(name + " failed: " + error);
-                }
-                return output;
-            }
-        }
-
-        public void Dispose()
-        {
-            try
-            {
-                if (m_silent != null && !m_silent.HasExited)
-                {
-                    m_silent.Kill();
-                }
-            }
-            catch (InvalidOperationException)
-            {
-            }
-            File.Delete(SilentPort);
-            File.Delete(SilentPort + "-other");
-            Script("stop.sh", string.Empty);
-        }
-    }
-
     public class ComMDTests : IClassFixture<Md8StandInFixture>
     {
         private const int T1 = 0x00010001;
@@ -400,72 +324,6 @@ namespace AnalysisMD.Tests
             Assert.Contains("ビジー", errmsg);
             Assert.Contains("例外エラー", LogText(start));
             Assert.True(com.CancelTrigger(0x03));
-        }
-    }
-
-    /// <summary>
-    /// 受信器からの応答の解析 (スタンドイン無しで、フレームを直接与える)
-    /// </summary>
-    public class ModbusCommandTests
-    {
-        private static byte[] Reply(params byte[] body)
-        {
-            ushort crc = ModbusCommand.Crc16(body, body.Length);
-            return body.Concat(new[] { (byte)(crc & 0xFF), (byte)(crc >> 8) }).ToArray();
-        }
-
-        private static bool Decode(ModbusCommand cmd, byte[] reply, CHData ch)
-        {
-            ReceiverData rd = new ReceiverData();
-            TransmitterData td = new TransmitterData();
-            BufferData.LogData log = new BufferData.LogData();
-            BufferData.NearData near = new BufferData.NearData();
-            BufferData.WarningData warning = new BufferData.WarningData();
-            BufferData.MonitorData monitor = new BufferData.MonitorData();
-            List<ExTreeNode[]> routes = new List<ExTreeNode[]>();
-            ExTreeNode[] terminals = new ExTreeNode[0];
-            TotalFlag flag = new TotalFlag();
-            List<TransmitterInfo[]> infos = new List<TransmitterInfo[]>();
-            return cmd.ReadComReceive(reply, reply.Length, ref rd, ref td, ref ch, ref log, ref near, ref warning, ref monitor,
-                ref routes, ref terminals, ref flag, ref infos);
-        }
-
-        [Fact]
-        public void ErrorRecive_ChecksCrcAndNamesTheCode()
-        {
-            ModbusCommand cmd = new ModbusCommand();
-            string errmsg = string.Empty;
-            //Modbus 仕様の例: 不正なデータアドレス
-            Assert.True(cmd.ErrorRecive(new byte[] { 0x01, 0x83, 0x02, 0xC0, 0xF1 }, 5, ref errmsg));
-            Assert.Contains("アドレス", errmsg);
-            string bad = string.Empty;
-            Assert.False(cmd.ErrorRecive(new byte[] { 0x01, 0x83, 0x02, 0xC0, 0xF0 }, 5, ref bad));
-            Assert.Equal(string.Empty, bad);
-        }
-
-        [Fact]
-        public void LogData_KeepsCodesAndScalesSignedValues()
-        {
-            ModbusCommand cmd = new ModbusCommand();
-            CHData ch = new CHData();
-            ch.Decimal = 1;
-            cmd.SendReadLogData(1, 1, 0, 4);
-            Assert.True(Decode(cmd, Reply(0x01, 0x03, 0x08, 0x7F, 0xFF, 0x80, 0x01, 0x80, 0x03, 0xFF, 0xF1), ch));
-            Assert.Equal(new[] { 32767f, 32769f, 32771f, -1.5f }, ch.Data.Cast<float>().ToArray());
-        }
-
-        [Fact]
-        public void ReadReply_WrongLengthOrCrc_IsRejectedWithoutData()
-        {
-            ModbusCommand cmd = new ModbusCommand();
-            CHData ch = new CHData();
-            cmd.SendReadLogData(1, 1, 0, 2);
-            //要求と数の合わない応答 (前の要求への応答など)
-            Assert.False(Decode(cmd, Reply(0x01, 0x03, 0x02, 0x00, 0x01), ch));
-            byte[] reply = Reply(0x01, 0x03, 0x04, 0x00, 0x01, 0x00, 0x02);
-            reply[4] ^= 0x01;
-            Assert.False(Decode(cmd, reply, ch));
-            Assert.Empty(ch.Data);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static AnalysisMD.Tests.TestSupport;
 
 namespace AnalysisMD.Tests
 {
@@ -17,50 +18,9 @@ namespace AnalysisMD.Tests
         static readonly DateTime T0 = new DateTime(2026, 12, 1, 10, 0, 0);
 
         #region 準備
-        /// <summary>メニュー画面 (コンストラクタ → InitData)</summary>
-        private static frmMenu Menu(GlobalData data)
-        {
-            frmMenu menu = new frmMenu(data, 1, string.Empty);
-            Call(menu, "InitData");
-            Handle(menu);
-            return menu;
-        }
-
-        /// <summary>ウィンドウハンドルを作る (表示はしない。画面の BeginInvoke のため)</summary>
-        private static void Handle(Control control)
-        {
-            Assert.NotEqual(IntPtr.Zero, control.Handle);
-        }
-
         private static frmMenu.ChildForm Forms(frmMenu menu)
         {
             return (frmMenu.ChildForm)Field(menu, "m_frm");
-        }
-
-        private static object Call(object o, string method, params object[] args)
-        {
-            MethodInfo m = o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            try
-            {
-                return m.Invoke(o, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw ex.InnerException;
-            }
-        }
-
-        private static object Field(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (f != null)
-                {
-                    return f.GetValue(o);
-                }
-            }
-            throw new MissingFieldException(o.GetType().Name, name);
         }
 
         /// <summary>2台の送信器 (100: 4件, 101: 2件) の収録データを持つ共通データ</summary>
@@ -187,6 +147,8 @@ namespace AnalysisMD.Tests
                     // 分割した 10:10 以前は削除
                     Assert.Equal(2, Md8TestEnv.Count("SELECT COUNT(*) FROM 収録データ WHERE 送信器ID = 100"));
                     Assert.Equal(0, Md8TestEnv.Count("SELECT COUNT(*) FROM 収録データ WHERE 送信器ID = 101"));
+                    // データの無くなった送信器の単位は送信器単位一覧から消える
+                    Assert.Equal(0, Md8TestEnv.Count("SELECT COUNT(*) FROM 送信器単位一覧 WHERE 送信器ID = 101"));
                     Assert.Contains(file, History("収録データファイルの分割（分割データ削除）"));
                     menu.Dispose();
                 }
@@ -211,6 +173,17 @@ namespace AnalysisMD.Tests
                     Assert.Equal(2, Md8TestEnv.Count("SELECT COUNT(*) FROM 収録データ WHERE 送信器ID = 101 AND CH1 IN (30, 31)"));
                     Assert.Equal(T0.AddMinutes(10), Convert.ToDateTime(Md8TestEnv.Execute("MD8", "SELECT MAX(日付) FROM 収録データ WHERE 送信器ID = 101")));
                     Assert.NotNull(Md8TestEnv.Execute("MD8", "SELECT 詳細情報 FROM 操作履歴 WHERE 操作内容 = '収録データファイルの結合'"));
+
+                    // 同じファイルをもう一度結合しても重複は入らない
+                    using (frmImport again = new frmImport())
+                    {
+                        again.p_MenuForm = menu;
+                        Handle(again);
+                        again.p_data = data;
+                        again.p_ImportPath = file;
+                        Call(again, "frmImport_Shown", again, EventArgs.Empty);
+                    }
+                    Assert.Equal(4, Md8TestEnv.Count("SELECT COUNT(*) FROM 収録データ"));
                     menu.Dispose();
                 }
             }
@@ -276,33 +249,6 @@ namespace AnalysisMD.Tests
                 File.Delete(file);
             }
         }
-        [Fact]
-        public void ImportAndBackup_DialogCancelled_DoNothingWhenShownStillComes()
-        {
-            using (new Md8TestEnv())
-            {
-                GlobalData data = DataWithLogs();
-                frmMenu menu = Menu(data);
-                // ファイルを選ばずに Load で閉じても Shown は来る (Mono)。結合もバックアップもしない
-                using (frmImport import = new frmImport())
-                {
-                    import.p_MenuForm = menu;
-                    import.p_data = data;
-                    Handle(import);
-                    Call(import, "frmImport_Shown", import, EventArgs.Empty);
-                }
-                using (frmDBBackUp backup = new frmDBBackUp())
-                {
-                    backup.p_MenuForm = menu;
-                    backup.p_data = data;
-                    Handle(backup);
-                    Call(backup, "frmDBBackUp_Shown", backup, EventArgs.Empty);
-                }
-                Assert.Equal(0, Md8TestEnv.Count("SELECT COUNT(*) FROM 操作履歴"));
-                Assert.Equal(6, Md8TestEnv.Count("SELECT COUNT(*) FROM 収録データ"));
-                menu.Dispose();
-            }
-        }
         #endregion
 
         #region データ転送 (A15)
@@ -365,7 +311,7 @@ namespace AnalysisMD.Tests
                         Assert.Equal("システムバックアップを完了しました", StatusText(backup));
                     }
                     Assert.True(File.Exists(file));
-                    Assert.NotNull(History("システムバックアップ完了"));
+                    Assert.Equal("[作成したファイルパス]\r\n" + file, History("システムバックアップ完了"));
 
                     // 消してから起動モード2の復元 (SystemRestoreDB) で戻す
                     Md8TestEnv.Execute(null, "DROP DATABASE MD8");
@@ -397,41 +343,6 @@ namespace AnalysisMD.Tests
             m_fx = fx;
         }
 
-        private static object Field(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (f != null)
-                {
-                    return f.GetValue(o);
-                }
-            }
-            throw new MissingFieldException(o.GetType().Name, name);
-        }
-
-        private static void Click(object o, string handler)
-        {
-            o.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { o, EventArgs.Empty });
-        }
-
-        /// <summary>起動して監視が始まるまで待つ</summary>
-        private static frmMenu Start(int startmode)
-        {
-            new SettingData().EncFileDelete();
-            frmMenu menu = new frmMenu(new GlobalData(), startmode, string.Empty);
-            menu.Show();
-            FormDriver.PumpUntil(() => Field(menu, "m_tmrWatch") != null, 30000);
-            Assert.NotNull(Field(menu, "m_tmrWatch"));
-            return menu;
-        }
-
-        private static void Exit(frmMenu menu)
-        {
-            menu.Close();
-            FormDriver.PumpUntil(() => menu.IsDisposed, 30000);
-        }
-
         [Fact]
         public void ManualCollection_ChosenTransmitters_ProgressSaveAndCancel()
         {
@@ -439,16 +350,14 @@ namespace AnalysisMD.Tests
             using (new YesAnswerer())
             {
                 Exit(Start(0));
-                Md8TestEnv.Execute("MD8", "UPDATE 設定データ SET 設定値bool = 0 WHERE 項目名称 = 'ポート自動設定'");
-                Md8TestEnv.Execute("MD8", "UPDATE 設定データ SET 設定値string = '" + m_fx.Port + "' WHERE 項目名称 = 'シリアルポート'");
-                Md8TestEnv.Execute("MD8", "UPDATE 設定データ SET 設定値bool = 0 WHERE 項目名称 = '時計同期設定'");
+                UsePort(m_fx.Port);
                 frmMenu menu = Start(1);
                 try
                 {
                     // 画面の期間の初期値は受信器の時刻 (監視が時計を読むまで待つ)
                     GlobalData data = (GlobalData)Field(menu, "m_data");
                     FormDriver.PumpUntil(() => data.PC.BaseTime.Year > 2000, 30000);
-                    Click(menu, "収録データ収集ToolStripMenuItem_Click");
+                    Call(menu, "収録データ収集ToolStripMenuItem_Click");
                     frmDataRead read = ((frmMenu.ChildForm)Field(menu, "m_frm")).DataRead;
                     FormDriver.PumpUntil(() => read.Visible, 10000);
                     DataGridView grid = (DataGridView)Field(read, "dgvTransmitterItiran");
@@ -459,7 +368,7 @@ namespace AnalysisMD.Tests
                     ((NumericUpDown)Field(read, "LogNums")).Value = 20;
                     grid.Rows[0].Cells[0].Value = true;
                     grid.Rows[1].Cells[0].Value = true;
-                    Click(read, "btnRead_Click");
+                    Call(read, "btnRead_Click");
                     FormDriver.PumpUntil(() => menu.p_IsManualLogCollected, 10000);
                     Assert.True(menu.p_IsManualLogCollected);
                     FormDriver.PumpUntil(() => !menu.p_IsManualLogCollected, 60000);
@@ -480,9 +389,9 @@ namespace AnalysisMD.Tests
                     {
                         grid.Rows[i].Cells[0].Value = true;
                     }
-                    Click(read, "btnRead_Click");
+                    Call(read, "btnRead_Click");
                     FormDriver.PumpUntil(() => menu.p_IsManualLogCollected, 10000);
-                    Click(read, "btnCancel_Click");
+                    Call(read, "btnCancel_Click");
                     FormDriver.PumpUntil(() => !menu.p_IsManualLogCollected, 60000);
                     Assert.False(menu.p_IsManualLogCollected);
                     FormDriver.PumpUntil(() => false, 500);

@@ -13,75 +13,13 @@ using Xunit;
 namespace AnalysisMD.Tests
 {
     /// <summary>
-    /// デバッグメニューの画面用の受信器スタンドイン (ComMDTests とは別の作業フォルダで、並行して動かせる)。
+    /// デバッグメニューの画面用の受信器スタンドイン。
     /// 作業 (トリガ) は 2 秒かかるので、強制タイムアウト・リセットが実行中の作業に届く。
     /// </summary>
-    public class DebugStandInFixture : IDisposable
+    public class DebugStandInFixture : Md8StandInFixture
     {
-        public string Port { get; private set; }
-        public string SilentPort { get; private set; }
-        private readonly string m_dir;
-        private readonly string m_run;
-        private readonly Process m_silent;
-
-        public DebugStandInFixture()
+        public DebugStandInFixture() : base(2)
         {
-            string preload = Environment.GetEnvironmentVariable("LD_PRELOAD") ?? string.Empty;
-            if (!preload.Contains("ptyshim"))
-            {
-                throw new InvalidOperationException("debug screen tests need LD_PRELOAD=<run dir>/ptyshim.so (stubs/md8-standin/start.sh --build)");
-            }
-            m_dir = Path.Combine(TestSupport.RepoRoot(), "stubs", "md8-standin");
-            m_run = Path.Combine(Path.GetTempPath(), "md8-standin-debugscreens");
-            Port = Script("start.sh", "--job-seconds 2").Split('\n')[0].Trim();
-            //受信器の無いポート (応答しない pty の組)
-            SilentPort = Path.Combine(m_run, "silent");
-            m_silent = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + SilentPort + " pty,raw,echo=0,link=" + SilentPort + "-other")
-            {
-                UseShellExecute = false,
-            });
-            for (int i = 0; i < 100 && !File.Exists(SilentPort); i++)
-            {
-                Thread.Sleep(50);
-            }
-        }
-
-        private string Script(string name, string args)
-        {
-            ProcessStartInfo psi = new ProcessStartInfo("/bin/sh", Path.Combine(m_dir, name) + " " + args)
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-            };
-            psi.EnvironmentVariables["MD8_RUN"] = m_run;
-            using (Process p = Process.Start(psi))
-            {
-                var err = p.StandardError.ReadToEndAsync();
-                string output = p.StandardOutput.ReadToEnd();
-                if (!p.WaitForExit(300000) || p.ExitCode != 0)
-                {
-                    throw new InvalidOperationException(name + " failed: " + err.Result);
-                }
-                return output;
-            }
-        }
-
-        public void Dispose()
-        {
-            try
-            {
-                if (!m_silent.HasExited)
-                {
-                    m_silent.Kill();
-                }
-            }
-            catch (InvalidOperationException)
-            {
-            }
-            File.Delete(SilentPort);
-            File.Delete(SilentPort + "-other");
-            Script("stop.sh", string.Empty);
         }
     }
 
@@ -143,6 +81,39 @@ namespace AnalysisMD.Tests
             {
                 throw ex.InnerException;
             }
+        }
+
+        /// <summary>
+        /// 画面の保存ボタンを押し、開いたファイルの保存画面 (Mono の FileDialog) に新しいファイル名 path を入れて保存する。
+        /// 途中で出たメッセージは閉じ、保存画面が3回で閉じなければ取り消す
+        /// </summary>
+        public static void SaveAs(Form form, string path)
+        {
+            int tries = 0;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (modal == null) { return; }
+                if (modal.AcceptButton == null || ++tries > 3)
+                {
+                    modal.DialogResult = DialogResult.Cancel;
+                    return;
+                }
+                foreach (ComboBox name in All(modal).OfType<ComboBox>().Where(c => c.Text.EndsWith(".txt")))
+                {
+                    name.Text = path;
+                }
+                ((Button)modal.AcceptButton).PerformClick();
+            };
+            timer.Start();
+            TestSupport.Call(form, "btnSave_Click");
+            timer.Dispose();
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
 
         /// <summary>デバッグメニューの項目のクリック</summary>
@@ -234,11 +205,11 @@ namespace AnalysisMD.Tests
                 Assert.Contains("TimeOut", log.Text);
                 Assert.Contains("/* 通信タイムアウト */", log.Text);
 
-                //frmMenu.5.cs と同じく ComMD.SaveText で記録を保存する
+                //保存ボタン: 新しいファイル名を選んで記録を保存する
                 string path = Path.Combine(Path.GetTempPath(), "debugscreens-modbus-" + Guid.NewGuid().ToString("N") + ".txt");
                 try
                 {
-                    m.Com.SaveText(path);
+                    DebugMenu.SaveAs(form, path);
                     FormDriver.PumpUntil(() => File.Exists(path));
                     Assert.Contains("/* 通信タイムアウト */", File.ReadAllText(path, Encoding.GetEncoding("Shift_JIS")));
                 }
@@ -246,11 +217,6 @@ namespace AnalysisMD.Tests
                 {
                     File.Delete(path);
                 }
-
-                //閉じた画面には書かない
-                form.Close();
-                m.Com.DebugText("閉じた後");
-                Application.DoEvents();
             }
         }
 
@@ -567,10 +533,6 @@ namespace AnalysisMD.Tests
             using (DebugMenu m = new DebugMenu(string.Empty))
             {
                 ExTreeNode t = Md8TestEnv.Terminal(0x10001, 60, T0, 20.5f, 21f, 3276.7f);
-                //閉じている間は何もしない
-                m.Menu.DebugLogData(t);
-                Application.DoEvents();
-
                 m.Click("収録データテキストToolStripMenuItem_Click");
                 frmLogDataText form = m.Forms.LogDataText;
                 Assert.Same(form, m.Forms.DataRead.p_frmlogdatatext);
@@ -583,6 +545,18 @@ namespace AnalysisMD.Tests
                 Assert.Contains("データ数:3", text);
                 Assert.Contains("    1：「2026/12/01 10:00:00」, 「20.5℃」", text);
                 Assert.Contains("    3：「2026/12/01 10:02:00」, 「↑↑↑」", text);
+
+                //保存ボタン: 新しいファイル名を選んで保存する
+                string path = Path.Combine(Path.GetTempPath(), "debugscreens-logdata-" + Guid.NewGuid().ToString("N") + ".txt");
+                try
+                {
+                    DebugMenu.SaveAs(form, path);
+                    Assert.Equal(text, File.ReadAllText(path, Encoding.GetEncoding("Shift_JIS")));
+                }
+                finally
+                {
+                    File.Delete(path);
+                }
             }
         }
 

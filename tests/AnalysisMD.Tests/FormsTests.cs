@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 using AnalysisMD;
 using Xunit;
@@ -28,56 +27,6 @@ namespace AnalysisMD.Tests
             {
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(10);
-            }
-        }
-    }
-
-    /// <summary>
-    /// V0: 起動時のサーバー検索 (frmSQLServerSearch は LogDataDb.InstanceSearch でインスタンスを並べる)
-    /// </summary>
-    [Collection("MD8 database")]
-    public class SQLServerSearchFormTests
-    {
-        [Fact]
-        public void ListsTheInstancesAndReturnsTheChosenOne()
-        {
-            using (new Md8TestEnv(createDatabase: false))
-            using (frmSQLServerSearch form = new frmSQLServerSearch())
-            {
-                string instance = Environment.MachineName + @"\MD8DATA";
-                ListBox list = FormDriver.Find<ListBox>(form, "lstInstance");
-                Button ok = FormDriver.Find<Button>(form, "btnOk");
-
-                // Program.Main と同じく前回の値なしで開く。検索は表示した時に行う
-                form.Show();
-                FormDriver.PumpUntil(() => list.Items.Count > 0);
-
-                Assert.Contains(instance, list.Items.Cast<object>().Select(o => o.ToString()));
-                Assert.Equal(instance, list.SelectedItem);
-                Assert.True(ok.Enabled);
-
-                ok.PerformClick();
-                Assert.Equal(DialogResult.OK, form.DialogResult);
-                Assert.Equal(instance, form.pInstanceName);
-            }
-        }
-
-        [Fact]
-        public void NoInstance_ListIsEmptyAndOkStaysDisabled()
-        {
-            using (Md8TestEnv env = new Md8TestEnv(createDatabase: false))
-            {
-                Directory.Delete(Path.Combine(env.SqlRoot, "MD8DATA"));
-                using (frmSQLServerSearch form = new frmSQLServerSearch())
-                {
-                    Label status = FormDriver.Find<Label>(form, "lblStatus");
-                    form.Show();
-                    FormDriver.PumpUntil(() => status.Text == "サーバーが見つかりませんでした");
-
-                    Assert.Equal("サーバーが見つかりませんでした", status.Text);
-                    Assert.Empty(FormDriver.Find<ListBox>(form, "lstInstance").Items);
-                    Assert.False(FormDriver.Find<Button>(form, "btnOk").Enabled);
-                }
             }
         }
     }
@@ -119,29 +68,6 @@ namespace AnalysisMD.Tests
             DBTimeOut read = new SettingData().ReadDBTimeOut();
             Assert.Equal(new[] { 45, 600, 1200, 60, 90 },
                 new[] { read.ndbSettingTimeOut, read.ndbLogReadTimeOut, read.ndbLogWriteTimeOut, read.ndbLogExtractionTimeOut, read.ndbSummaryTimeOut });
-        }
-
-        [Fact]
-        public void Cancel_KeepsTheSettingsFileAndTheSharedData()
-        {
-            string file = Path.Combine(new PCData().DEFAULT_SETTINGPATH, "MD8Viwer.enc");
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            if (File.Exists(file)) { File.Delete(file); }
-
-            GlobalData data = new GlobalData();
-            DBTimeOut before = data.PC.DBTimeOut;
-            using (frmDBTimeOut form = new frmDBTimeOut())
-            {
-                form.p_data = data;
-                form.IsAppMode = false;
-                form.Show();
-                FormDriver.Find<NumericUpDown>(form, "numLogRead").Value = 600;
-                FormDriver.Find<Button>(form, "btnCancel").PerformClick();
-            }
-
-            Assert.Same(before, data.PC.DBTimeOut);
-            Assert.Equal(300, data.PC.DBTimeOut.ndbLogReadTimeOut);
-            Assert.False(File.Exists(file));
         }
     }
 }

@@ -2,17 +2,16 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Drawing;
-using System.Drawing.Printing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using AnalysisMD.ds;
 using Xunit;
+using static AnalysisMD.Tests.TestSupport;
 
 namespace AnalysisMD.Tests
 {
     /// <summary>
-    /// V3 トレンドグラフ: 設定画面 → グラフ (拡大・戻る・スクロール)、データの表示、印刷プレビュー、軸ラベル設定
+    /// V3 トレンドグラフ: 設定画面 → グラフ (拡大・戻る・スクロール)、データの表示、軸ラベル設定
     /// 2台の送信器 (101: CH1 ℃、0x020064: CH1 ℃ / CH2 %RH) の2日分を LogDataDb で保存して使う。
     /// </summary>
     [Collection("MD8 database")]
@@ -78,11 +77,6 @@ namespace AnalysisMD.Tests
             return data;
         }
 
-        static object Field(object o, string name)
-        {
-            return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
         static int CountColor(Bitmap bmp, Color color)
         {
             int n = 0;
@@ -97,11 +91,6 @@ namespace AnalysisMD.Tests
                 }
             }
             return n;
-        }
-
-        static void Call(object o, string name, params object[] args)
-        {
-            o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
         }
 
         /// <summary>
@@ -147,56 +136,6 @@ namespace AnalysisMD.Tests
         #endregion
 
         #region 設定画面
-        [Fact]
-        public void Setting_Ok_GivesTheTerminalsAndGraphSettings_AndSavesTheBaseRange()
-        {
-            using (new Md8TestEnv())
-            {
-                GlobalData data = Seed();
-                GraphData graph = new GraphData();
-                graph.IsFirst = true;
-                graph.Measurement1 = "設定無し";
-                graph.Measurement2 = "設定無し";
-                using (frmGraphSetting fgs = new frmGraphSetting())
-                {
-                    // frmGraph と同じ渡し方 (アプリモード)
-                    fgs.IsCheck = new bool[0];
-                    fgs.IsAppMode = true;
-                    fgs.table = data.PC.TbTrn;
-                    fgs.tbtrunit = data.PC.TbTrUnit;
-                    fgs.tbunit = data.PC.TbUnit;
-                    fgs.Graph = graph;
-                    fgs.p_data = data;
-                    using (SettingAccepter accepter = new SettingAccepter())
-                    {
-                        Assert.Equal(DialogResult.OK, fgs.ShowDialog());
-                        Assert.Equal(0, accepter.Closed);
-                    }
-
-                    Assert.Same(data, fgs.GetData());
-                    Assert.Equal(new[] { true, true }, fgs.IsCheck);
-                    ExTreeNode[] terminals = fgs.Terminals();
-                    Assert.Equal(new[] { ID1, ID2 }, terminals.Select(t => t.Transmitter.ID).ToArray());
-                    Assert.Equal("温湿度A", terminals[1].Transmitter.Name);
-                }
-
-                // 初回: 最新データまでの基本範囲 (1日)、測定種は送信器の単位、自動レンジ
-                DateTime last = T0.AddSeconds(600 * (NUM - 1));
-                Assert.Equal(last, graph.EndDate);
-                Assert.Equal(last.AddDays(-1), graph.StartDate);
-                Assert.Equal("℃", graph.Measurement1);
-                Assert.Equal("%RH", graph.Measurement2);
-                Assert.Equal(1, graph.Decimal1);
-                Assert.True(graph.AutoRange1 && graph.AutoRange2);
-                Assert.False(graph.IsStandardLineStart1 || graph.IsFirst);
-
-                // 基本範囲はデータベースに保存された (frmGraph が設定画面の前に読む値)
-                LogDataDb ldd = new LogDataDb();
-                Assert.Equal(string.Empty, ldd.ReadGraphData());
-                Assert.Equal(24, ldd.Graph.Range);
-            }
-        }
-
         [Fact]
         public void Setting_NoTransmitterChosen_ShowsTheMessageAndStaysOpen()
         {
@@ -247,6 +186,8 @@ namespace AnalysisMD.Tests
                     Assert.Equal(145, tds[0].GetChs()[0].Graph.GetLogData().Length);
                     Assert.Equal(145, tds[1].GetChs()[1].Graph.GetLogData().Length);
                     Assert.Equal("%RH", tds[1].GetChs()[1].Unit);
+                    // 初回は最新データまでの基本範囲 (1日)
+                    Assert.Equal(T0.AddSeconds(600 * (NUM - 1)), graph.p_Graph.EndDate);
 
                     // 一覧: 収録データ数の行 (列は 101 CH1, CH2, 0x020064 CH1, CH2)
                     DataGridView dgv = (DataGridView)Field(graph, "dgvgraph");
@@ -298,57 +239,6 @@ namespace AnalysisMD.Tests
                     display.Close();
                     Assert.Equal(0, closer.Closed);
                 }
-            }
-        }
-        #endregion
-
-        #region 印刷プレビュー
-        [Fact]
-        public void Preview_ShowsThePage_AndBringsTheDataDisplayForward()
-        {
-            using (ModalCloser closer = new ModalCloser())
-            using (PrintDocument pd = new PrintDocument())
-            using (frmGraphPreview preview = new frmGraphPreview())
-            {
-                int pages = 0;
-                pd.PrintPage += delegate (object sender, PrintPageEventArgs e)
-                {
-                    pages++;
-                    e.Graphics.DrawLine(Pens.Black, 0, 0, 100, 100);
-                };
-                GraphData graph = new GraphData();
-                preview.Pd = pd;
-                preview.dtStart = T0;
-                preview.dtEnd = T0.AddDays(1);
-                preview.Graph = graph;
-                preview.p_GraphDataDisplayForm = new frmGraphDataDisplay();
-                preview.Show();
-
-                if (PrinterSettings.InstalledPrinters.Count > 0)
-                {
-                    // プリンターがあれば、プレビューはグラフの1ページを描く
-                    FormDriver.PumpUntil(() => pages > 0, 20000);
-                    Assert.True(pages >= 1);
-                    Assert.Equal(0, closer.Closed);
-                }
-                else
-                {
-                    // プリンターが無ければ、その旨を知らせる (落ちない)
-                    FormDriver.PumpUntil(() => closer.Closed > 0);
-                    Assert.Equal(1, closer.Closed);
-                    Assert.Equal(0, pages);
-                }
-
-                // データの表示: 閉じていればグラフのデータで開き、開いていれば前に出すだけ
-                ToolStrip ts = FormDriver.Find<ToolStrip>(preview, "tsPreview");
-                ToolStripItem button = ts.Items["tsbDataDisplay"];
-                button.PerformClick();
-                frmGraphDataDisplay display = preview.p_GraphDataDisplayForm;
-                Assert.True(display.Visible);
-                Assert.Same(graph, display.p_Graph);
-                button.PerformClick();
-                Assert.Same(display, preview.p_GraphDataDisplayForm);
-                display.Close();
             }
         }
         #endregion

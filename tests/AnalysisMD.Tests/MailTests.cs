@@ -9,6 +9,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using AnalysisMD;
 using Xunit;
+using static AnalysisMD.Tests.TestSupport;
 
 namespace AnalysisMD.Tests
 {
@@ -89,41 +90,6 @@ namespace AnalysisMD.Tests
         }
 
         #region 準備
-        /// <summary>メニュー画面 (コンストラクタ → InitData、BeginInvoke のためハンドルを作る)</summary>
-        private static frmMenu Menu(GlobalData data)
-        {
-            frmMenu menu = new frmMenu(data, 1, string.Empty);
-            Call(menu, "InitData");
-            Assert.NotEqual(IntPtr.Zero, menu.Handle);
-            return menu;
-        }
-
-        private static object Call(object o, string method, params object[] args)
-        {
-            MethodInfo m = o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            try
-            {
-                return m.Invoke(o, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw ex.InnerException;
-            }
-        }
-
-        private static object Field(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (f != null)
-                {
-                    return f.GetValue(o);
-                }
-            }
-            throw new MissingFieldException(o.GetType().Name, name);
-        }
-
         /// <summary>
         /// PC設定をスタンドインに向ける (SMTP 認証あり、全方式オン、全行受信。POP も同じ利用者)
         /// </summary>
@@ -452,9 +418,10 @@ namespace AnalysisMD.Tests
                     int shown = closer.Closed;
                     Assert.True(shown > 0);
 
-                    // 起動時 (frmMenu.GetDateTime) も同じ
+                    // 起動時 (frmMenu.GetDateTime) も同じ。データベースから読んだ設定は既定の SNTP サーバー名
+                    // (time.nist.gov / time.windows.com、このマシンでは /etc/hosts で chrony に向く) を持つ
+                    data.PC = new LogDataDb().Data.PC;
                     data.PC.ClockSync = true;
-                    data.PC.SntpPrimary = m_f.Settings["SNTP_SERVER"];
                     data.PC.Clock = new DateTime(2000, 1, 1);
                     menu.GetDateTime();
                     Assert.InRange((data.PC.Clock - DateTime.Now).TotalSeconds, -2.0, 2.0);

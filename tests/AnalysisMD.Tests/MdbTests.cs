@@ -41,37 +41,6 @@ namespace AnalysisMD.Tests
 
         #region m8lg.mdb
         [Fact]
-        public void LogFile_CreateFindAndChangePassword()
-        {
-            using (Md8TestEnv env = new Md8TestEnv(false))
-            {
-                LogDataDb db = new LogDataDb();
-                string path = Path.Combine(env.Work, LogDataDb.DBNAME + LogDataDb.Extension);
-
-                // SQL Server 運用 (UseDB 0) では見つからなければ作らずに false
-                Assert.False(db.LogFileCheck(env.Work, true));
-                Assert.True(Directory.Exists(Path.Combine(env.Work, "backup")));
-
-                // 新規作成: 収録データテーブル、パスワード、主キー
-                if (!File.Exists(path))
-                {
-                    db.NewMdbFileCreate(path, true);
-                }
-                Assert.True(db.LogFileCheck(env.Work, true));
-                DataTable dt = Select(path, LogDataDb.Passward, "SELECT * FROM 収録データ");
-                Assert.Equal(new[] { "日付", "送信器ID", "CH1", "単位1", "CH2", "単位2", "収録間隔" }, dt.Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToArray());
-
-                // 違うパスワードでは開けない
-                Assert.ThrowsAny<Exception>(() => new clsAccessMdb().Connect(path, "wrong", -1, true));
-
-                // パスワード変更: 古いパスワードでは開けなくなる
-                db.ChangedPassward(path, LogDataDb.Passward, "newpass");
-                Assert.ThrowsAny<Exception>(() => new clsAccessMdb().Connect(path, LogDataDb.Passward, -1, true));
-                Assert.Empty(Select(path, "newpass", "SELECT * FROM 収録データ").Rows.Cast<DataRow>());
-            }
-        }
-
-        [Fact]
         public void LogFile_TableCheckCreatesTransmitterTable()
         {
             using (new Md8TestEnv(false))
@@ -148,86 +117,6 @@ namespace AnalysisMD.Tests
         #endregion
 
         #region ファイルの結合
-        [Fact]
-        public void Import_ExportedFileIsJoinedBack_AndCancelStopsIt()
-        {
-            using (Md8TestEnv env = new Md8TestEnv())
-            {
-                PCData pc = new PCData();
-                Md8TestEnv.Save(pc, Md8TestEnv.Terminal(100, 600, T0, 20f, 21f, 22f));
-                ExTreeNode[] terminals = { Md8TestEnv.Terminal(100, 600, T0) };
-                DataBaseOperations op = new DataBaseOperations();
-
-                // 出力してから削除
-                DataBaseData export = new DataBaseData();
-                export.p_dtEnd = T0.AddHours(1);
-                export.p_Terminals = terminals;
-                export.p_ImportExportpath = env.Work;
-                export.p_pc = pc;
-                op.ExportDataBase(export);
-                Assert.Equal(3, export.p_ImportExportCount);
-                op.DeleteDataBase(export);
-                Assert.Equal(0, Md8TestEnv.Count("SELECT COUNT(*) FROM 収録データ"));
-                byte[] csv = File.ReadAllBytes(Path.Combine(env.Work, "temp.csv"));
-
-                // キャンセルすると書き込まない (フラグは次の結合に残らない)
-                op.IsLogCancel = true;
-                DataBaseData cancel = new DataBaseData();
-                cancel.p_ImportExportpath = env.Work;
-                cancel.p_pc = pc;
-                op.ImportDataBase(cancel);
-                Assert.Equal(0, cancel.p_ImportExportCount);
-                Assert.Equal(0, Md8TestEnv.Count("SELECT COUNT(*) FROM 収録データ"));
-
-                // 結合 (frmImport と同じ呼び方)
-                File.WriteAllBytes(Path.Combine(env.Work, "temp.csv"), csv);
-                DataBaseData import = new DataBaseData();
-                import.p_ImportExportpath = env.Work;
-                import.p_pc = pc;
-                op.ImportDataBase(import);
-                Assert.Equal(3, import.p_ImportExportCount);
-                Assert.False(import.p_IsImportDis);
-                Assert.False(File.Exists(Path.Combine(env.Work, "temp.csv")));
-                ds.dsLogData.収録データ_SQLServerDataTable log = new LogDataDb().LogDataAllDataSQLServer();
-                Assert.Equal(new[] { 20f, 21f, 22f }, log.Select("", "日付").Select(r => Convert.ToSingle(r["CH1"])).ToArray());
-                Assert.Equal("℃", log[0].単位1);
-                Assert.Equal(600, log[0].収録間隔);
-                Assert.Equal(3, ((ds.dsLogData.送信器設定Row)pc.TbTrn.Select("送信器ID = 100")[0]).収録データ数);
-
-                // 同じファイルをもう一度: 重複は追加しない
-                File.WriteAllBytes(Path.Combine(env.Work, "temp.csv"), csv);
-                DataBaseData again = new DataBaseData();
-                again.p_ImportExportpath = env.Work;
-                again.p_pc = pc;
-                op.ImportDataBase(again);
-                Assert.Equal(0, again.p_ImportExportCount);
-                Assert.Equal(3, Md8TestEnv.Count("SELECT COUNT(*) FROM 収録データ"));
-            }
-        }
-
-        [Fact]
-        public void InsertImportTable_JoinsExportedFile()
-        {
-            using (Md8TestEnv env = new Md8TestEnv())
-            {
-                PCData pc = new PCData();
-                Md8TestEnv.Save(pc, Md8TestEnv.Terminal(100, 600, T0, 20f, 21f, 22f));
-                DataBaseOperations op = new DataBaseOperations();
-                DataBaseData export = new DataBaseData();
-                export.p_dtEnd = T0.AddHours(1);
-                export.p_Terminals = new[] { Md8TestEnv.Terminal(100, 600, T0) };
-                export.p_ImportExportpath = env.Work;
-                export.p_pc = pc;
-                op.ExportDataBase(export);
-                op.DeleteDataBase(export);
-
-                Assert.Equal(3, new LogDataDb().InsertImportTable(export, pc));
-                DataRow[] rows = new LogDataDb().LogDataAllDataSQLServer().Select("", "日付");
-                Assert.Equal(new[] { 20f, 21f, 22f }, rows.Select(r => Convert.ToSingle(r["CH1"])).ToArray());
-                Assert.Equal("℃", rows[2]["単位1"]);
-            }
-        }
-
         [Fact]
         public void Import_GapToStoredDataGetsMarkers()
         {

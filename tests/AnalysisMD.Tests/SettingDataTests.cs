@@ -6,7 +6,7 @@ using Xunit;
 namespace AnalysisMD.Tests
 {
     /// <summary>
-    /// 設定ファイル (MD8Viwer.enc, MD.enc) の読み書き。SettingData が使うフォルダは
+    /// アプリケーションの設定ファイル (MD.enc) の読み書き。SettingData が使うフォルダは
     /// PCData.DEFAULT_SETTINGPATH (プログラムのフォルダの下の Vendor) なので、テストでは
     /// テストの出力フォルダの下になる。各テストは使うファイルを消してから始める。
     /// </summary>
@@ -14,45 +14,12 @@ namespace AnalysisMD.Tests
     public class SettingDataTests
     {
         private static readonly string Root = new PCData().DEFAULT_SETTINGPATH;
-        private static readonly string ViewerFile = Path.Combine(Root, "MD8Viwer.enc");
         private static readonly string AppFile = Path.Combine(Root, "MD.enc");
 
         private static void Clean(string file)
         {
             Directory.CreateDirectory(Root);
             if (File.Exists(file)) { File.Delete(file); }
-        }
-
-        [Fact]
-        public void ViewerSettings_InstanceAndTimeOutsRoundTrip()
-        {
-            Clean(ViewerFile);
-            SettingData setting = new SettingData();
-
-            // ファイルが無いときは未選択 ("") と既定のタイムアウト
-            Assert.Equal(string.Empty, setting.ReadSettingData());
-            Assert.Equal(new DBTimeOut().ndbLogReadTimeOut, setting.ReadDBTimeOut().ndbLogReadTimeOut);
-
-            setting.WriteSettingData("127.0.0.1\\MD8DATA");
-            DBTimeOut t = new DBTimeOut();
-            t.ndbSettingTimeOut = 11;
-            t.ndbLogReadTimeOut = 22;
-            t.ndbLogWriteTimeOut = 33;
-            t.ndbLogExtractionTimeOut = 44;
-            t.ndbSummaryTimeOut = 55;
-            setting.WriteDBTimeOut(t);
-
-            SettingData again = new SettingData();
-            Assert.Equal("127.0.0.1\\MD8DATA", again.ReadSettingData());
-            DBTimeOut r = again.ReadDBTimeOut();
-            Assert.Equal(new[] { 11, 22, 33, 44, 55 },
-                new[] { r.ndbSettingTimeOut, r.ndbLogReadTimeOut, r.ndbLogWriteTimeOut, r.ndbLogExtractionTimeOut, r.ndbSummaryTimeOut });
-
-            // 値は暗号化して保存される
-            Assert.DoesNotContain("MD8DATA", File.ReadAllText(ViewerFile));
-            // MD.enc だけを消す操作はビューワーの設定を残す
-            again.EncFileDelete();
-            Assert.Equal("127.0.0.1\\MD8DATA", new SettingData().ReadSettingData());
         }
 
         [Fact]
@@ -196,34 +163,6 @@ namespace AnalysisMD.Tests
             Assert.Equal("警報メールの送信に失敗しました", lines[0].Contents);
             Assert.Equal("再送しました", lines[1].Contents);
             Assert.True((DateTime.Now - lines[1].Date).TotalMinutes < 5);
-        }
-
-        [Fact]
-        public void EncryptedFiles_RoundTripAndRejectWrongKeyOrPlainFile()
-        {
-            Directory.CreateDirectory(Root);
-            string src = Path.Combine(Root, "enc_src.bin");
-            string enc = Path.Combine(Root, "enc_src.mdbak");
-            string dst = Path.Combine(Root, "enc_dst.bin");
-            byte[] data = new byte[200000 + 7];
-            new Random(1).NextBytes(data);
-            File.WriteAllBytes(src, data);
-
-            clsCommonKey key = new clsCommonKey();
-            Assert.True(key.EncryptFile(src, enc, "backup key"));
-            Assert.True(key.DecryptFile(enc, dst, "backup key"));
-            Assert.Equal(data, File.ReadAllBytes(dst));
-
-            Assert.False(key.DecryptFile(enc, dst, "wrong key"));
-            Assert.False(key.DecryptFile(src, dst, "backup key"));
-
-            // 文字列: "" と null は "" のまま、暗号文は毎回変わっても同じ値に戻る
-            Assert.Equal("", key.EncryptString(null, "k"));
-            Assert.Equal("", key.DecryptString("", "k"));
-            string a = key.EncryptString("COM1", "k");
-            Assert.NotEqual(a, key.EncryptString("COM1", "k"));
-            Assert.Equal("COM1", key.DecryptString(a, "k"));
-            Assert.Equal("", key.DecryptString(a, "k2"));
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -7,72 +6,23 @@ using System.Threading;
 using System.Windows.Forms;
 using AnalysisMD.ds;
 using Xunit;
+using static AnalysisMD.Tests.TestSupport;
 
 namespace AnalysisMD.Tests
 {
     /// <summary>
-    /// 設定画面のテスト用の受信器スタンドイン (Md8StandInFixture と同じ起動方法で、作業フォルダだけ別。
-    /// ComMDTests と並んで動いても互いのスタンドインを止めない)
-    /// </summary>
-    public class SettingsStandInFixture : IDisposable
-    {
-        public string Port { get; private set; }
-        private readonly string m_dir;
-        private readonly string m_run;
-
-        public SettingsStandInFixture()
-        {
-            string preload = Environment.GetEnvironmentVariable("LD_PRELOAD") ?? string.Empty;
-            if (!preload.Contains("ptyshim"))
-            {
-                throw new InvalidOperationException("settings screen tests need LD_PRELOAD=<run dir>/ptyshim.so (build it with stubs/md8-standin/start.sh --build)");
-            }
-            m_dir = Path.Combine(TestSupport.RepoRoot(), "stubs", "md8-standin");
-            m_run = Path.Combine(Path.GetTempPath(), "md8-standin-settings");
-            Port = Script("start.sh", "--job-seconds 1").Split('\n')[0].Trim();
-        }
-
-        private string Script(string name, string args)
-        {
-            ProcessStartInfo psi = new ProcessStartInfo("/bin/sh", Path.Combine(m_dir, name) + " " + args)
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-            };
-            psi.EnvironmentVariables["MD8_RUN"] = m_run;
-            using (Process p = Process.Start(psi))
-            {
-                string output = p.StandardOutput.ReadToEnd();
-                string error = p.StandardError.ReadToEnd();
-                p.WaitForExit();
-                if (p.ExitCode != 0)
-                {
-                    throw new InvalidOperationException(name + " failed: " + error);
-                }
-                return output;
-            }
-        }
-
-        public void Dispose()
-        {
-            Script("stop.sh", string.Empty);
-        }
-    }
-
-    /// <summary>
     /// アプリケーションの設定画面 (A23 パスワード変更, A25 バージョン情報, A28/A38 送信器手動登録,
-    /// A29 グループ設定, A30 受信器設定)。画面はメニュー画面と同じく p_data/p_Com/p_MenuForm を渡して開き、
+    /// A29 グループ設定, A30 受信器設定, A31 送信器設定)。画面はメニュー画面と同じく p_data/p_Com/p_MenuForm を渡して開き、
     /// ボタンを押す。受信器はスタンドイン、データベースは Md8TestEnv。
     /// </summary>
     [Collection("MD8 database")]
-    public class SettingsScreensTests : IClassFixture<SettingsStandInFixture>
+    public class SettingsScreensTests : IClassFixture<Md8StandInFixture>
     {
         private const int T1 = 0x00010001;
         private const int T2 = 0x00010002;
-        private readonly SettingsStandInFixture m_fx;
+        private readonly Md8StandInFixture m_fx;
 
-        public SettingsScreensTests(SettingsStandInFixture fx)
+        public SettingsScreensTests(Md8StandInFixture fx)
         {
             m_fx = fx;
         }
@@ -87,14 +37,6 @@ namespace AnalysisMD.Tests
             com.IsErrorMessage = false;
             Assert.Equal(m_fx.Port, com.PortAutoSerach());
             return com;
-        }
-
-        //メニュー画面 (frmMenu_Load と同じく InitData で排他制御のカウンタと子画面を作る。ポート・タイマは開かない)
-        private static frmMenu Menu(GlobalData data)
-        {
-            frmMenu menu = new frmMenu(data, 1, string.Empty);
-            typeof(frmMenu).GetMethod("InitData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, null);
-            return menu;
         }
 
         private static void Click(Form form, string name)
@@ -154,6 +96,96 @@ namespace AnalysisMD.Tests
                 Assert.True(check.KeyLock);
                 Assert.Equal(0, closer.Closed);
             }
+        }
+
+        [Fact]
+        public void TransmitterSetting_AppliesCH1AlarmsAndReadsThemBack()
+        {
+            using (new Md8TestEnv())
+            using (new YesAnswerer())
+            {
+                GlobalData data = new GlobalData();
+                ComMD com = Com();
+                ExTreeNode[] terminals = { TerminalNode(T1) };
+                using (frmMenu menu = Menu(data))
+                using (System.Windows.Forms.Timer watch = new System.Windows.Forms.Timer())
+                {
+                    // メニュー画面と同じ ComMD。端末フラグは監視と同じく通信していない間に読む
+                    // 待ちは画面の中で回るので、終わらない時はキャンセルを押して抜ける
+                    typeof(frmMenu).GetField("m_com", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(menu, com);
+                    DateTime deadline = DateTime.Now.AddSeconds(60);
+                    watch.Interval = 200;
+                    watch.Tick += delegate
+                    {
+                        if (DateTime.Now > deadline)
+                        {
+                            Application.OpenForms.OfType<frmTransmitterSetting>().ToList().ForEach(f => FormDriver.Find<Button>(f, "btnCancel").PerformClick());
+                        }
+                        else if (!menu.p_IsWatch)
+                        {
+                            com.TerminalFlagAllRead(terminals, new TotalFlag());
+                        }
+                    };
+                    watch.Start();
+                    using (frmTransmitterSetting form = TransmitterSetting(menu, data, com, terminals[0]))
+                    {
+                        ucCH ch1 = FormDriver.Find<ucCH>(form, "ucCH1");
+                        Assert.Equal("10.0", ch1.txtHi.Text);
+                        Assert.False(ch1.chkHiHi.Checked);
+                        ch1.txtHi.Text = "12.5";
+                        ch1.chkHiHi.Checked = true;
+                        ch1.txtHiHi.Text = "30.0";
+                        // 「設定を適用しますか」は YesAnswerer が「はい」で答える
+                        Click(form, "btnWrite");
+                        Assert.Equal("書込完了", FormDriver.Find<Label>(form, "lblStatus").Text);
+                    }
+                    // ツリーの送信器データを持たない新しい画面で受信器から読み直す
+                    terminals[0] = TerminalNode(T1);
+                    using (frmTransmitterSetting form = TransmitterSetting(menu, data, com, terminals[0]))
+                    {
+                        ucCH ch1 = FormDriver.Find<ucCH>(form, "ucCH1");
+                        Assert.True(ch1.chkHi.Checked);
+                        Assert.Equal("12.5", ch1.txtHi.Text);
+                        Assert.True(ch1.chkHiHi.Checked);
+                        Assert.Equal("30.0", ch1.txtHiHi.Text);
+                    }
+                }
+                Assert.Equal(1, Md8TestEnv.Count("SELECT COUNT(*) FROM 操作履歴 WHERE 操作内容 = '送信器ID：「10001」 設定変更'"));
+            }
+        }
+
+        //ツリーと同じ親子: 受信器 → 送信器 (機種はIDのビット16～23)
+        private static ExTreeNode TerminalNode(int id)
+        {
+            ExTreeNode receiver = new ExTreeNode();
+            receiver.ImageIndex = 1;
+            ExTreeNode terminal = new ExTreeNode();
+            terminal.ImageIndex = 2;
+            terminal.Transmitter.ID = id;
+            terminal.Transmitter.Version = 3;
+            terminal.Transmitter.Type = (byte)(id >> 16);
+            receiver.Nodes.Add(terminal);
+            return terminal;
+        }
+
+        //送信器設定ToolStripMenuItem_Click と同じ渡し方で開き、最初の読み込みを待つ
+        private static frmTransmitterSetting TransmitterSetting(frmMenu menu, GlobalData data, ComMD com, ExTreeNode node)
+        {
+            frmTransmitterSetting form = new frmTransmitterSetting();
+            form.ReadNod = node;
+            form.PC = data.PC;
+            form.User = data.User;
+            form.Group = data.Group;
+            form.TerminalLevel = node.Level - 1;
+            form.p_MenuForm = menu;
+            form.p_Com = com;
+            form.p_data = data;
+            form.TotalFlag = new TotalFlag();
+            Label status = FormDriver.Find<Label>(form, "lblStatus");
+            form.Show();
+            FormDriver.PumpUntil(() => status.Text == "読込完了", 30000);
+            Assert.Equal("読込完了", status.Text);
+            return form;
         }
 
         [Fact]
@@ -245,7 +277,7 @@ namespace AnalysisMD.Tests
                 form.Show();
                 Application.DoEvents();
                 Assert.Equal("Ver.2.16 (コマンド体系2)", FormDriver.Find<Label>(form, "lblReceiverVersion").Text);
-                Assert.StartsWith("Version ", FormDriver.Find<Label>(form, "lblVersion").Text);
+                Assert.Equal("Version 1.0.0.0", FormDriver.Find<Label>(form, "lblVersion").Text);
             }
         }
 

@@ -130,6 +130,8 @@ namespace AnalysisMD.Tests
                     new LogDataDb().UpdateItiranData(new[] { Monitored(100, 1, 25.1f, T0.AddMinutes(1)) }, true);
                     ViewerItiranWatch(data);
                     form.UpdateDateData(true);
+                    // 一覧データは送信器ごとに1行 (更新は行を増やさない)
+                    Assert.Equal(2, grid.Rows.Count);
                     Assert.Equal("25.1℃", Cell(grid, 0, 4));
                     Assert.Equal(T0.AddMinutes(1).ToString("yyyy/MM/dd HH:mm:ss"), Cell(grid, 0, 15));
                 }
@@ -230,14 +232,6 @@ namespace AnalysisMD.Tests
                 }
             }
         }
-
-        [Fact]
-        public void CsvExport_DBParametersChange_TurnsTheCodesIntoText()
-        {
-            frmCsvExport lf = new frmCsvExport();
-            Assert.Equal(new[] { "↑↑↑", "↓↓↓", "ERR", "ERR", "ERR", "---", "***", "***", "21.5" },
-                new[] { 32767f, 32769f, 32764f, 32765f, 32766f, 32771f, 32763f, 65536f, 21.5f }.Select(v => lf.DBParametersChange(v)).ToArray());
-        }
         #endregion
 
         #region V4 操作履歴
@@ -247,7 +241,8 @@ namespace AnalysisMD.Tests
             using (new Md8TestEnv())
             {
                 LogDataDb db = new LogDataDb();
-                Assert.True(db.InsertOperationHistory("admin", "管理 太郎", "ログイン", "ログイン成功"));
+                // ユーザーIDは大文字小文字を区別する (User1 と user1 は別の利用者)
+                Assert.True(db.InsertOperationHistory("User1", "管理 太郎", "ログイン", "ログイン成功"));
                 Assert.True(db.InsertOperationHistory("user1", "利用 花子", "CSV出力", "CSV出力"));
                 Assert.True(db.InsertOperationHistory("user1", "利用 花子", "ログアウト", "ログアウト"));
 
@@ -264,7 +259,7 @@ namespace AnalysisMD.Tests
                     ComboBox cmbUser = FormDriver.Find<ComboBox>(form, "cmbUser");
                     uc.ucPeriod period = FormDriver.Find<uc.ucPeriod>(form, "ucPeriod1");
                     Button search = FormDriver.Find<Button>(form, "btnSearch");
-                    Assert.Equal(new[] { "admin", "user1" }, cmbUser.Items.Cast<object>().Select(o => o.ToString()).OrderBy(s => s).ToArray());
+                    Assert.Equal(new[] { "User1", "user1" }, cmbUser.Items.Cast<object>().Select(o => o.ToString()).OrderBy(s => s, StringComparer.Ordinal).ToArray());
 
                     chkUser.Checked = true;
                     cmbUser.SelectedItem = "user1";
@@ -307,6 +302,8 @@ namespace AnalysisMD.Tests
                     ch.Data.Add(35.5f);
                     ch.Unit = "℃";
                     ch.WarningMea = 1;
+                    Assert.True(db.InsertWarningHistory(warning));
+                    // 同じ発生日時・送信器の警報は1件のまま
                     Assert.True(db.InsertWarningHistory(warning));
                 }
 

@@ -1,9 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using AnalysisMD;
 using Xunit;
+using static AnalysisMD.Tests.TestSupport;
 
 namespace AnalysisMD.Tests
 {
@@ -47,6 +49,31 @@ namespace AnalysisMD.Tests
         {
             typeof(frmMenuViwer).GetMethod("ConnectSuccessSQLServer", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(form, new object[] { instance });
+        }
+
+        /// <summary>action の中で開くモーダル画面を read で読み、answer で閉じる</summary>
+        private static string Answer(DialogResult answer, Func<Form, string> read, Action action)
+        {
+            string text = null;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                Form modal = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                if (modal == null) { return; }
+                timer.Stop();
+                text = read(modal);
+                modal.DialogResult = answer;
+            };
+            timer.Start();
+            action();
+            timer.Dispose();
+            return text;
+        }
+
+        /// <summary>メッセージボックスの文 (Mono の MessageBoxForm)</summary>
+        private static string MessageText(Form box)
+        {
+            return (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
         }
 
         private static bool[] ButtonStates(frmMenuViwer form)
@@ -190,6 +217,67 @@ namespace AnalysisMD.Tests
                 {
                     Dispose(form);
                 }
+            }
+        }
+    
+
+        /// <summary>V9 / A24 取扱い説明書の表示: PDF が無い時はプログラムのメッセージを出す</summary>
+        [Fact]
+        public void Manual_MissingPdf_ShowsTheMessage()
+        {
+            const string message = "取扱い説明書が開けません!\r\nファイルが既定の場所に存在しないか,\r\nAcrobatReaderのインストールが必要です。";
+            using (new Md8TestEnv())
+            {
+                frmMenuViwer form = Open(Local);
+                try
+                {
+                    Assert.Equal(message, Answer(DialogResult.OK, MessageText, () => Call(form, "取扱い説明書の表示ToolStripMenuItem_Click")));
+                }
+                finally
+                {
+                    Dispose(form);
+                }
+            }
+            using (frmMenu menu = new frmMenu(new GlobalData(), 1, string.Empty))
+            {
+                Assert.Equal(message, Answer(DialogResult.OK, MessageText, () => Call(menu, "取扱い説明書の表示ToolStripMenuItem_Click")));
+            }
+        }
+
+        /// <summary>V10 バージョン情報: ビューワーのバージョン</summary>
+        [Fact]
+        public void Version_ShowsTheViewerVersion()
+        {
+            using (new Md8TestEnv())
+            {
+                frmMenuViwer form = Open(Local);
+                try
+                {
+                    string version = Answer(DialogResult.OK, f => FormDriver.Find<Label>(f, "lblVersion").Text, () => Call(form, "バージョン情報AToolStripMenuItem_Click"));
+                    Assert.Equal("Version 1.0.0.0", version);
+                }
+                finally
+                {
+                    Dispose(form);
+                }
+            }
+        }
+
+        /// <summary>V11 終了: 「いいえ」なら開いたまま、「はい」なら開いている画面ごと閉じる</summary>
+        [Fact]
+        public void Exit_NoKeepsTheWindow_YesClosesItWithItsScreens()
+        {
+            using (new Md8TestEnv())
+            {
+                frmMenuViwer form = Open(Local);
+                Call(form, "btnOpSummary_Click");
+                Form summary = Application.OpenForms.OfType<frmOpSummary>().Single();
+                Assert.Equal("アプリケーションを終了してよろしいですか？", Answer(DialogResult.No, MessageText, () => Call(form, "終了XToolStripMenuItem_Click")));
+                Assert.False(form.IsDisposed);
+                Assert.True(summary.Visible);
+                Answer(DialogResult.Yes, MessageText, () => Call(form, "終了XToolStripMenuItem_Click"));
+                Assert.True(form.IsDisposed);
+                Assert.True(summary.IsDisposed);
             }
         }
     }
