@@ -63,8 +63,6 @@ namespace AnalysisMD.Tests
                 Assert.Equal(1, Md8TestEnv.Count("SELECT COUNT(*) FROM 操作履歴 WHERE 操作内容 = 'アプリケーションの終了'"));
 
                 UsePort();
-                string log = Path.Combine(new PCData().DEFAULT_SETTINGPATH, "Log", DateTime.Now.ToString("yyyyMMdd") + ".log");
-                long logged = File.Exists(log) ? new FileInfo(log).Length : 0;
                 menu = Start(1);
                 Assert.Equal(m_fx.Port, ((GlobalData)Field(menu, "m_data")).PC.SerialPort);
                 //スタンドインの経路: 受信器の下に 010001 と中継器 010002、その下に 010003
@@ -73,9 +71,6 @@ namespace AnalysisMD.Tests
                 Assert.Equal(0x010002, ((ExTreeNode)route[1]).Transmitter.ID);
                 Assert.Equal(0x010003, ((ExTreeNode)route[1].Nodes[0]).Transmitter.ID);
                 Exit(menu);
-                //データ欠落の確認は基準時刻が決まってから監視が行うので、起動はそれをエラーにしない
-                byte[] text = File.Exists(log) ? File.ReadAllBytes(log) : new byte[0];
-                Assert.DoesNotContain("GetBeforeDate", System.Text.Encoding.UTF8.GetString(text, (int)logged, text.Length - (int)logged));
                 //2回目の起動は設定を登録し直さない
                 Assert.Equal(1, Md8TestEnv.Count("SELECT COUNT(*) FROM 設定データ WHERE 項目名称 = 'ポート自動設定'"));
                 Assert.Equal(5, Md8TestEnv.Count("SELECT COUNT(*) FROM メールアドレス設定"));

@@ -104,7 +104,8 @@ namespace AnalysisMD.Tests
                 {
                     name.Text = path;
                 }
-                ((Button)modal.AcceptButton).PerformClick();
+                //押した後のメッセージにもこのタイマーで答えられるよう、押すのは Tick の外で行う
+                modal.BeginInvoke((MethodInvoker)((Button)modal.AcceptButton).PerformClick);
             };
             timer.Start();
             TestSupport.Call(form, "btnSave_Click");
