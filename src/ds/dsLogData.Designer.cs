@@ -770,10 +770,6 @@ namespace AnalysisMD.ds
         public partial class 操作履歴Row : dsLogDataRowBase
         {
             internal 操作履歴Row(DataRowBuilder rb) : base(rb) { }
-
-            public DateTime 日時 { get { return GetValue<DateTime>("日時"); } set { this["日時"] = value; } }
-            public string 操作内容 { get { return GetString("操作内容"); } set { this["操作内容"] = value; } }
-            public string 詳細情報 { get { return GetString("詳細情報"); } set { this["詳細情報"] = value; } }
         }
 
         #endregion
