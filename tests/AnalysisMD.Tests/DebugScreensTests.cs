@@ -46,12 +46,12 @@ namespace AnalysisMD.Tests
 
         public ComMD Com
         {
-            get { return (ComMD)Field(Menu, "m_com"); }
+            get { return (ComMD)TestSupport.Field(Menu, "m_com"); }
         }
 
         public frmMenu.ChildForm Forms
         {
-            get { return (frmMenu.ChildForm)Field(Menu, "m_frm"); }
+            get { return (frmMenu.ChildForm)TestSupport.Field(Menu, "m_frm"); }
         }
 
         /// <summary>受信器を確かめ、経路から送信器一覧を作る (CreateTreeNode と同じく経路kの最後のノード = 端末k)</summary>
@@ -72,15 +72,7 @@ namespace AnalysisMD.Tests
         /// <summary>メニュー画面の非公開メソッド (デザイナが結び付けたハンドラなど) を呼ぶ</summary>
         public object Call(string method, params object[] args)
         {
-            MethodInfo m = typeof(frmMenu).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            try
-            {
-                return m.Invoke(Menu, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw ex.InnerException;
-            }
+            return TestSupport.Call(Menu, method, args);
         }
 
         /// <summary>
@@ -121,19 +113,6 @@ namespace AnalysisMD.Tests
         public void Click(string handler)
         {
             Call(handler, this.Menu, EventArgs.Empty);
-        }
-
-        public static object Field(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (f != null)
-                {
-                    return f.GetValue(o);
-                }
-            }
-            throw new MissingFieldException(o.GetType().Name, name);
         }
 
         public void Dispose()
