@@ -11,7 +11,7 @@ namespace AnalysisMD.Tests
 {
     /// <summary>
     /// ビューワーのメニュー画面 (frmMenuViwer): 起動時のサーバー確認 (V0)、サーバー接続 (V6)、
-    /// インスタンスの手入力 (V7)。Program.Main と同じく GlobalData を渡して表示する。
+    /// インスタンスの手入力 (V7)、取扱い説明書 (V9)、バージョン情報 (V10)、終了 (V11)。Program.Main と同じく GlobalData を渡して表示する。
     /// サーバー選択は設定ファイル MD8Viwer.enc (テストの出力フォルダの Vendor) に書かれるので、
     /// 各テストは元のファイルを戻して終わる。
     /// </summary>
@@ -219,7 +219,6 @@ namespace AnalysisMD.Tests
                 }
             }
         }
-    
 
         /// <summary>V9 / A24 取扱い説明書の表示: PDF が無い時はプログラムのメッセージを出す</summary>
         [Fact]
