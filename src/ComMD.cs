@@ -381,12 +381,12 @@ namespace AnalysisMD
                         return false;
                     }
             }
-            // The error text is copied before the request is sent, so it holds the message left by
-            // the previous exchange.
-            errmsg = m_errmsg;
             DebugTrigger(Log + "\r\n" + "\r\n");
 
-            return ReceiveWait(SendData, Log, "Write");
+            // An exception reply still returns true; its text is left in m_errmsg.
+            bool ret = ReceiveWait(SendData, Log, "Write");
+            errmsg = m_errmsg;
+            return ret;
         }
 
         /// <summary>
@@ -416,10 +416,12 @@ namespace AnalysisMD
                         return false;
                     }
             }
-            errmsg = m_errmsg;
             DebugTrigger(Log + "\r\n" + "\r\n");
 
-            return ReceiveWait(SendData, Log, "Write");
+            // An exception reply still returns true; its text is left in m_errmsg.
+            bool ret = ReceiveWait(SendData, Log, "Write");
+            errmsg = m_errmsg;
+            return ret;
         }
         /// <summary>
         /// 端末設定値書き込み実行
@@ -448,10 +450,12 @@ namespace AnalysisMD
                         return false;
                     }
             }
-            errmsg = m_errmsg;
             DebugTrigger(Log + "\r\n" + "\r\n");
 
-            return ReceiveWait(SendData, Log, "Write");
+            // An exception reply still returns true; its text is left in m_errmsg.
+            bool ret = ReceiveWait(SendData, Log, "Write");
+            errmsg = m_errmsg;
+            return ret;
         }
 
         /// <summary>
@@ -1435,7 +1439,11 @@ namespace AnalysisMD
                 // entries are cleared up to writecount.
                 if (count < _nod.Count)
                 {
-                    RootingWrite(readterminalcount, _nod[count], ref iseeprom);
+                    b = RootingWrite(readterminalcount, _nod[count], ref iseeprom);
+                    if (!b)
+                    {
+                        return false;
+                    }
                 }
                 else
                 {

@@ -268,11 +268,11 @@ namespace AnalysisMD
                 else
                 {
 
-                    // The new row is never added to _tb. When no row exists for id, Update has
-                    // nothing to insert.
                     _trn = _tb.New送信器設定Row();
                     _trn.送信器ID = id;
                     _trn.グループ番号 = 1;
+
+                    _tb.Add送信器設定Row(_trn);
 
                 }
 

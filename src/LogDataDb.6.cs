@@ -160,8 +160,7 @@ namespace AnalysisMD
                 dttemp = dptemp.GetDataByKey(_dt, _transmitter.ID);
 
                 // If a row already exists for this time and transmitter, only its loss flag is
-                // changed in memory. This path has no Update call, so the change is not written
-                // back to the database here.
+                // changed and written back.
                 if (dttemp.Rows.Count > 0)
                 {
                     警報履歴Row[] dsrows = (警報履歴Row[])dttemp.Select();
@@ -174,6 +173,7 @@ namespace AnalysisMD
                     {
                         dsrows[0].データ欠損警報 = 0;
                     }
+                    dptemp.Update(dsrows[0]);
                 }
                 else
                 {

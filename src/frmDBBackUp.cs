@@ -97,6 +97,7 @@ namespace AnalysisMD
             // chose.
             favoritesPath = m_data.PC.DEFAULT_SETTINGPATH + "\\" + datetime + m_Extension;
 
+            int status = 2;
             try
             {
                 // Disabled during the backup so the form cannot be closed midway. The finally
@@ -114,13 +115,14 @@ namespace AnalysisMD
                     {
                         log.InsertOperationHistory(m_data.User.UserID, m_data.User.FullName, "システムバックアップ", "システムバックアップ完了", m_data.User.Comment, "[作成したファイルパス]" + "\r\n" + m_backuppath);
                     }
+                    status = 1;
 
 
                 }
             }
             catch (Exception ex)
             {
-                // Errors are logged and not rethrown, so cleanup still runs.
+                // Errors are logged and not rethrown, so cleanup still runs and the status shows the failure.
                 m_debug.DebugLog(ex);
             }
             finally
@@ -133,7 +135,7 @@ namespace AnalysisMD
                 }
                 btnClose.Enabled = true;
             }
-            BackUpStatus(1);
+            BackUpStatus(status);
         }
 
         private void btnClose_Click(object sender, EventArgs e)
@@ -155,6 +157,11 @@ namespace AnalysisMD
                 case 1:
                     lblStatus.Text = "システムバックアップを完了しました";
                     lblStatus.BackColor = Color.DodgerBlue;
+                    lblStatus.StopWatch();
+                    break;
+                case 2:
+                    lblStatus.Text = "システムバックアップに失敗しました";
+                    lblStatus.BackColor = Color.Yellow;
                     lblStatus.StopWatch();
                     break;
             }

@@ -453,13 +453,10 @@ namespace AnalysisMD
 							dataBaseData2.p_dtStart = _dt1;
 							dataBaseData2.p_ID = _logterminals[i].Transmitter.ID;
 							p_MenuForm.p_MDBopr.LogBeforeData(dataBaseData2);
-							// This overwrites dataTable for later terminals. Because _logs is only
-							// re-selected when Rows.Count > 0, an empty table here leaves _logs
-							// holding the previous terminal's rows.
-							dataTable = dataBaseData2.p_TableSQL;
-							if (dataTable.Rows.Count > 0)
+							DataTable beforeTable = dataBaseData2.p_TableSQL;
+							if (beforeTable.Rows.Count > 0)
 							{
-								short num3 = Convert.ToInt16(dataTable.Rows[0]["収録間隔"].ToString());
+								short num3 = Convert.ToInt16(beforeTable.Rows[0]["収録間隔"].ToString());
 								_logterminals[i].LogData.TotalNum = Convert.ToInt32(totalSec / (double)num3) + 1;
 								_logterminals[i].LogData.Is00Data = false;
 								text3 += MaxDataCheck(_logterminals[i]);

@@ -463,6 +463,7 @@ namespace AnalysisMD
                 catch (Exception ex)
                 {
                     m_debug.DebugLog(ex);
+                    return;
                 }
                 finally
                 {
@@ -479,8 +480,6 @@ namespace AnalysisMD
                     frmwait.Dispose();
                 }
 
-                // This message is shown even when a write failed, because the early returns still
-                // reach this line after the finally block.
                 m_msg.MessageShow(Message.Select.SaveOK, "無線経路設定");
             }
         }

@@ -152,8 +152,8 @@ namespace AnalysisMD
                 // データ欠損警報メールの送信に失敗しました\r\n" followed by the server reply.
                 oper.MessageWrite(" データ欠損警報メールの送信に失敗しました\r\n" + strEhlo);
             }
-            // notmailtext collects addresses the regex rejected. Only the fact that one occurred
-            // is stored; the addresses themselves are not saved.
+            // notmailtext collects addresses the regex rejected; they are saved in the entry's
+            // detail.
             if (notmailtext != string.Empty)
             {
                 using (DataBaseData db = new DataBaseData())
@@ -163,16 +163,14 @@ namespace AnalysisMD
                     db.p_Class = "データ欠損警報メール送信";
                     db.p_Content = "送信先電子メールアドレスの入力形式が正しくない";
                     db.p_Comment = string.Empty;
-                    db.p_Detail = string.Empty;
+                    db.p_Detail = notmailtext;
                     m_mdbopr.OperationDataBase(db);
                 }
             }
 
             if (failuremessage != string.Empty)
             {
-                // This records that a send attempt reached at least one address. The built list is
-                // cleared and not saved.
-                failuremessage = string.Empty;
+                // This records the addresses the mail reached.
                 using (DataBaseData db = new DataBaseData())
                 {
                     db.p_User.UserID = "自動動作";
@@ -180,7 +178,7 @@ namespace AnalysisMD
                     db.p_Class = "データ欠損警報メール送信";
                     db.p_Content = "データ欠損警報メール送信";
                     db.p_Comment = string.Empty;
-                    db.p_Detail = string.Empty;
+                    db.p_Detail = failuremessage;
                     m_mdbopr.OperationDataBase(db);
                 }
             }

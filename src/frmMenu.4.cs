@@ -626,13 +626,12 @@ namespace AnalysisMD
                         m_logonecollect = false;
 
                         bool _size = true;
-                        // The checks are queued to the UI thread and not awaited, so _size is
-                        // usually still true when tested below and only the database check result
-                        // is kept.
-                        BeginInvoke(new MethodInvoker(() =>
+                        // Both checks run on the UI thread and are waited for; either one failing
+                        // stops the collection.
+                        Invoke(new MethodInvoker(() =>
                         {
                             _size = HardDiskCheck(this);
-                            _size = SQLDBCheck(this, false);
+                            _size &= SQLDBCheck(this, false);
                         }));
                         if (!_size)
                             return true;

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Diagnostics;
 using System.Threading;
 using System.Windows.Forms;
@@ -73,10 +73,10 @@ namespace AnalysisMD
         mdbdata.p_pc = this.m_data.PC;
         this.m_mdbopr.SaveLogData(mdbdata);
         this.m_mdbopr.UpdateTransmitterNumUnit(mdbdata);
+        DataBaseData saveddata = mdbdata;
         this.BeginInvoke(new MethodInvoker(() =>
         {
-          // Runs on the UI thread, after the database objects below may already have been disposed
-          // and replaced.
+          DataBaseData mdbdata = saveddata;
           if (mdbdata.p_strErrMsg == "データベース容量不足")
           {
             this.m_msg.MessageShowDefault1(null, "データベース容量が不足しているため、収録データを保存できませんでした。", "収録データ収集", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

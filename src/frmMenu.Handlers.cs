@@ -47,9 +47,16 @@ namespace AnalysisMD
                 GetDateTime();
                 frmstart.p_Message = "無線経路ツリーを作成しています";
                 RootingTreeInit();
+                // 基準時刻（受信器の時計、時刻同期時はパソコンの時計）
+                bool isclock = GetClock(m_data.PC);
                 LogAutoCollectionRestart();
                 Title();
                 WarningState(Alarm.Start);
+                // 送信器の最新データ時刻・データ欠損の読み込みとデータ欠損警報確認
+                if (isclock)
+                {
+                    LogDataLossWarningAll(m_data.Terminals, m_data.PC);
+                }
                 lstRooting.MouseClick += lstRooting_MouseClick;
                 lstRooting.ItemSelectionChanged += lstRooting_ItemSelectionChanged;
             }

@@ -314,9 +314,10 @@ namespace AnalysisMD
             m_frm.DBBackUp.ShowDialog();
 
 
-            // The watch timer is created only after the backup dialog closes, and it fires every
-            // 100 ms starting at once. Each backup replaces the field without disposing the
-            // previous timer.
+            // The watch timer is made again after the backup dialog closes, and it fires every
+            // 100 ms starting at once. A cancelled backup leaves the old timer running, so it is
+            // disposed first.
+            m_tmrWatch.Dispose();
             TimerCallback tmCallback = new TimerCallback(tmrWatch_Tick);
             m_tmrWatch = new System.Threading.Timer(tmCallback, null, 0, 100);
 

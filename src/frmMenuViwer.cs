@@ -149,6 +149,8 @@ namespace AnalysisMD
             string errmsg = ItiranWatch( );
             if ( errmsg != string.Empty )
             {
+              m_iswatch = false;
+              m_timercount = 0;
               return;
             }
 

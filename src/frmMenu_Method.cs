@@ -653,10 +653,9 @@ namespace AnalysisMD
                     _data.p_User.UserID = "自動動作";
                     _data.p_User.FullName = string.Empty;
                     _data.p_Class = "警報メール";
-                    // The bad addresses collected in _formaterr are not written to this entry.
                     _data.p_Content = "送信先電子メールアドレスの入力形式が正しくない";
                     _data.p_Comment = string.Empty;
-                    _data.p_Detail = string.Empty;
+                    _data.p_Detail = _formaterr;
                     m_mdbopr.OperationDataBase(_data);
                 }
             }
