@@ -147,12 +147,11 @@ namespace AnalysisMD
                 sqldata.Fill(datatable);
 
                 // Encryption only starts once Fill has returned, so it always works on a complete
-                // backup file. The unencrypted file at filepath is left in place.
-                key.EncryptFile(filepath, savepath, passward);
+                // backup file. The unencrypted file at filepath is left in place. The backup has
+                // worked only when the encrypted file was written.
+                iswork = key.EncryptFile(filepath, savepath, passward);
                 sqldata.Dispose();
                 sqlcom.Dispose();
-
-                iswork = true;
             }
             catch (Exception ex)
             {

@@ -2,7 +2,7 @@
 // 受信器と数台の送信器(ID・経路・設定・CH・収録バッファ・フラグ・時計・警報)を模擬し、
 // 応答はすべてその状態から作る。レジスタ配置は src/ModbusCommand.cs と同じ。
 // 使い方: mono Md8StandIn.exe <ptyのパス> [--job-seconds N] [--version N] [--timeout] [--monitor-seconds N]
-// 動作中の状態変更: <ptyのフォルダ>/cmd にコマンドを書く (route ID / unreg ID / alarm ID on|off / clock 秒、Receiver.Command)
+// 動作中の状態変更: <ptyのフォルダ>/cmd にコマンドを書く (route ID / unreg ID / alarm ID on|off / clock 秒 / ignore|answer アドレス、Receiver.Command)
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -233,6 +233,7 @@ namespace Md8StandIn
         private int m_current = 0;
         private int m_uniqueID = 0;
         private readonly List<Job> m_jobs = new List<Job>();
+        private readonly HashSet<int> m_ignored = new HashSet<int>();
         private readonly Queue<int[]> m_status = new Queue<int[]>();
         private TimeSpan m_clockOffset = TimeSpan.Zero;
         private bool m_processMode = false;
@@ -285,7 +286,8 @@ namespace Md8StandIn
         ///   unreg ID   : 送信器IDを経路未登録の一覧に加える
         ///   alarm ID on|off : 送信器のCH1上限警報(10.0)を設定/解除する
         ///   clock 秒   : 受信器の時計をPCの時計からずらす
-        /// IDは16進。結果の文字列を返す
+        ///   ignore アドレス / answer アドレス : そのアドレスからの書き込みに答えない / 答える
+        /// IDとアドレスは16進。結果の文字列を返す
         /// </summary>
         public string Command(string line)
         {
@@ -322,6 +324,12 @@ namespace Md8StandIn
                             return "slot " + s;
                         }
                         return "full";
+                    case "ignore":
+                        m_ignored.Add(id);
+                        return "ok";
+                    case "answer":
+                        m_ignored.Remove(id);
+                        return "ok";
                     case "alarm":
                         Transmitter a;
                         if (!m_tx.TryGetValue(id, out a)) return "unknown";
@@ -743,6 +751,7 @@ namespace Md8StandIn
                         case 6:
                             {
                                 int addr = (f[2] << 8) | f[3];
+                                if (m_ignored.Contains(addr)) return null;
                                 Write(addr, new[] { (ushort)((f[4] << 8) | f[5]) }, false);
                                 return (byte[])f.Clone();
                             }
@@ -752,6 +761,7 @@ namespace Md8StandIn
                                 int addr = (f[2] << 8) | f[3];
                                 int qty = (f[4] << 8) | f[5];
                                 if (qty < 1 || qty > 123 || f[6] != qty * 2) throw new ModbusException(3);
+                                if (m_ignored.Contains(addr)) return null;
                                 ushort[] v = new ushort[qty];
                                 for (int i = 0; i < qty; i++) v[i] = (ushort)((f[7 + i * 2] << 8) | f[8 + i * 2]);
                                 Write(addr, v, fc == 66);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -44,6 +45,40 @@ namespace AnalysisMD.Tests
             TestSupport.UsePort(m_fx.Port);
         }
 
+        /// <summary>初回起動 (モード0) で設定を作り、受信器スタンドインのポートで起動し直す</summary>
+        private frmMenu StartOnPort()
+        {
+            Exit(Start(0));
+            UsePort();
+            return Start(1);
+        }
+
+        /// <summary>受信器スタンドインの状態を変える (cmd ファイル)</summary>
+        private void Command(params string[] lines)
+        {
+            File.WriteAllLines(Path.Combine(Path.GetDirectoryName(m_fx.Port), "cmd"), lines);
+        }
+
+        /// <summary>action の中で開くメッセージボックスにすべて OK で答え、その文を返す</summary>
+        private static List<string> AnswerOK(Action action)
+        {
+            List<string> texts = new List<string>();
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
+                    {
+                        texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(box) ?? box.Text);
+                        box.DialogResult = DialogResult.OK;
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return texts;
+        }
+
         #endregion
 
         /// <summary>
@@ -71,10 +106,21 @@ namespace AnalysisMD.Tests
                 Assert.Equal(0x010002, ((ExTreeNode)route[1]).Transmitter.ID);
                 Assert.Equal(0x010003, ((ExTreeNode)route[1].Nodes[0]).Transmitter.ID);
                 Exit(menu);
-                //2回目の起動は設定を登録し直さない
+                //2回目以降の起動は設定を登録し直さない
                 Assert.Equal(1, Md8TestEnv.Count("SELECT COUNT(*) FROM 設定データ WHERE 項目名称 = 'ポート自動設定'"));
                 Assert.Equal(5, Md8TestEnv.Count("SELECT COUNT(*) FROM メールアドレス設定"));
                 Assert.Equal(2, Md8TestEnv.Count("SELECT COUNT(*) FROM 操作履歴 WHERE 操作内容 = 'アプリケーションの起動'"));
+
+                //保存された収録データの上で起動し直すと、各送信器の最新データ時刻は保存された最新の行の日時 (時計同期なし)
+                DateTime first = DateTime.Today.AddHours(-3);
+                for (int i = 1; i <= 3; i++)
+                {
+                    Assert.Equal(string.Empty, Md8TestEnv.Save(new PCData(), Md8TestEnv.Terminal(0x010000 + i, 600, first, new float[i + 1])));
+                }
+                menu = Start(1);
+                Assert.Equal(new[] { first.AddMinutes(10), first.AddMinutes(20), first.AddMinutes(30) },
+                    ((GlobalData)Field(menu, "m_data")).Terminals.Select(t => t.LogData.LastDate).ToArray());
+                Exit(menu);
             }
         }
 
@@ -88,13 +134,11 @@ namespace AnalysisMD.Tests
             using (Md8TestEnv env = new Md8TestEnv(false))
             using (YesAnswerer yes = new YesAnswerer())
             {
-                Exit(Start(0));
-                UsePort();
-                frmMenu menu = Start(1);
+                frmMenu menu = StartOnPort();
                 try
                 {
                     GlobalData data = (GlobalData)Field(menu, "m_data");
-                    File.WriteAllLines(Path.Combine(Path.GetDirectoryName(m_fx.Port), "cmd"), new[] { "route 00010005", "alarm 00010003 on" });
+                    Command("route 00010005", "alarm 00010003 on");
                     FormDriver.PumpUntil(() => Transmitters(menu) == 4 && Md8TestEnv.Count("SELECT COUNT(*) FROM 警報履歴 WHERE 送信器ID = 65539") > 0, 40000);
                     Assert.Equal(4, Transmitters(menu));
                     Assert.True(Md8TestEnv.Count("SELECT COUNT(*) FROM 警報履歴 WHERE 送信器ID = 65539") > 0);
@@ -117,7 +161,7 @@ namespace AnalysisMD.Tests
                     Assert.False(menu.p_IsWatchError);
 
                     //A6 時計同期: 監視 (WatchClock) と同じく GetClock で受信器の時計にPCの時計を書く
-                    File.WriteAllLines(Path.Combine(Path.GetDirectoryName(m_fx.Port), "cmd"), new[] { "clock -3600" });
+                    Command("clock -3600");
                     Thread.Sleep(1500);
                     MethodInfo getclock = typeof(frmMenu).GetMethod("GetClock", BindingFlags.Instance | BindingFlags.NonPublic);
                     PCData read = new PCData();
@@ -155,9 +199,7 @@ namespace AnalysisMD.Tests
             using (Md8TestEnv env = new Md8TestEnv(false))
             using (YesAnswerer yes = new YesAnswerer())
             {
-                Exit(Start(0));
-                UsePort();
-                frmMenu menu = Start(1);
+                frmMenu menu = StartOnPort();
                 try
                 {
                     GlobalData data = (GlobalData)Field(menu, "m_data");
@@ -216,9 +258,7 @@ namespace AnalysisMD.Tests
             using (Md8TestEnv env = new Md8TestEnv(false))
             using (YesAnswerer yes = new YesAnswerer())
             {
-                Exit(Start(0));
-                UsePort();
-                frmMenu menu = Start(1);
+                frmMenu menu = StartOnPort();
                 try
                 {
                     GlobalData data = (GlobalData)Field(menu, "m_data");
@@ -261,6 +301,91 @@ namespace AnalysisMD.Tests
                 finally
                 {
                     Exit(menu);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A7 受信器が止まると監視が通信エラーにして経路ツリーを空にし、受信器が戻るとツリーを作り直す
+        /// </summary>
+        [Fact]
+        public void WatchRebuildsTheTreeWhenTheReceiverComesBack()
+        {
+            //前のテストが変えた受信器の状態を戻す
+            m_fx.Restart();
+            using (Md8TestEnv env = new Md8TestEnv(false))
+            using (YesAnswerer yes = new YesAnswerer())
+            {
+                frmMenu menu = StartOnPort();
+                try
+                {
+                    FormDriver.PumpUntil(() => Transmitters(menu) == 3, 20000);
+                    m_fx.Stop();
+                    FormDriver.PumpUntil(() => menu.p_IsWatchError && menu.treeNetwork.Nodes[0].Nodes.Count == 0, 90000);
+                    Assert.True(menu.p_IsWatchError);
+                    Assert.Empty(menu.treeNetwork.Nodes[0].Nodes);
+                    Assert.Empty(((GlobalData)Field(menu, "m_data")).Terminals);
+
+                    m_fx.Restart();
+                    FormDriver.PumpUntil(() => !menu.p_IsWatchError && Transmitters(menu) == 3, 90000);
+                    Assert.False(menu.p_IsWatchError);
+                    Assert.Equal(3, Transmitters(menu));
+                }
+                finally
+                {
+                    m_fx.Restart();
+                    Exit(menu);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A26 無線経路ツリー 保存: 未登録の送信器をツリーに加えて保存すると受信器に経路が書かれ、
+        /// 送信器設定と操作履歴に行が入り「保存しました。」が出る。受信器が経路の書き込みに答えなければ出ない
+        /// </summary>
+        [Fact]
+        public void SavingTheRouteTreeWritesTheReceiver()
+        {
+            //前のテストが変えた受信器の状態を戻す
+            m_fx.Restart();
+            using (Md8TestEnv env = new Md8TestEnv(false))
+            {
+                frmMenu menu;
+                using (YesAnswerer yes = new YesAnswerer())
+                {
+                    menu = StartOnPort();
+                }
+                try
+                {
+                    FormDriver.PumpUntil(() => Transmitters(menu) == 3 && menu.lstRooting.Items.Count == 1, 20000);
+                    //未登録の 010004 を受信器の下へ (送信器追加メニュー)
+                    menu.treeNetwork.SelectedNode = menu.treeNetwork.Nodes[0].Nodes[0];
+                    ((ToolStripMenuItem)Field(menu, "追加ToolStripMenuItem")).DropDownItems[0].PerformClick();
+                    Assert.Equal(4, Transmitters(menu));
+                    List<string> texts = AnswerOK(() => Call(menu, "保存ToolStripMenuItem_Click"));
+                    Assert.Contains("保存しました。", texts);
+                    Assert.Equal(1, Md8TestEnv.Count("SELECT COUNT(*) FROM 送信器設定 WHERE 送信器ID = 65540"));
+                    Assert.Equal(1, Md8TestEnv.Count("SELECT COUNT(*) FROM 操作履歴 WHERE 操作内容 = '無線経路ツリーに送信器を追加'"));
+                    //受信器の経路は4つになり、監視が読み直しても4台のまま
+                    FormDriver.PumpUntil(() => ((TotalFlag)Field(menu, "m_flag")).TerminalCount == 4, 10000);
+                    FormDriver.PumpUntil(() => false, 3000);
+                    Assert.Equal(4, Transmitters(menu));
+
+                    Command("ignore 3000");
+                    Thread.Sleep(1500);
+                    ComMD com = (ComMD)Field(menu, "m_com");
+                    com.pRetryCount = 1;
+                    com.pTimeOut = 1;
+                    texts = AnswerOK(() => Call(menu, "保存ToolStripMenuItem_Click"));
+                    Assert.DoesNotContain("保存しました。", texts);
+                }
+                finally
+                {
+                    m_fx.Restart();
+                    using (YesAnswerer yes = new YesAnswerer())
+                    {
+                        Exit(menu);
+                    }
                 }
             }
         }

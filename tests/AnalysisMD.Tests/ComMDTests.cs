@@ -199,6 +199,16 @@ namespace AnalysisMD.Tests
             TransmitterData[] slots = noreg.Select(n => n.Transmitter).ToArray();
             Assert.Equal(T4, slots[0].ID);
             Assert.True(com.NoRootingWrite(slots));
+
+            //受信器が経路1の書き込みに答えなければ、後の経路が書けても失敗
+            string cmd = Path.Combine(Path.GetDirectoryName(m_fx.Port), "cmd");
+            File.WriteAllLines(cmd, new[] { "ignore 3000" });
+            Thread.Sleep(1500);
+            com.pRetryCount = 1;
+            com.pTimeOut = 1;
+            Assert.False(com.RootingAllWrite(5, routes));
+            File.WriteAllLines(cmd, new[] { "answer 3000" });
+            Thread.Sleep(1500);
         }
 
         [Fact]
@@ -315,13 +325,13 @@ namespace AnalysisMD.Tests
             using (ModalCloser closer = new ModalCloser())
             {
                 Assert.True(com.SettingTriggerWrite(T3, 3, 1, ref errmsg));
+                Assert.Equal(string.Empty, errmsg);
+                //SettingTriggerWrite はこのトリガへの例外応答のエラー文を返す
                 Assert.True(com.SettingTriggerWrite(T3, 3, 1, ref errmsg));
-                //SettingTriggerWrite は送信前に前回の通信のエラー文を返す
-                Assert.True(com.SettingTriggerWrite(T3, 3, 1, ref errmsg));
+                Assert.Contains("ビジー", errmsg);
                 //例外応答はメッセージで知らせる
                 Assert.True(closer.Closed > 0);
             }
-            Assert.Contains("ビジー", errmsg);
             Assert.Contains("例外エラー", LogText(start));
             Assert.True(com.CancelTrigger(0x03));
         }

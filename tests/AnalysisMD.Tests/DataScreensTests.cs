@@ -83,6 +83,14 @@ namespace AnalysisMD.Tests
                     Assert.Equal(2, grid.RowCount);
                     Assert.Equal("65", grid.Rows[1].Cells[2].Value);
 
+                    // 期間指定の収集数は送信器ごとの収録間隔から (100: 期間より前の行 10分, 101: 期間内の行 5分)
+                    Assert.Equal(string.Empty, Md8TestEnv.Save(data.PC, Md8TestEnv.Terminal(101, 300, T0.AddMinutes(40), 32f, 33f)));
+                    ExTreeNode[] chosen = { Md8TestEnv.Terminal(100, 600, T0), Md8TestEnv.Terminal(101, 600, T0) };
+                    chosen[0].LogData.LastDate = T0.AddDays(1);
+                    f.DataRead.rdoPeriod.Checked = true;
+                    Assert.True((bool)Call(f.DataRead, "InitDataSetting", chosen, T0.AddMinutes(35), T0.AddMinutes(55)));
+                    Assert.Equal(new[] { 3, 5 }, new[] { chosen[0].LogData.TotalNum, chosen[1].LogData.TotalNum });
+
                     // ステータスバー
                     ToolStripStatusLabel status = (ToolStripStatusLabel)Field(menu, "statuslabel1");
                     string[] enter = { "一覧", "データ収集", "CSV出力", "トレンドグラフ", "終了" };
@@ -312,6 +320,20 @@ namespace AnalysisMD.Tests
                     }
                     Assert.True(File.Exists(file));
                     Assert.Equal("[作成したファイルパス]\r\n" + file, History("システムバックアップ完了"));
+
+                    // 書けないフォルダへのバックアップは失敗と表示し、ファイルを作らない
+                    string none = Path.Combine(file + ".none", "backup.mdbak");
+                    using (frmDBBackUp failed = new frmDBBackUp())
+                    {
+                        failed.p_MenuForm = menu;
+                        Handle(failed);
+                        failed.p_data = data;
+                        failed.p_BackUpPath = none;
+                        Call(failed, "frmDBBackUp_Shown", failed, EventArgs.Empty);
+                        Assert.Equal("システムバックアップに失敗しました", StatusText(failed));
+                    }
+                    Assert.False(File.Exists(none));
+                    Assert.Equal(1, Md8TestEnv.Count("SELECT COUNT(*) FROM 操作履歴 WHERE 操作内容 = 'システムバックアップ完了'"));
 
                     // 消してから起動モード2の復元 (SystemRestoreDB) で戻す
                     Md8TestEnv.Execute(null, "DROP DATABASE MD8");

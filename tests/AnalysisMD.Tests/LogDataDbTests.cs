@@ -277,6 +277,11 @@ namespace AnalysisMD.Tests
                 Assert.Equal(1, ((ds.dsLogData.送信器設定Row)trn.Rows[0]).グループ番号);
                 db.UpdateTransmitterUnit(100, "V");
                 Assert.Equal("V", ((ds.dsLogData.送信器設定Row)db.ReadTransmitterData().Select("送信器ID = 100")[0]).単位2);
+                // 行の無い送信器は追加される
+                db.UpdateTransmitterUnit(102, "%RH");
+                ds.dsLogData.送信器設定Row added = (ds.dsLogData.送信器設定Row)Assert.Single(db.ReadTransmitterData().Select("送信器ID = 102"));
+                Assert.Equal("%RH", added.単位2);
+                Assert.Equal(1, added.グループ番号);
             }
         }
         [Fact]
@@ -446,6 +451,26 @@ namespace AnalysisMD.Tests
                 op.PeriodData(data);
                 Assert.Equal(string.Empty, data.p_strErrMsg);
                 Assert.Equal(0, data.p_TableSQL.Rows.Count);
+            }
+        }
+        #endregion
+
+        #region 警報履歴
+        [Fact]
+        public void DataLossHistory_SameTimeAgain_RewritesTheFlag()
+        {
+            using (new Md8TestEnv())
+            {
+                LogDataDb db = new LogDataDb();
+                TransmitterData t = new TransmitterData();
+                t.ID = 255;
+                Assert.True(db.InsertDataLossHistory(new PCData().TbTrn, T0, t, false));
+                // 同じ時刻と送信器: 行は増やさず、欠損警報を書き換える
+                Assert.True(db.InsertDataLossHistory(new PCData().TbTrn, T0, t, true));
+                Assert.Equal(1, Md8TestEnv.Count("SELECT COUNT(*) FROM 警報履歴 WHERE 送信器ID = 255"));
+                Assert.Equal(1, Md8TestEnv.Count("SELECT データ欠損警報 FROM 警報履歴 WHERE 送信器ID = 255"));
+                Assert.True(db.InsertDataLossHistory(new PCData().TbTrn, T0, t, false));
+                Assert.Equal(0, Md8TestEnv.Count("SELECT データ欠損警報 FROM 警報履歴 WHERE 送信器ID = 255"));
             }
         }
         #endregion

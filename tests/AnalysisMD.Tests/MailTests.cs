@@ -150,6 +150,12 @@ namespace AnalysisMD.Tests
             return Convert.ToString(Md8TestEnv.Execute("MD8", "SELECT COUNT(*) FROM 操作履歴 WHERE 操作内容 = '" + content + "'"));
         }
 
+        /// <summary>操作履歴の詳細情報</summary>
+        private static string Detail(string content)
+        {
+            return Convert.ToString(Md8TestEnv.Execute("MD8", "SELECT 詳細情報 FROM 操作履歴 WHERE 操作内容 = '" + content + "'"));
+        }
+
         private class Mail
         {
             public string Head;
@@ -198,6 +204,7 @@ namespace AnalysisMD.Tests
                     PCData pc = Pc(data.PC, "SMTP_PORT");
                     Address(pc, 0, "group1@example.com", 1);
                     Address(pc, 1, "group2@example.com", 2);
+                    Address(pc, 2, "bad-address", 1);
                     Address(pc, 3, "other1@example.com", 1);
                     // 警報はグループ1の送信器だけ (WarnngMessage が作った本文)
                     ExTreeNode alarm = Transmitter(0x10001, 1);
@@ -218,6 +225,8 @@ namespace AnalysisMD.Tests
                     Assert.Matches(@"^\d{4}/\d\d/\d\d \d\d:\d\d:\d\d 送信\r\n「倉庫」で警報を更新しました。\r\n送信器名称\r\n「冷蔵庫」\r\n\r\n$", mails[0].Body);
                     Assert.DoesNotContain("出ない本文", mails[1].Body);
                     Assert.Equal("1", History("警報メール送信 送信先1,4"));
+                    // 形式の正しくない送信先は詳細に残る
+                    Assert.Equal("送信先3：bad-address\r\n", Detail("送信先電子メールアドレスの入力形式が正しくない"));
                 }
                 finally
                 {
@@ -239,6 +248,7 @@ namespace AnalysisMD.Tests
                     pc.DataLoss = 2;
                     Address(pc, 0, "loss@example.com", 1).IsLossLogDataMail = true;
                     Address(pc, 1, "noloss@example.com", 1).IsLossLogDataMail = false;
+                    Address(pc, 2, "bad-address", 1).IsLossLogDataMail = true;
                     ExTreeNode t = Transmitter(0x10001, 1);
                     t.Transmitter.TotalFlag.IsLossLogDataMail = true;
                     t.Transmitter.TotalFlag.IsLossLogData = true;
@@ -254,6 +264,9 @@ namespace AnalysisMD.Tests
                     Assert.Matches(@"^\d{4}/\d\d/\d\d \d\d:\d\d:\d\d送信\r\n「倉庫」でデータ欠損警報が発生しました。\r\n送信器名称\r\n「ID:10001」\r\n"
                         + @"警報発生数\r\n「残り2」\r\n収録間隔\r\n「10min」\r\n欠損からの経過測定数\r\n「3」\r\n\r\n\r\n$", m.Body);
                     Assert.Equal("1", History("データ欠損警報メール送信"));
+                    // 送った送信先と形式の正しくない送信先は詳細に残る
+                    Assert.Equal("送信先1：loss@example.com\r\n", Detail("データ欠損警報メール送信"));
+                    Assert.Equal("送信先3：bad-address\r\n", Detail("送信先電子メールアドレスの入力形式が正しくない"));
                 }
                 finally
                 {

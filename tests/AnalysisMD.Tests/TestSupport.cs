@@ -182,6 +182,7 @@ namespace AnalysisMD.Tests
         public string SilentPort { get; private set; }
         private readonly string m_dir;
         private readonly string m_run;
+        private readonly int m_jobSeconds;
         private Process m_silent;
 
         public Md8StandInFixture() : this(1)
@@ -198,7 +199,8 @@ namespace AnalysisMD.Tests
             }
             m_dir = Path.Combine(TestSupport.RepoRoot(), "stubs", "md8-standin");
             m_run = Path.Combine(Path.GetTempPath(), "md8-standin-tests");
-            Port = Script("start.sh", "--job-seconds " + jobSeconds).Split('\n')[0].Trim();
+            m_jobSeconds = jobSeconds;
+            Restart();
             //受信器の無いポート (応答しない pty の組)
             SilentPort = Path.Combine(m_run, "silent");
             m_silent = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + SilentPort + " pty,raw,echo=0,link=" + SilentPort + "-other")
@@ -209,6 +211,18 @@ namespace AnalysisMD.Tests
             {
                 Thread.Sleep(50);
             }
+        }
+
+        /// <summary>スタンドインを止める (ポートが消える)</summary>
+        public void Stop()
+        {
+            Script("stop.sh", string.Empty);
+        }
+
+        /// <summary>スタンドインを (止めていれば) 起動し直す。ポートのパスは変わらない</summary>
+        public void Restart()
+        {
+            Port = Script("start.sh", "--job-seconds " + m_jobSeconds).Split('\n')[0].Trim();
         }
 
         private string Script(string name, string args)

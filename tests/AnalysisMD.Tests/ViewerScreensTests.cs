@@ -134,6 +134,28 @@ namespace AnalysisMD.Tests
                     Assert.Equal(2, grid.Rows.Count);
                     Assert.Equal("25.1℃", Cell(grid, 0, 4));
                     Assert.Equal(T0.AddMinutes(1).ToString("yyyy/MM/dd HH:mm:ss"), Cell(grid, 0, 15));
+
+                    // ビューアーの周期 (tmrMonitoring_Tick): 読込に失敗した周期の後も、次の周期で一覧を更新する
+                    using (frmMenuViwer viewer = new frmMenuViwer(data))
+                    {
+                        typeof(frmMenuViwer).GetField("m_frmItiran", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(viewer, form);
+                        FieldInfo count = typeof(frmMenuViwer).GetField("m_timercount", BindingFlags.Instance | BindingFlags.NonPublic);
+                        MethodInfo tick = typeof(frmMenuViwer).GetMethod("tmrMonitoring_Tick", BindingFlags.Instance | BindingFlags.NonPublic);
+                        new LogDataDb().UpdateItiranData(new[] { Monitored(100, 1, 26.2f, T0.AddMinutes(2)) }, true);
+                        // 接続できないサーバーで1周期
+                        data.Instance = @"PC99\MD8DATA";
+                        count.SetValue(viewer, 601);
+                        tick.Invoke(viewer, new object[] { null });
+                        Assert.Equal("25.1℃", Cell(grid, 0, 4));
+                        // 戻った後の約60秒 (601回) の周期
+                        data.Instance = ViewerData().Instance;
+                        for (int i = 0; i < 601; i++)
+                        {
+                            tick.Invoke(viewer, new object[] { null });
+                        }
+                        Application.DoEvents();
+                        Assert.Equal("26.2℃", Cell(grid, 0, 4));
+                    }
                 }
             }
         }
