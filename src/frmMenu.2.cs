@@ -635,7 +635,6 @@ namespace AnalysisMD
         private void UpdateList()
         {
             m_tree.ListViewAdd(m_nodNoneTransmitter);
-            MenuListAdd();
         }
 
         /// <summary>
@@ -880,6 +879,7 @@ namespace AnalysisMD
         private void RootingTreeInit()
         {
 
+            MenuListAdd();
             //ツリーの作成
             Boolean ret;
 
@@ -924,7 +924,6 @@ namespace AnalysisMD
                 // shared data before a save.
                 m_tree.p_data = m_data.Clone();
                 m_tree.RootingTreeView();
-                MenuListAdd();
 
                 int terminalcount = m_flag.TerminalCount;
                 ret = this.ComStatusAll(terminalcount);

@@ -358,9 +358,8 @@ namespace AnalysisMD.Tests
                 try
                 {
                     FormDriver.PumpUntil(() => Transmitters(menu) == 3 && menu.lstRooting.Items.Count == 1, 20000);
-                    //未登録の 010004 を受信器の下へ (送信器追加メニュー)
-                    menu.treeNetwork.SelectedNode = menu.treeNetwork.Nodes[0].Nodes[0];
-                    ((ToolStripMenuItem)Field(menu, "追加ToolStripMenuItem")).DropDownItems[0].PerformClick();
+                    //未登録の 010004 を受信器の上へドラッグ
+                    Assert.True(Drop(menu.treeNetwork, menu.lstRooting.Items[0], menu.treeNetwork.Nodes[0].Nodes[0]));
                     Assert.Equal(4, Transmitters(menu));
                     List<string> texts = AnswerOK(() => Call(menu, "保存ToolStripMenuItem_Click"));
                     Assert.Contains("保存しました。", texts);

@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using AnalysisMD;
 using Xunit;
+using static AnalysisMD.Tests.TestSupport;
 
 namespace AnalysisMD.Tests
 {
@@ -232,28 +233,6 @@ namespace AnalysisMD.Tests
                 Assert.Empty(scr.List.Items);
                 form.Close();
             }
-        }
-
-        /// <summary>
-        /// ドラッグ先のノードの上でドロップしたことにする（ドラッグ中の判定とドロップ）
-        /// </summary>
-        private static bool Drop(TreeView tree, object data, TreeNode target)
-        {
-            Rectangle bounds = target.Bounds;
-            Point pt = tree.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2));
-            DragEventArgs over = new DragEventArgs(new DataObject(data), 0, pt.X, pt.Y, DragDropEffects.Move, DragDropEffects.None);
-            Invoke(tree, "OnDragOver", over);
-            if (over.Effect != DragDropEffects.Move)
-            {
-                return false;
-            }
-            Invoke(tree, "OnDragDrop", new DragEventArgs(new DataObject(data), 0, pt.X, pt.Y, DragDropEffects.Move, DragDropEffects.Move));
-            return true;
-        }
-
-        private static void Invoke(Control ctl, string method, DragEventArgs e)
-        {
-            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ctl, new object[] { e });
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -89,6 +90,28 @@ namespace AnalysisMD.Tests
             menu.Close();
             FormDriver.PumpUntil(() => menu.IsDisposed, 30000);
             Assert.True(menu.IsDisposed);
+        }
+
+        /// <summary>
+        /// ドラッグ先のノードの上でドロップしたことにする（ドラッグ中の判定とドロップ）
+        /// </summary>
+        public static bool Drop(TreeView tree, object data, TreeNode target)
+        {
+            Rectangle bounds = target.Bounds;
+            Point pt = tree.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2));
+            DragEventArgs over = new DragEventArgs(new DataObject(data), 0, pt.X, pt.Y, DragDropEffects.Move, DragDropEffects.None);
+            Invoke(tree, "OnDragOver", over);
+            if (over.Effect != DragDropEffects.Move)
+            {
+                return false;
+            }
+            Invoke(tree, "OnDragDrop", new DragEventArgs(new DataObject(data), 0, pt.X, pt.Y, DragDropEffects.Move, DragDropEffects.Move));
+            return true;
+        }
+
+        private static void Invoke(Control ctl, string method, DragEventArgs e)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ctl, new object[] { e });
         }
 
         /// <summary>保存された設定を受信器スタンドインのポートにする (時計同期はしない)</summary>
