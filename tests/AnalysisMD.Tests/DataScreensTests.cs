@@ -309,29 +309,26 @@ namespace AnalysisMD.Tests
                 {
                     GlobalData data = DataWithLogs();
                     frmMenu menu = Menu(data);
-                    using (frmDBBackUp backup = new frmDBBackUp())
+                    // 保存先を選んだ後のバックアップ画面 (Shown) で path へバックアップし、状態の文を返す
+                    Func<string, string> backUp = path =>
                     {
-                        backup.p_MenuForm = menu;
-                        Handle(backup);
-                        backup.p_data = data;
-                        backup.p_BackUpPath = file;
-                        Call(backup, "frmDBBackUp_Shown", backup, EventArgs.Empty);
-                        Assert.Equal("システムバックアップを完了しました", StatusText(backup));
-                    }
+                        using (frmDBBackUp backup = new frmDBBackUp())
+                        {
+                            backup.p_MenuForm = menu;
+                            Handle(backup);
+                            backup.p_data = data;
+                            backup.p_BackUpPath = path;
+                            Call(backup, "frmDBBackUp_Shown", backup, EventArgs.Empty);
+                            return StatusText(backup);
+                        }
+                    };
+                    Assert.Equal("システムバックアップを完了しました", backUp(file));
                     Assert.True(File.Exists(file));
                     Assert.Equal("[作成したファイルパス]\r\n" + file, History("システムバックアップ完了"));
 
                     // 書けないフォルダへのバックアップは失敗と表示し、ファイルを作らない
                     string none = Path.Combine(file + ".none", "backup.mdbak");
-                    using (frmDBBackUp failed = new frmDBBackUp())
-                    {
-                        failed.p_MenuForm = menu;
-                        Handle(failed);
-                        failed.p_data = data;
-                        failed.p_BackUpPath = none;
-                        Call(failed, "frmDBBackUp_Shown", failed, EventArgs.Empty);
-                        Assert.Equal("システムバックアップに失敗しました", StatusText(failed));
-                    }
+                    Assert.Equal("システムバックアップに失敗しました", backUp(none));
                     Assert.False(File.Exists(none));
                     Assert.Equal(1, Md8TestEnv.Count("SELECT COUNT(*) FROM 操作履歴 WHERE 操作内容 = 'システムバックアップ完了'"));
 
