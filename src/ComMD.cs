@@ -381,12 +381,7 @@ namespace AnalysisMD
                         return false;
                     }
             }
-            DebugTrigger(Log + "\r\n" + "\r\n");
-
-            // An exception reply still returns true; its text is left in m_errmsg.
-            bool ret = ReceiveWait(SendData, Log, "Write");
-            errmsg = m_errmsg;
-            return ret;
+            return TriggerReceiveWait(SendData, Log, ref errmsg);
         }
 
         /// <summary>
@@ -416,12 +411,7 @@ namespace AnalysisMD
                         return false;
                     }
             }
-            DebugTrigger(Log + "\r\n" + "\r\n");
-
-            // An exception reply still returns true; its text is left in m_errmsg.
-            bool ret = ReceiveWait(SendData, Log, "Write");
-            errmsg = m_errmsg;
-            return ret;
+            return TriggerReceiveWait(SendData, Log, ref errmsg);
         }
         /// <summary>
         /// 端末設定値書き込み実行
@@ -450,10 +440,18 @@ namespace AnalysisMD
                         return false;
                     }
             }
-            DebugTrigger(Log + "\r\n" + "\r\n");
+            return TriggerReceiveWait(SendData, Log, ref errmsg);
+        }
+
+        /// <summary>
+        /// トリガを送って応答を待ち、この応答の例外エラー文を errmsg に返す
+        /// </summary>
+        private bool TriggerReceiveWait(byte[] data, string _Log, ref string errmsg)
+        {
+            DebugTrigger(_Log + "\r\n" + "\r\n");
 
             // An exception reply still returns true; its text is left in m_errmsg.
-            bool ret = ReceiveWait(SendData, Log, "Write");
+            bool ret = ReceiveWait(data, _Log, "Write");
             errmsg = m_errmsg;
             return ret;
         }
