@@ -39,9 +39,10 @@ namespace AnalysisMD.Tests
             return n;
         }
 
-        /// <summary>保存された設定を受信器スタンドインのポートにする</summary>
+        /// <summary>受信器スタンドインを起動し直し (前のテストが変えた状態を戻す)、保存された設定をそのポートにする</summary>
         private void UsePort()
         {
+            m_fx.Restart();
             TestSupport.UsePort(m_fx.Port);
         }
 
@@ -311,8 +312,6 @@ namespace AnalysisMD.Tests
         [Fact]
         public void WatchRebuildsTheTreeWhenTheReceiverComesBack()
         {
-            //前のテストが変えた受信器の状態を戻す
-            m_fx.Restart();
             using (Md8TestEnv env = new Md8TestEnv(false))
             using (YesAnswerer yes = new YesAnswerer())
             {
@@ -333,7 +332,6 @@ namespace AnalysisMD.Tests
                 }
                 finally
                 {
-                    m_fx.Restart();
                     Exit(menu);
                 }
             }
@@ -346,8 +344,6 @@ namespace AnalysisMD.Tests
         [Fact]
         public void SavingTheRouteTreeWritesTheReceiver()
         {
-            //前のテストが変えた受信器の状態を戻す
-            m_fx.Restart();
             using (Md8TestEnv env = new Md8TestEnv(false))
             {
                 frmMenu menu;
@@ -380,7 +376,6 @@ namespace AnalysisMD.Tests
                 }
                 finally
                 {
-                    m_fx.Restart();
                     using (YesAnswerer yes = new YesAnswerer())
                     {
                         Exit(menu);
