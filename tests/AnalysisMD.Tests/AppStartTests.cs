@@ -39,10 +39,9 @@ namespace AnalysisMD.Tests
             return n;
         }
 
-        /// <summary>受信器スタンドインを起動し直し (前のテストが変えた状態を戻す)、保存された設定をそのポートにする</summary>
+        /// <summary>保存された設定を受信器スタンドインのポートにする</summary>
         private void UsePort()
         {
-            m_fx.Restart();
             TestSupport.UsePort(m_fx.Port);
         }
 
@@ -312,6 +311,8 @@ namespace AnalysisMD.Tests
         [Fact]
         public void WatchRebuildsTheTreeWhenTheReceiverComesBack()
         {
+            //前のテストが変えた受信器の状態を戻す
+            m_fx.Restart();
             using (Md8TestEnv env = new Md8TestEnv(false))
             using (YesAnswerer yes = new YesAnswerer())
             {
@@ -332,6 +333,7 @@ namespace AnalysisMD.Tests
                 }
                 finally
                 {
+                    m_fx.Restart();
                     Exit(menu);
                 }
             }
@@ -344,6 +346,8 @@ namespace AnalysisMD.Tests
         [Fact]
         public void SavingTheRouteTreeWritesTheReceiver()
         {
+            //前のテストが変えた受信器の状態を戻す
+            m_fx.Restart();
             using (Md8TestEnv env = new Md8TestEnv(false))
             {
                 frmMenu menu;
@@ -376,6 +380,7 @@ namespace AnalysisMD.Tests
                 }
                 finally
                 {
+                    m_fx.Restart();
                     using (YesAnswerer yes = new YesAnswerer())
                     {
                         Exit(menu);
