@@ -98,6 +98,8 @@ namespace AnalysisMD
                     {
                         System.Threading.Thread.Sleep(500);
                         System.Console.WriteLine("[{0}] {1}", ex.Number, ex.Message);
+                        if (i == 4)
+                            throw;
                     }
                 }
             }
