@@ -231,9 +231,9 @@ namespace AnalysisMD
       }
       catch (Exception ex)
       {
-        // Any failure is only logged. Execution then falls through to return true, so a caller
-        // cannot tell a failed creation from a successful one.
+        // Any failure is logged and reported to the caller as false.
         m_debug.DebugLog("CreateSqlTable", ex);
+        return false;
       }
       finally
       {
