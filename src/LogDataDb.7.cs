@@ -815,6 +815,7 @@ namespace AnalysisMD
                             node[0].IsCollection = false;
                         }
                         bool isV = false;
+                        bool hasCH2 = drs.Any(r => r["CH2"] != DBNull.Value);
                         //ロガーデータを格納
                         for (int k = 0; k < drs.Length; k++)
                         {
@@ -826,6 +827,10 @@ namespace AnalysisMD
                             if(drs[k]["CH2"] != DBNull.Value)
                             {
                                 chs[1].Data.Add(drs[k].CH2);
+                            }
+                            else if (hasCH2 == true)
+                            {
+                                chs[1].Data.Add((float)(int)ExLogdataFormat.TrunsmitterUseCH2Default);
                             }
                             if (drs[k]["単位1"] != DBNull.Value)
                             {
