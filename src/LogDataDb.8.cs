@@ -256,11 +256,12 @@ namespace AnalysisMD
                                 System.Threading.Thread.Sleep(100);     
                             }
                             
-                            // Cancel only ends the current transmitter's loop and is reset, so the
-                            // remaining transmitters still import.
+                            // Cancel ends the whole import and is reset, so the remaining
+                            // transmitters are skipped.
                             if (m_iscancel == true) // キャンセル後はfor文から抜ける
                             {
                                 m_iscancel = false;
+                                i = tempTrmTb.Rows.Count;
                                 break;
                             }                            
                         }                        
@@ -429,6 +430,7 @@ namespace AnalysisMD
             }
             catch (Exception e)
             {
+                errmsg = e.Message;
                 m_debug.DebugLog("LogDataPeriodAllExtractSQLServer",e);
             }
             finally
