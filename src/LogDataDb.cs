@@ -1046,7 +1046,7 @@ namespace AnalysisMD
             string RootPath = System.IO.Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar);
             //DataPath
             string DataPath = string.Empty;
-            for (int index = 0; index < 3; index++)
+            for (int index = 0; index < 4; index++)
             {
                 switch (index)
                 {
