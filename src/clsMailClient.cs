@@ -390,6 +390,7 @@ public class clsMailClient
 
             //未接続の際は、スレッドでポートに接続
             isconnect = false;
+            m_errconnect = string.Empty;
             contime = 0;
 
             Thread th = new Thread(ConnectTcpClient);
@@ -696,8 +697,8 @@ public class clsMailClient
 
         harg = harg + "Content-Transfer-Encoding: 7bit\r\n\r\n";
 
-        //"."だけの行は".."に置き換える
-        body = body.Replace("\r\n.\r\n", "\r\n..\r\n");
+        //"."で始まる行は先頭に"."を追加する
+        body = (body.StartsWith(".") ? "." : "") + body.Replace("\r\n.", "\r\n..");
 
         //本文
         harg = harg + body + "\r\n";
@@ -1456,6 +1457,12 @@ public class clsMailClient
                 }
             }
 
+            if (sb.Length == 0)
+            {
+                m_iserror = true;
+                return;
+            }
+
             m_bytReceiveBuff = Encoding.ASCII.GetBytes(sb.ToString());
 
             m_isread = true;
@@ -1495,6 +1502,12 @@ public class clsMailClient
                 {
                     break;
                 }
+            }
+
+            if (sb.Length == 0)
+            {
+                m_iserror = true;
+                return;
             }
 
             m_bytReceiveBuff = Encoding.ASCII.GetBytes(sb.ToString());
