@@ -106,14 +106,20 @@ namespace AnalysisMD.ctl {
 		//指定した間隔でボタンを点滅させることができます
 		private System.Threading.Timer m_tmrWatch;	//点滅タイマ
 		private bool m_FlushMode;		//点滅のOnOff切り替えを行う
+		private bool m_Flushing;		//点滅中かどうか
+		private Color m_BaseBackColor;	//点滅前の背景色
 
 		//点滅スタート
 		public void FlushStart() {
 			//タイマーを起動する
 			TimerCallback ProcdCb = new TimerCallback(OnTimer);
-			// This replaces m_tmrWatch without disposing the timer it held, so the constructor's
-			// timer and any earlier FlushStart timer are no longer reachable from this field. A
+			// The timer held in m_tmrWatch is disposed before it is replaced. A
 			// period of 0 gives a single tick, not blinking.
+			m_tmrWatch.Dispose();
+			if (!m_Flushing) {
+				m_BaseBackColor = this.BackColor;
+				m_Flushing = true;
+			}
 			m_tmrWatch = new System.Threading.Timer(ProcdCb, null, 0, m_interval);			
 		}
 
@@ -123,6 +129,10 @@ namespace AnalysisMD.ctl {
 			m_tmrWatch.Dispose();
 
 			//Color戻す
+			if (m_Flushing) {
+				this.BackColor = m_BaseBackColor;
+				m_Flushing = false;
+			}
 			this.ForeColor = TextColor;
 		}
 
@@ -130,8 +140,24 @@ namespace AnalysisMD.ctl {
 		//インターバルは変更可能
 		private void OnTimer(Object StateObj) {
 
-			// This runs on a thread-pool thread, not the UI thread. When Blink is false the colors
-			// stay as they are, but the DoEvents and Sleep below still run.
+			// This runs on a thread-pool thread, not the UI thread, so the color change is
+			// passed to the UI thread. A handle destroyed meanwhile ends the tick.
+			try {
+				if (IsHandleCreated) {
+					BeginInvoke(new MethodInvoker(FlushTick));
+				}
+			} catch (InvalidOperationException) {
+			}
+			System.Threading.Thread.Sleep(10);
+		}
+
+		//UIスレッドで色を切り替える
+		private void FlushTick() {
+
+			// When Blink is false the colors stay as they are, but the DoEvents below still runs.
+			if (!m_Flushing) {
+				return;
+			}
 			if (Blink) {
 				//ブリンクモードの場合
 				if (m_FlushMode) {
@@ -148,7 +174,6 @@ namespace AnalysisMD.ctl {
 			}
 
 			Application.DoEvents();
-			System.Threading.Thread.Sleep(10);
 		}
 
 	}
