@@ -87,11 +87,12 @@ namespace AnalysisMD
 			this.ucPeriod1.dtEnd.MinDate = DateTime.Parse("2000/01/01 00:00:00");
 			if (this.m_dtend < this.ucPeriod1.dtEnd.MinDate)
 				this.m_dtend = this.ucPeriod1.dtEnd.MinDate; //＜＝最小日
-			this.ucPeriod1.dtEnd.Value = this.m_dtend;
-			this.ucPeriod1.ucEndTime.cmbHour.Text = this.m_dtend.Hour.ToString("00");
-			// The end minute is shown one past the stored minute, so an EndDate of 10:30 puts 31
+			DateTime dtEndShown = this.m_dtend.AddMinutes(1);
+			this.ucPeriod1.dtEnd.Value = dtEndShown;
+			this.ucPeriod1.ucEndTime.cmbHour.Text = dtEndShown.Hour.ToString("00");
+			// The end time is shown one minute past the stored time, so an EndDate of 10:30 puts 31
 			// in the minute box.
-			this.ucPeriod1.ucEndTime.cmbMin.Text = (m_dtend.Minute + 1).ToString("00");
+			this.ucPeriod1.ucEndTime.cmbMin.Text = dtEndShown.Minute.ToString("00");
 
 			this.chkPeriod.Checked = Settings.Default.IsWarningPeriod;
 			if (this.chkPeriod.Checked == false)
