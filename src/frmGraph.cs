@@ -607,6 +607,17 @@ namespace AnalysisMD
             catch (Exception ex)
             {
                 m_debug.DebugLog(ex);
+                this.BeginInvoke((MethodInvoker)(() =>
+                {
+                    picTrendGraph.Enabled = true;
+                    dgvgraph.Enabled = true;
+                    p_MenuForm.p_IsGraphPrint = false;
+                    p_MenuForm.ImportExportMenuEnable();
+                    if (m_isViewMode != true)
+                    {
+                        設定ToolStripMenuItem.Enabled = true;
+                    }
+                }));
             }
         }
         #endregion
@@ -3062,8 +3073,7 @@ namespace AnalysisMD
 
                     sw.Write("日時, CH1, CH2\r\n");
                     // Rows are written up to the longer channel's length. The date comes from that
-                    // channel, and the shorter channel is indexed beyond its end when both have
-                    // data of different lengths.
+                    // channel, and the shorter channel leaves its cell empty past its end.
                     for (int j = 0; j < max; j++)
                     {
 
@@ -3076,7 +3086,7 @@ namespace AnalysisMD
                             sw.Write(mop2[j].LogDate + ",");
                         }
 
-                        if (mop1.Length > 0)
+                        if (j < mop1.Length)
                         {
                             sw.Write(Convert.ToSingle(mop1[j].LogData) + ",");
                         }
@@ -3085,7 +3095,7 @@ namespace AnalysisMD
                             sw.Write(string.Empty + ",");
                         }
 
-                        if (mop2.Length > 0)
+                        if (j < mop2.Length)
                         {
                             sw.Write(Convert.ToSingle(mop2[j].LogData) + ",");
                         }
@@ -3129,6 +3139,7 @@ namespace AnalysisMD
             }
             finally
             {
+                sw.Dispose();
                 if (File.Exists(fileSourcePath))
                     File.Delete(fileSourcePath);
             }
