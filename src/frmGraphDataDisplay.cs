@@ -289,84 +289,94 @@ namespace AnalysisMD
 
                 //表示
 
-                this.Invoke(new MethodInvoker(
-                    delegate()
-                    {
-                        //データグリッド列追加
-                        for (j = 0; j < CH.Length; j++)
+                try
+                {
+                    this.Invoke(new MethodInvoker(
+                        delegate()
                         {
-                            DataGridViewTextBoxColumn colbox = new DataGridViewTextBoxColumn();
-                            string header = string.Empty;
-                            // The date column, named with the transmitter name, is added only
-                            // before the first channel. Each transmitter therefore takes 1 +
-                            // CH.Length columns.
-                            if (j == 0)
+                            if (this.dgvGraphData.IsDisposed) return;
+                            //データグリッド列追加
+                            for (j = 0; j < CH.Length; j++)
                             {
-                                colbox.Name = "coldate" + j.ToString();
-                                header = Transmitter[i].Name;
-                                colbox.HeaderText = header;
+                                DataGridViewTextBoxColumn colbox = new DataGridViewTextBoxColumn();
+                                string header = string.Empty;
+                                // The date column, named with the transmitter name, is added only
+                                // before the first channel. Each transmitter therefore takes 1 +
+                                // CH.Length columns.
+                                if (j == 0)
+                                {
+                                    colbox.Name = "coldate" + j.ToString();
+                                    header = Transmitter[i].Name;
+                                    colbox.HeaderText = header;
+                                    colbox.SortMode = DataGridViewColumnSortMode.NotSortable;
+                                    colbox.ReadOnly = true;
+                                    colbox.Width = 120;
+                                    this.dgvGraphData.Columns.Add(colbox);
+                                }
+                                colbox = new DataGridViewTextBoxColumn();
+                                colbox.Name = "coltransmitter" + j.ToString();
+                                colbox.HeaderText = "CH" + (j + 1).ToString();
                                 colbox.SortMode = DataGridViewColumnSortMode.NotSortable;
                                 colbox.ReadOnly = true;
-                                colbox.Width = 120;
+                                colbox.Width = 70;
                                 this.dgvGraphData.Columns.Add(colbox);
                             }
-                            colbox = new DataGridViewTextBoxColumn();
-                            colbox.Name = "coltransmitter" + j.ToString();
-                            colbox.HeaderText = "CH" + (j + 1).ToString();
-                            colbox.SortMode = DataGridViewColumnSortMode.NotSortable;
-                            colbox.ReadOnly = true;
-                            colbox.Width = 70;
-                            this.dgvGraphData.Columns.Add(colbox);
-                        }
-                    })
-                );
+                        })
+                    );
+                }
+                catch (InvalidOperationException) { return; }
             }
 
             // This runs after the loop, so i and j are reused here as fresh counters without
             // conflict.
-            BeginInvoke(
-                new MethodInvoker(
-                    delegate()
-                    {
-                        //データグリッド初期設定
-                        progGraphData.Minimum = 0;
-                        // With max 0 no rows are added and the scroll step is skipped.
-                        progGraphData.Maximum = max;
+            try
+            {
+                BeginInvoke(
+                    new MethodInvoker(
+                        delegate()
+                        {
+                            if (this.dgvGraphData.IsDisposed) return;
+                            //データグリッド初期設定
+                            progGraphData.Minimum = 0;
+                            // With max 0 no rows are added and the scroll step is skipped.
+                            progGraphData.Maximum = max;
 
-                        //グリッドに表示
-                        for (i = 0; i < max; i++)
-                        {
-                            dgvGraphData.Rows.Add();
-                            dgvGraphData.Rows[i].HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
-                            dgvGraphData.Rows[i].HeaderCell.Value = (i + 1).ToString();
-                            for (j = 0; j < LogArray.Count; j++)
+                            //グリッドに表示
+                            for (i = 0; i < max; i++)
                             {
-                                LogMatrix[] lia = (LogMatrix[])LogArray[j];
-                                // Shorter transmitters leave their cells blank on rows past their
-                                // own length.
-                                if (i < lia.Length)
+                                dgvGraphData.Rows.Add();
+                                dgvGraphData.Rows[i].HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
+                                dgvGraphData.Rows[i].HeaderCell.Value = (i + 1).ToString();
+                                for (j = 0; j < LogArray.Count; j++)
                                 {
-                                    // Cell offsets assume 3 columns per transmitter: date, CH1,
-                                    // CH2. This matches the column layout when CH.Length is 2.
-                                    // Example: the second transmitter (j = 1) fills columns 3, 4
-                                    // and 5.
-                                    dgvGraphData.Rows[i].Cells[j * 3].Value = lia[i].LogDate.ToString("yyyy/MM/dd HH:mm:ss");
-                                    dgvGraphData.Rows[i].Cells[j * 3 + 1].Value = lia[i].CH1LogData;
-                                    dgvGraphData.Rows[i].Cells[j * 3 + 2].Value = lia[i].CH2LogData;
+                                    LogMatrix[] lia = (LogMatrix[])LogArray[j];
+                                    // Shorter transmitters leave their cells blank on rows past their
+                                    // own length.
+                                    if (i < lia.Length)
+                                    {
+                                        // Cell offsets assume 3 columns per transmitter: date, CH1,
+                                        // CH2. This matches the column layout when CH.Length is 2.
+                                        // Example: the second transmitter (j = 1) fills columns 3, 4
+                                        // and 5.
+                                        dgvGraphData.Rows[i].Cells[j * 3].Value = lia[i].LogDate.ToString("yyyy/MM/dd HH:mm:ss");
+                                        dgvGraphData.Rows[i].Cells[j * 3 + 1].Value = lia[i].CH1LogData;
+                                        dgvGraphData.Rows[i].Cells[j * 3 + 2].Value = lia[i].CH2LogData;
+                                    }
                                 }
+                                progGraphData.Value = i + 1;
                             }
-                            progGraphData.Value = i + 1;
-                        }
-                        if (dgvGraphData.Rows.Count > 0)
-                        {
-                            // Scrolls to the last row, so the newest entries in list order are in
-                            // view when loading ends.
-                            dgvGraphData.FirstDisplayedScrollingRowIndex = (dgvGraphData.Rows.Count - 1);
-                        }
-                        this.statusStrip1.Visible = false;
-                        this.Focus();
-                    })
-                );
+                            if (dgvGraphData.Rows.Count > 0)
+                            {
+                                // Scrolls to the last row, so the newest entries in list order are in
+                                // view when loading ends.
+                                dgvGraphData.FirstDisplayedScrollingRowIndex = (dgvGraphData.Rows.Count - 1);
+                            }
+                            this.statusStrip1.Visible = false;
+                            this.Focus();
+                        })
+                    );
+            }
+            catch (InvalidOperationException) { }
         }
         #endregion
     }
