@@ -116,6 +116,8 @@ namespace AnalysisMD
             clsCommonKey key = new clsCommonKey();
 
             ImportStatus(enImportStatus.Import);
+            btnCancel.Text = "キャンセル";
+            btnCancel.Enabled = true;
             // Marks the menu form as busy merging. It is cleared only after all result handling
             // below.
             p_MenuForm.p_IsImport = true;
