@@ -172,7 +172,7 @@ namespace AnalysisMD
             }
 
             //通信終了待機
-            ManualFlagWait();
+            if (!ManualFlagWait()) return;
 
 
             p_MenuForm.ThreadingMonitorEnter();
@@ -355,6 +355,7 @@ namespace AnalysisMD
         private void btnCancel_Click(object sender, EventArgs e)
         {
             m_cancel = true;
+            p_MenuForm.p_IsManual = false;
 
             // Only version 2 devices are sent a cancel trigger. It is sent under the same monitor
             // as the other exchanges, so it cannot interleave with a running read or write.
