@@ -487,8 +487,9 @@ namespace AnalysisMD
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                message = ex.Message;
             }
             return message;
         }
