@@ -579,16 +579,15 @@ namespace AnalysisMD
                         {
                             string[] toaddress = { _settings[cnt1].SendAddress };
                             m_com.DebugText("\r\n警報メールを送信\r\n");
-                            // The first send error stops the whole loop, so the later recipients
-                            // are not tried.
-                            _errmsg = SendMailData(pc, pc.FromAddress, toaddress, _subject, _body);
-                            if (_errmsg != string.Empty)
+                            // A send error is collected and the later recipients are still tried.
+                            string _senderr = SendMailData(pc, pc.FromAddress, toaddress, _subject, _body);
+                            if (_senderr != string.Empty)
                             {
-                                break;
+                                _errmsg += (_errmsg != string.Empty ? "\r\n" : string.Empty) + _senderr;
                             }
                             // Successful recipients are logged as their 1-based positions; for
                             // example, recipients 1 and 3 give "送信先1,3".
-                            if (_attemptok != string.Empty)
+                            else if (_attemptok != string.Empty)
                             {
                                 _attemptok = _attemptok + "," + (cnt1 + 1);
                             }
@@ -609,8 +608,7 @@ namespace AnalysisMD
                     }
                 }
                 // The new-warning flags and m_isGetWarningData are cleared only when the loop
-                // reaches the last setting, so a failed send or an empty setting list leaves them
-                // set.
+                // reaches the last setting, so an empty setting list leaves them set.
                 if (cnt1 == _settings.Length - 1)
                 {
                     for (int cnt2 = 0; cnt2 < _terminals.Length; cnt2++)
