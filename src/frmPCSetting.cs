@@ -1276,6 +1276,8 @@ namespace AnalysisMD
 			catch (Exception ex)
 			{
 				m_debug.DebugLog("btnOk_Click", ex);
+				m_msg.MessageShowDefault1(this, "PCの設定に失敗しました。", "PC設定",
+					MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 			finally
 			{
@@ -2015,32 +2017,31 @@ namespace AnalysisMD
 			frm.ProgressNum = 4;
 			frm.TopMost = true;
 			frm.Show(this);
-
-			pc.SmtpServer = this.pSmtpServer;
-			pc.SmtpPort = Convert.ToInt32(this.txtSmtpPort.Text);
-			pc.SmtpEnable = this.pSmtpEnable;
-			pc.SSLTSL = this.pSSLTSL;
-			pc.IsSmtpAuthLogin = m_pc.IsSmtpAuthLogin;
-			pc.IsSmtpAuthPlain = m_pc.IsSmtpAuthPlain;
-			pc.IsSmtpAuthCramMd5 = m_pc.IsSmtpAuthCramMd5;
-			pc.SmtpUserName = this.pSmtpUserName;
-			pc.SmtpPassward = this.pSmtpPass;
-			pc.SmtpWaitTime = m_pc.SmtpWaitTime;
-			pc.SmtpTimeOut = m_pc.SmtpTimeOut;
-			pc.IsAllLine = m_pc.IsAllLine;
-			pc.PopServer = this.pPopServer;
-			pc.PopPort = this.pPopPortNo;
-			pc.PopbeforeSmtp = this.pPopbeforeSmtp;
-			pc.PopUserID = this.pPopUserID;
-			pc.PopPassword = this.pPopPassword;
-
-			string str1 = string.Empty;
-			string str2 = string.Empty;
-			string msg = string.Empty;
-			string strerr = string.Empty;
-			bool isalltrue = false;
 			try
 			{
+				pc.SmtpServer = this.pSmtpServer;
+				pc.SmtpPort = Convert.ToInt32(this.txtSmtpPort.Text);
+				pc.SmtpEnable = this.pSmtpEnable;
+				pc.SSLTSL = this.pSSLTSL;
+				pc.IsSmtpAuthLogin = m_pc.IsSmtpAuthLogin;
+				pc.IsSmtpAuthPlain = m_pc.IsSmtpAuthPlain;
+				pc.IsSmtpAuthCramMd5 = m_pc.IsSmtpAuthCramMd5;
+				pc.SmtpUserName = this.pSmtpUserName;
+				pc.SmtpPassward = this.pSmtpPass;
+				pc.SmtpWaitTime = m_pc.SmtpWaitTime;
+				pc.SmtpTimeOut = m_pc.SmtpTimeOut;
+				pc.IsAllLine = m_pc.IsAllLine;
+				pc.PopServer = this.pPopServer;
+				pc.PopPort = this.pPopPortNo;
+				pc.PopbeforeSmtp = this.pPopbeforeSmtp;
+				pc.PopUserID = this.pPopUserID;
+				pc.PopPassword = this.pPopPassword;
+
+				string str1 = string.Empty;
+				string str2 = string.Empty;
+				string msg = string.Empty;
+				string strerr = string.Empty;
+				bool isalltrue = false;
 				//電子メールアドレスの正規表現での書式チェック
 				Match m;
 				// The regex only looks for an address pattern somewhere in the text and is not
@@ -2130,6 +2131,17 @@ namespace AnalysisMD
 					m_msg.MessageShowDefault1(this, "テストメールの送信に失敗しました。\r\n\r\n" + msg, "テストメール一斉送信",
 						MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
+			}
+			catch (Exception ex)
+			{
+				if(frm.Visible)
+				{
+					frm.Close();
+					frm.Dispose();
+				}
+				m_debug.DebugLog("btnTestMail_Click", ex);
+				m_msg.MessageShowDefault1(this, "テストメールの送信に失敗しました。", "テストメール一斉送信",
+					MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 			finally
 			{
