@@ -100,9 +100,13 @@ namespace AnalysisMD
             this.chkPlain.Checked = this.m_isPlain;
             this.chkCramMD5.Checked = this.m_isCRAMMD5;
 
-            // Setting NumericUpDown.Value above Maximum throws, so larger values are clamped. For
-            // example, 1500 shows as 1000, and pressing OK then stores 1000.
-            if (this.m_waittime <= numWaitTime.Maximum)
+            // Setting NumericUpDown.Value outside Minimum..Maximum throws, so values are clamped. For
+            // example, 0 shows as 100 and 1500 as 1000, and pressing OK then stores what is shown.
+            if (this.m_waittime < numWaitTime.Minimum)
+            {
+                this.numWaitTime.Value = this.numWaitTime.Minimum;
+            }
+            else if (this.m_waittime <= numWaitTime.Maximum)
             {
                 this.numWaitTime.Value = this.m_waittime;
             }
@@ -111,8 +115,12 @@ namespace AnalysisMD
                 this.numWaitTime.Value = this.numWaitTime.Maximum;
             }
 
-            // Same clamp against the 30000 ms maximum. For example, 60000 shows as 30000.
-            if (this.m_timeout <= numTimeOut.Maximum)
+            // Same clamp against the 1000–30000 ms range. For example, 60000 shows as 30000.
+            if (this.m_timeout < numTimeOut.Minimum)
+            {
+                this.numTimeOut.Value = this.numTimeOut.Minimum;
+            }
+            else if (this.m_timeout <= numTimeOut.Maximum)
             {
                 this.numTimeOut.Value = this.m_timeout;
             }
