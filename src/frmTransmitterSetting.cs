@@ -3910,6 +3910,9 @@ namespace AnalysisMD
                     }
                     if (str2 != string.Empty)
                     {
+                        base.m_msg.MessageShow(Message.Select.ComTrigger, "", "送信器設定");
+                        this.WriteComError();
+                        this.p_MenuForm.WatchComError();
                         return;
                     }
                     this.p_MenuForm.m_isFlagCheck = true;
@@ -3923,11 +3926,11 @@ namespace AnalysisMD
                 {
                     this.p_MenuForm.ThreadingMonitorExit();
                 }
-                this.p_MenuForm.p_IsTerminalFlagRead = false;
                 // A write timeout is logged to the history and shown, and m_iswritetimeout is set
                 // for the retry. A cancel only updates the status.
                 if (!this.FlagWait(this.m_transmitter, false))
                 {
+                    this.p_MenuForm.p_IsTerminalFlagRead = false;
                     if (this.m_cancel)
                     {
                         this.ComStatus(7);
@@ -3942,6 +3945,7 @@ namespace AnalysisMD
                     this.m_iswritetimeout = true;
                     return;
                 }
+                this.p_MenuForm.p_IsTerminalFlagRead = false;
                 this.m_iswritetimeout = false;
             }
             // Reached after a confirmed write, or directly in test mode. Voltage-input units also
