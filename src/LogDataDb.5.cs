@@ -417,6 +417,8 @@ namespace AnalysisMD
                     {
                         System.Threading.Thread.Sleep(500);
                         System.Console.WriteLine("[{0}] {1}", ex.Number, ex.Message);
+                        if (count == 4)
+                            throw;
                     }
                 }         
 }
@@ -517,6 +519,8 @@ namespace AnalysisMD
                         {
                             System.Threading.Thread.Sleep(500);
                             System.Console.WriteLine("[{0}] {1}", ex.Number, ex.Message);
+                            if (count == 4)
+                                throw;
                         }
                     }
                 }

@@ -198,9 +198,8 @@ namespace AnalysisMD
                     else
                         dsrow.データ欠損警報 = 0;
                     dttemp.Add警報履歴Row(dsrow);
-                    // The new row is written with up to five attempts, 500 ms apart. A
-                    // SqlException is only written to the console, so after the fifth failure the
-                    // loop ends and the method still reaches return true.
+                    // The new row is written with up to five attempts, 500 ms apart. The fifth
+                    // SqlException goes to the outer catch, and the method returns false.
                     for (int i = 0; i < 5; i++)
                     { 
                         try
@@ -212,6 +211,8 @@ namespace AnalysisMD
                         {
                             Thread.Sleep(500);
                             Console.WriteLine("[{0}] {1}", sex.Number, sex.Message);
+                            if (i == 4)
+                                throw;
                         }
                     }
                 }
@@ -343,8 +344,8 @@ namespace AnalysisMD
                     dsrow.機器異常警報 = warning.WarningEqu;
 
                     dttemp.Add警報履歴Row(dsrow);
-                    // Same retry rule as the lookup: five attempts, 500 ms apart, and a
-                    // SqlException is only written to the console.
+                    // Same retry rule as the lookup: five attempts, 500 ms apart. The fifth
+                    // SqlException goes to the outer catch, and the method returns false.
                     for (int i = 0; i < 5; i++)
                     {
                         try
@@ -356,6 +357,8 @@ namespace AnalysisMD
                         {
                             Thread.Sleep(500);
                             Console.WriteLine("[{0}] {1}", sex.Number, sex.Message);
+                            if (i == 4)
+                                throw;
                         }
                     }
                 }
@@ -636,8 +639,8 @@ namespace AnalysisMD
                 dptemp.Connection = accountTemp;
                 dptemp.ChangeTimeout(m_dbtimeout.ndbSummaryTimeOut);
                 // Up to five attempts are made, 500 ms apart. Only a SqlException leads to another
-                // attempt. Any other exception goes to the outer catch and the method returns
-                // false.
+                // attempt. Any other exception, or the fifth SqlException, goes to the outer catch
+                // and the method returns false.
                 for (int i = 0; i < 5; i++)
                 {
                     try
@@ -653,6 +656,8 @@ namespace AnalysisMD
                     {
                         Thread.Sleep(500);
                         Console.WriteLine("[{0}] {1}", sex.Number, sex.Message);
+                        if (i == 4)
+                            throw;
                     }
                 }
 
