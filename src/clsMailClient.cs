@@ -1552,6 +1552,12 @@ public class clsMailClient
                 }
             }
 
+            if (sb.Length == 0)
+            {
+                m_iserror = true;
+                return;
+            }
+
             m_bytReceiveBuff = Encoding.ASCII.GetBytes(sb.ToString());
 
             m_isread = true;
@@ -1591,6 +1597,12 @@ public class clsMailClient
                 {
                     break;
                 }
+            }
+
+            if (sb.Length == 0)
+            {
+                m_iserror = true;
+                return;
             }
 
             m_bytReceiveBuff = Encoding.ASCII.GetBytes(sb.ToString());
