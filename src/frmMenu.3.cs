@@ -102,21 +102,25 @@ namespace AnalysisMD
                     // calling thread.
                     if (m_frm.Warning.Visible) m_frm.Warning.BeginInvoke((MethodInvoker)delegate { m_frm.Warning.Inflow(true); });
                     //'正規表現で入力された電子メールアドレスが正しいかを判定する                               
-                    strEhlo = string.Empty;
 
                     //有効な電子メールアドレスかをチェック
                     Match match = mailcheck.Match(mails[i].SendAddress);
                     if (match.Success)
                     {
                         string[] to = { mails[i].SendAddress };
-                        strEhlo = this.SendMailData(pc, pc.FromAddress, to, subject, message);
-                        // The first connect or send failure stops the loop, so later addresses get
-                        // no mail and no entry in failuremessage. strEhlo keeps that error text
-                        // for the failure record below.
-                        if (strEhlo != string.Empty) break;
+                        // A connect or send failure is added to strEhlo for the failure record
+                        // below, and the later addresses are still tried.
+                        string senderr = this.SendMailData(pc, pc.FromAddress, to, subject, message);
+                        if (senderr != string.Empty)
+                        {
+                            strEhlo += (strEhlo != string.Empty ? "\r\n" : string.Empty) + senderr;
+                        }
                         // Reached only when SendMailData returned an empty string, so this list
                         // holds addresses that were sent to, not failures.
-                        failuremessage = failuremessage + "送信先" + (i + 1).ToString() + "：" + mails[i].SendAddress + "\r\n";
+                        else
+                        {
+                            failuremessage = failuremessage + "送信先" + (i + 1).ToString() + "：" + mails[i].SendAddress + "\r\n";
+                        }
                         // A 500 ms pause between recipients, so three recipients add about one
                         // second of waiting on this thread.
                         Thread.Sleep(500);
