@@ -194,6 +194,34 @@ namespace AnalysisMD.Tests
                     Assert.Equal(4, Md8TestEnv.Count("SELECT COUNT(*) FROM 収録データ"));
                     menu.Dispose();
                 }
+
+                // 結合中に押せるキャンセルで、どの送信器のデータも入らずに終わる
+                using (new Md8TestEnv())
+                {
+                    GlobalData data = new GlobalData();
+                    frmMenu menu = Menu(data);
+                    using (frmImport import = new frmImport())
+                    {
+                        import.p_MenuForm = menu;
+                        Handle(import);
+                        import.p_data = data;
+                        import.p_ImportPath = file;
+                        // 結合中の画面が最初にメッセージを処理する時に、押せればキャンセルを押す
+                        Button cancel = (Button)Field(import, "btnCancel");
+                        import.BeginInvoke((MethodInvoker)delegate
+                        {
+                            if (cancel.Enabled && cancel.Text == "キャンセル")
+                            {
+                                Call(import, "btnCancel_Click", cancel, EventArgs.Empty);
+                            }
+                        });
+                        Call(import, "frmImport_Shown", import, EventArgs.Empty);
+                        Assert.Equal("結合をキャンセルしました", StatusText(import));
+                        Assert.False(menu.p_IsImport);
+                    }
+                    Assert.Equal(0, Md8TestEnv.Count("SELECT COUNT(*) FROM 収録データ"));
+                    menu.Dispose();
+                }
             }
             finally
             {

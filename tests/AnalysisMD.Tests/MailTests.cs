@@ -276,6 +276,46 @@ namespace AnalysisMD.Tests
         }
 
         [Fact]
+        public void AlarmAndDataLossMail_ARejectedAddress_DoesNotStopTheLaterAddresses()
+        {
+            using (new Md8TestEnv())
+            using (ModalCloser closer = new ModalCloser())
+            {
+                GlobalData data = new GlobalData();
+                frmMenu menu = Menu(data);
+                try
+                {
+                    PCData pc = Pc(data.PC, "SMTP_PORT");
+                    // 書式の確認は通るが、サーバーが RCPT TO で断る送信先 (空白入り)
+                    Address(pc, 0, "no one@example.com", 1).IsLossLogDataMail = true;
+                    Address(pc, 1, "later@example.com", 1).IsLossLogDataMail = true;
+                    ExTreeNode t = Transmitter(0x10001, 1);
+                    t.Warning.WarningAbnormal = "電池電圧低下";
+                    t.Warning.Message = "警報\r\n";
+                    t.Transmitter.TotalFlag.IsLossLogDataMail = true;
+                    t.Transmitter.TotalFlag.IsLossLogData = true;
+                    ExTreeNode receiver = Receiver(pc);
+
+                    string[] before = Files();
+                    Call(menu, "SendWarningMail", pc, receiver, new[] { t });
+                    Call(menu, "SendDataLoss", pc, receiver, new[] { t });
+
+                    Mail[] mails = NewMails(before);
+                    Assert.Equal(2, mails.Length);
+                    Assert.All(mails, m => Assert.Contains("X-Stand-In-Rcpt-To: later@example.com", m.Head));
+                    Assert.Equal("1", History("警報メール送信 送信先2"));
+                    Assert.Contains("501", Detail("警報メール送信失敗"));
+                    Assert.Equal("送信先2：later@example.com\r\n", Detail("データ欠損警報メール送信"));
+                    Assert.Contains("501", Detail("データ欠損警報メール送信失敗"));
+                }
+                finally
+                {
+                    menu.Dispose();
+                }
+            }
+        }
+
+        [Fact]
         public void PCSetting_TestMail_SendsOneMailToEveryTickedAddress()
         {
             using (new Md8TestEnv())

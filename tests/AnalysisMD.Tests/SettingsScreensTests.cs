@@ -393,6 +393,57 @@ namespace AnalysisMD.Tests
         }
 
         [Fact]
+        public void ManualCom_CancelWhileCollecting_EndsTheManualModeAndReadsNoInfo()
+        {
+            GlobalData data = new GlobalData();
+            ComMD com = Com();
+            TotalFlag flag = new TotalFlag();
+            ExTreeNode pc = new ExTreeNode();
+            ExTreeNode receiver = new ExTreeNode();
+            receiver.ImageIndex = 1;
+            ExTreeNode terminal = new ExTreeNode();
+            terminal.ImageIndex = 2;
+            terminal.Transmitter.ID = T1;
+            pc.Nodes.Add(receiver);
+            receiver.Nodes.Add(terminal);
+            using (frmMenu menu = Menu(data))
+            using (frmManualCom form = new frmManualCom())
+            using (System.Windows.Forms.Timer watch = new System.Windows.Forms.Timer())
+            {
+                // 送信器が収集を始めて「通信中」になったら中止を押す
+                Button cancel = FormDriver.Find<Button>(form, "btnCancel");
+                Label status = FormDriver.Find<Label>(form, "lblStatus");
+                watch.Interval = 200;
+                watch.Tick += delegate
+                {
+                    if (status.Text == "通信中" && !form.IsDisposed)
+                    {
+                        cancel.PerformClick();
+                    }
+                    else if (!menu.p_IsWatch)
+                    {
+                        com.ManualFlagRead(flag);
+                    }
+                };
+                watch.Start();
+                form.Terminal = terminal;
+                form.Flag = flag;
+                form.p_MenuForm = menu;
+                form.p_Com = com;
+                form.p_data = data;
+                form.TerminalLevel = terminal.Level - 1;
+                form.Show();
+                FormDriver.PumpUntil(() => form.IsDisposed, 30000);
+                watch.Stop();
+
+                Assert.True(form.IsDisposed);
+                // 監視がマニュアル通信フラグを読み続けることはなく、送信器情報も読まない
+                Assert.False((bool)Field(menu, "m_isManual"));
+                Assert.Equal(0, terminal.Info.Battery);
+            }
+        }
+
+        [Fact]
         public void GroupSetting_RenamesGroupsAndAssignsTransmitters()
         {
             GlobalData data = new GlobalData();
