@@ -82,7 +82,7 @@ namespace AnalysisMD.Tests
         #endregion
 
         /// <summary>
-        /// A0 初回起動 (モード0) でデータベースMD8と設定を作り、2回目 (モード1) は保存された設定で受信器の経路ツリーを作る。
+        /// 初回起動 (モード0) でデータベースMD8と設定を作り、2回目 (モード1) は保存された設定で受信器の経路ツリーを作る。
         /// 終了は確認して監視を止め、操作履歴に記録する
         /// </summary>
         [Fact]
@@ -125,8 +125,8 @@ namespace AnalysisMD.Tests
         }
 
         /// <summary>
-        /// 監視: A1 スタンドインに現れた送信器がツリーに入る、A3 警報が警報履歴に入りボタンが点滅する、
-        /// A18 警報監視の停止/開始、A19 受信器接点警報クリア、A6 受信器の時計をPCに合わせる、A8 無操作タイムアウトでログアウト
+        /// 監視: スタンドインに現れた送信器がツリーに入る、警報が警報履歴に入りボタンが点滅する、
+        /// 警報監視の停止/開始、受信器接点警報クリア、受信器の時計をPCに合わせる、無操作タイムアウトでログアウト
         /// </summary>
         [Fact]
         public void EngineFollowsTheReceiver()
@@ -142,7 +142,7 @@ namespace AnalysisMD.Tests
                     FormDriver.PumpUntil(() => Transmitters(menu) == 4 && Md8TestEnv.Count("SELECT COUNT(*) FROM 警報履歴 WHERE 送信器ID = 65539") > 0, 40000);
                     Assert.Equal(4, Transmitters(menu));
                     Assert.True(Md8TestEnv.Count("SELECT COUNT(*) FROM 警報履歴 WHERE 送信器ID = 65539") > 0);
-                    //A9 一覧: 警報の来た送信器も測定値 (スタンドインの CH1 は 15～25℃) を一覧データに書く
+                    //一覧: 警報の来た送信器も測定値 (スタンドインの CH1 は 15～25℃) を一覧データに書く
                     Call(menu, "一覧ToolStripMenuItem_Click");
                     FormDriver.PumpUntil(() => Md8TestEnv.Count("SELECT COUNT(*) FROM 一覧データ WHERE 送信器ID = 65539") == 1);
                     Assert.InRange(Convert.ToDouble(Md8TestEnv.Execute("MD8", "SELECT CH1 FROM 一覧データ WHERE 送信器ID = 65539")), 15.0, 25.0);
@@ -150,17 +150,17 @@ namespace AnalysisMD.Tests
                     FormDriver.PumpUntil(() => button.Text == "警報発生中", 10000);
                     Assert.Equal("警報発生中", button.Text);
 
-                    //A18
+                    //警報監視の停止/開始
                     Call(menu, "警報監視ToolStripMenuItem_Click");
                     Assert.Equal("警報監視停止中", button.Text);
                     Call(menu, "警報監視ToolStripMenuItem_Click");
                     Assert.Equal("警報監視中", button.Text);
 
-                    //A19 (通信エラーにならない)
+                    //受信器接点警報クリア (通信エラーにならない)
                     Call(menu, "警報出力クリアToolStripMenuItem_Click");
                     Assert.False(menu.p_IsWatchError);
 
-                    //A6 時計同期: 監視 (WatchClock) と同じく GetClock で受信器の時計にPCの時計を書く
+                    //時計同期: 監視 (WatchClock) と同じく GetClock で受信器の時計にPCの時計を書く
                     Command("clock -3600");
                     Thread.Sleep(1500);
                     MethodInfo getclock = typeof(frmMenu).GetMethod("GetClock", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -174,7 +174,7 @@ namespace AnalysisMD.Tests
                     getclock.Invoke(menu, new object[] { read });
                     Assert.True(Math.Abs((DateTime.Now - data.Receivers[0].Receiver.Clock).TotalSeconds) < 10);
 
-                    //A8
+                    //無操作タイムアウトでログアウト
                     data.PC.Passward = "md8";
                     data.Security.TimeOut = 1;
                     data.IsCancelLogin = false;
@@ -190,7 +190,7 @@ namespace AnalysisMD.Tests
         }
 
         /// <summary>
-        /// A2 収録データ自動収集 (1日): 監視で受信器の時刻が収集時刻になると、全送信器の収録データを読んで保存し、
+        /// 収録データ自動収集 (1日): 監視で受信器の時刻が収集時刻になると、全送信器の収録データを読んで保存し、
         /// 収集した時刻を設定データに記録する
         /// </summary>
         [Fact]
@@ -249,7 +249,7 @@ namespace AnalysisMD.Tests
         }
 
         /// <summary>
-        /// A5 CSV自動出力: 受信器の時刻が出力時刻になると、出力範囲 (範囲終了時刻までの24時間) の
+        /// CSV自動出力: 受信器の時刻が出力時刻になると、出力範囲 (範囲終了時刻までの24時間) の
         /// 監視中の送信器の収録データを自動保存パスのCSVファイルに書く
         /// </summary>
         [Fact]
@@ -306,7 +306,7 @@ namespace AnalysisMD.Tests
         }
 
         /// <summary>
-        /// A7 受信器が止まると監視が通信エラーにして経路ツリーを空にし、受信器が戻るとツリーを作り直す
+        /// 受信器が止まると監視が通信エラーにして経路ツリーを空にし、受信器が戻るとツリーを作り直す
         /// </summary>
         [Fact]
         public void WatchRebuildsTheTreeWhenTheReceiverComesBack()
@@ -340,7 +340,7 @@ namespace AnalysisMD.Tests
         }
 
         /// <summary>
-        /// A26 無線経路ツリー 保存: 未登録の送信器をツリーに加えて保存すると受信器に経路が書かれ、
+        /// 無線経路ツリー 保存: 未登録の送信器をツリーに加えて保存すると受信器に経路が書かれ、
         /// 送信器設定と操作履歴に行が入り「保存しました。」が出る。受信器が経路の書き込みに答えなければ出ない
         /// </summary>
         [Fact]
@@ -389,7 +389,7 @@ namespace AnalysisMD.Tests
             }
         }
 
-        /// <summary>A22 ログイン画面は標準品パスワードだけを受け付ける</summary>
+        /// <summary>ログイン画面は標準品パスワードだけを受け付ける</summary>
         [Fact]
         public void LoginAcceptsOnlyTheStandardPassword()
         {

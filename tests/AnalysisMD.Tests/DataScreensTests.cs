@@ -47,7 +47,7 @@ namespace AnalysisMD.Tests
         }
         #endregion
 
-        #region メニュー (A9 一覧, A10 収録データ収集, A11 CSV出力, A12 トレンドグラフ, A20 操作履歴, A21 警報履歴)
+        #region メニュー (一覧, 収録データ収集, CSV出力, トレンドグラフ, 操作履歴, 警報履歴)
         [Fact]
         public void MenuHandlers_OpenEachScreenOnceWithStatusTexts()
         {
@@ -115,7 +115,7 @@ namespace AnalysisMD.Tests
         }
         #endregion
 
-        #region 分割・結合 (A13, A14)
+        #region 分割・結合
         [Fact]
         public void Export_WritesEncryptedFile_DeletesExported_AndImportJoinsIntoSecondDatabase()
         {
@@ -287,7 +287,7 @@ namespace AnalysisMD.Tests
         }
         #endregion
 
-        #region データ転送 (A15)
+        #region データ転送
         [Fact]
         public void DataTransfer_TakesInCsvAndKeepsTheSourceFile()
         {
@@ -326,7 +326,7 @@ namespace AnalysisMD.Tests
         }
         #endregion
 
-        #region システムバックアップ (A16)
+        #region システムバックアップ
         [Fact]
         public void Backup_WritesMdbakThatTheStartRestoreReads()
         {
@@ -377,7 +377,7 @@ namespace AnalysisMD.Tests
     }
 
     /// <summary>
-    /// A10 収録データ収集: アプリを受信器スタンドインで起動し (モード0 → ポートを設定 → モード1)、
+    /// 収録データ収集: アプリを受信器スタンドインで起動し (モード0 → ポートを設定 → モード1)、
     /// 収録データ収集画面で送信器を選んで収集する。進捗・保存・キャンセル。
     /// </summary>
     [Collection("MD8 database")]

@@ -130,8 +130,8 @@ namespace AnalysisMD.Tests
     }
 
     /// <summary>
-    /// デバッグメニューの画面 (受信器スタンドインと通信するもの): A36 Modbus出力、A37 モニタリングデータ取得、
-    /// A39 受信器モニタリングログ、A40 受信器バージョン 時計、A43 通信トリガ監視、A44 強制タイムアウト、A45 リセット
+    /// デバッグメニューの画面 (受信器スタンドインと通信するもの): Modbus出力、モニタリングデータ取得、
+    /// 受信器モニタリングログ、受信器バージョン 時計、通信トリガ監視、強制タイムアウト、リセット
     /// (画面を作るテストは Mono の WinForms が並行に耐えないので、画面テストと同じコレクションで順に動かす)
     /// </summary>
     [Collection("MD8 database")]
@@ -167,7 +167,7 @@ namespace AnalysisMD.Tests
         }
 
         [Fact]
-        public void A36_ModbusOutput_ShowsTheTraceAndSavesIt()
+        public void ModbusOutput_ShowsTheTraceAndSavesIt()
         {
             using (DebugMenu m = new DebugMenu(m_fx.SilentPort))
             {
@@ -201,7 +201,7 @@ namespace AnalysisMD.Tests
         }
 
         [Fact]
-        public void A37_A39_MonitoringScreen_TriggersAndReads_AndFeedsTheMonitoringLog()
+        public void MonitoringScreen_TriggersAndReads_AndFeedsTheMonitoringLog()
         {
             using (DebugMenu m = new DebugMenu(m_fx.Port))
             {
@@ -244,7 +244,7 @@ namespace AnalysisMD.Tests
         }
 
         [Fact]
-        public void A39_MonitoringLog_ShowsOnlyWhileOpen()
+        public void MonitoringLog_ShowsOnlyWhileOpen()
         {
             using (DebugMenu m = new DebugMenu(m_fx.Port))
             {
@@ -265,7 +265,7 @@ namespace AnalysisMD.Tests
         }
 
         [Fact]
-        public void A40_ReceiverTime_ReadsVersion_WritesAndReadsTheClock()
+        public void ReceiverTime_ReadsVersion_WritesAndReadsTheClock()
         {
             using (DebugMenu m = new DebugMenu(m_fx.Port))
             {
@@ -294,7 +294,7 @@ namespace AnalysisMD.Tests
         }
 
         [Fact]
-        public void A43_TriggerWatch_ShowsTriggersTerminalStatusAndFlags()
+        public void TriggerWatch_ShowsTriggersTerminalStatusAndFlags()
         {
             using (DebugMenu m = new DebugMenu(m_fx.Port))
             {
@@ -334,7 +334,7 @@ namespace AnalysisMD.Tests
         }
 
         [Fact]
-        public void A44_A45_ForcedTimeoutEndsTheRunningJob_ResetClearsIt()
+        public void ForcedTimeoutEndsTheRunningJob_ResetClearsIt()
         {
             using (DebugMenu m = new DebugMenu(m_fx.Port))
             {
@@ -413,7 +413,7 @@ namespace AnalysisMD.Tests
     }
 
     /// <summary>
-    /// A47 テストメール連続送信 (frmMailTest → frmMenu.SendMailData → メールスタンドイン)
+    /// テストメール連続送信 (frmMailTest → frmMenu.SendMailData → メールスタンドイン)
     /// </summary>
     [Collection("MD8 database")]
     public class DebugMailTests : IClassFixture<DebugMailFixture>
@@ -426,7 +426,7 @@ namespace AnalysisMD.Tests
         }
 
         [Fact]
-        public void A47_MailTest_SendsTheGivenNumberOfMails()
+        public void MailTest_SendsTheGivenNumberOfMails()
         {
             using (DebugMenu m = new DebugMenu(string.Empty))
             {
@@ -468,8 +468,8 @@ namespace AnalysisMD.Tests
     }
 
     /// <summary>
-    /// データベースと画面だけのデバッグメニュー: A41 警報データテキスト、A42 収録データテキスト、
-    /// A48 SQLServerDb手動保存、A50 履歴一括追加
+    /// データベースと画面だけのデバッグメニュー: 警報データテキスト、収録データテキスト、
+    /// SQLServerDb手動保存、履歴一括追加
     /// </summary>
     [Collection("MD8 database")]
     public class DebugScreensDbTests
@@ -477,7 +477,7 @@ namespace AnalysisMD.Tests
         static readonly DateTime T0 = new DateTime(2026, 12, 1, 10, 0, 0);
 
         [Fact]
-        public void A41_WarningText_ShowsTheAlarmTextAndTheMailFlow()
+        public void WarningText_ShowsTheAlarmTextAndTheMailFlow()
         {
             using (DebugMenu m = new DebugMenu(string.Empty))
             {
@@ -508,7 +508,7 @@ namespace AnalysisMD.Tests
         }
 
         [Fact]
-        public void A42_LogDataText_DumpsTheCollectedLogDataWithProgress()
+        public void LogDataText_DumpsTheCollectedLogDataWithProgress()
         {
             using (DebugMenu m = new DebugMenu(string.Empty))
             {
@@ -541,7 +541,7 @@ namespace AnalysisMD.Tests
         }
 
         [Fact]
-        public void A48_ManualSaveDB_SavesTheBufferedLogData()
+        public void ManualSaveDB_SavesTheBufferedLogData()
         {
             using (new Md8TestEnv())
             using (DebugMenu m = new DebugMenu(string.Empty))
@@ -560,7 +560,7 @@ namespace AnalysisMD.Tests
         }
 
         [Fact]
-        public void A50_AddDB_AddsOperationAndWarningHistoryRows()
+        public void AddDB_AddsOperationAndWarningHistoryRows()
         {
             using (new Md8TestEnv())
             using (DebugMenu m = new DebugMenu(string.Empty))

@@ -32,7 +32,7 @@ namespace AnalysisMD.Tests
     }
 
     /// <summary>
-    /// V8: ビューワーのDBタイムアウト設定 (frmDBTimeOut, IsAppMode=false) は設定ファイルに保存し、
+    /// ビューワーのDBタイムアウト設定 (frmDBTimeOut, IsAppMode=false) は設定ファイルに保存し、
     /// 次の起動で SettingData.ReadDBTimeOut が読み戻す
     /// </summary>
     [Collection("SettingsFolder")]

@@ -11,7 +11,7 @@ using static AnalysisMD.Tests.TestSupport;
 namespace AnalysisMD.Tests
 {
     /// <summary>
-    /// V3 トレンドグラフ: 設定画面 → グラフ (拡大・戻る・スクロール)、データの表示、軸ラベル設定
+    /// トレンドグラフ: 設定画面 → グラフ (拡大・戻る・スクロール)、データの表示、軸ラベル設定
     /// 2台の送信器 (101: CH1 ℃、0x020064: CH1 ℃ / CH2 %RH) の2日分を LogDataDb で保存して使う。
     /// </summary>
     [Collection("MD8 database")]

@@ -77,7 +77,7 @@ namespace AnalysisMD.Tests
     /// 警報メール・データ欠損メール・テストメールと SNTP の時計同期を、プログラムの呼び方のままスタンドインに対して動かす。
     /// メニュー画面は DataScreensTests と同じく コンストラクタ → InitData で作り (ポート・タイマは開かない)、
     /// frmMenu.SendWarningMail / SendDataLoss / SendMailData、PC設定のテストメール一斉送信、ComMD.GetDateTime / frmMenu.GetDateTime を呼ぶ。
-    /// A47 テストメール連続送信 (frmMailTest) は DebugScreensTests.cs の DebugMailTests にある。
+    /// テストメール連続送信 (frmMailTest) は DebugScreensTests.cs の DebugMailTests にある。
     /// </summary>
     [Collection("MD8 database")]
     public class MailTests : IClassFixture<MailStandInFixture>
@@ -191,9 +191,9 @@ namespace AnalysisMD.Tests
         }
         #endregion
 
-        #region 警報メール (A3)・データ欠損メール (A4)・テストメール一斉送信
+        #region 警報メール・データ欠損メール・テストメール一斉送信
         [Fact]
-        public void A3_AlarmMail_GoesToTheAddressesOfTheAlarmingGroup()
+        public void AlarmMail_GoesToTheAddressesOfTheAlarmingGroup()
         {
             using (new Md8TestEnv())
             {
@@ -236,7 +236,7 @@ namespace AnalysisMD.Tests
         }
 
         [Fact]
-        public void A4_DataLossMail_GoesToTheAddressesWithLossMailOn()
+        public void DataLossMail_GoesToTheAddressesWithLossMailOn()
         {
             using (new Md8TestEnv())
             {
@@ -441,9 +441,9 @@ namespace AnalysisMD.Tests
         }
         #endregion
 
-        #region 時計同期 (A6)
+        #region 時計同期
         [Fact]
-        public void A6_ClockSync_ReadsTheSntpTime_AndFallsBackToThePcClock()
+        public void ClockSync_ReadsTheSntpTime_AndFallsBackToThePcClock()
         {
             using (ModalCloser closer = new ModalCloser())
             {

@@ -11,8 +11,8 @@ using static AnalysisMD.Tests.TestSupport;
 namespace AnalysisMD.Tests
 {
     /// <summary>
-    /// アプリケーションの設定画面 (A23 パスワード変更, A25 バージョン情報, A28/A38 送信器手動登録,
-    /// A29 グループ設定, A30 受信器設定, A31 送信器設定)。画面はメニュー画面と同じく p_data/p_Com/p_MenuForm を渡して開き、
+    /// アプリケーションの設定画面 (パスワード変更, バージョン情報, 送信器手動登録,
+    /// グループ設定, 受信器設定, 送信器設定)。画面はメニュー画面と同じく p_data/p_Com/p_MenuForm を渡して開き、
     /// ボタンを押す。受信器はスタンドイン、データベースは Md8TestEnv。
     /// </summary>
     [Collection("MD8 database")]

@@ -96,7 +96,7 @@ namespace AnalysisMD.Tests
         }
         #endregion
 
-        #region V1 一覧
+        #region 一覧
         [Fact]
         public void Itiran_ViewerShowsTheListTableAndRefreshesAfterNewData()
         {
@@ -186,7 +186,7 @@ namespace AnalysisMD.Tests
         }
         #endregion
 
-        #region V2 CSV出力
+        #region CSV出力
         [Fact]
         public void CsvExport_TwoTransmittersOverAPeriod_WritesTheirRows()
         {
@@ -256,7 +256,7 @@ namespace AnalysisMD.Tests
         }
         #endregion
 
-        #region V4 操作履歴
+        #region 操作履歴
         [Fact]
         public void OpSummary_FiltersByUserPeriodAndBoth()
         {
@@ -305,7 +305,7 @@ namespace AnalysisMD.Tests
         }
         #endregion
 
-        #region V5 警報履歴
+        #region 警報履歴
         [Fact]
         public void AlarmSummary_ShowsTheNewestAndSearchesByNameAndPeriod()
         {

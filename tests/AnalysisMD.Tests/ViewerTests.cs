@@ -10,8 +10,8 @@ using static AnalysisMD.Tests.TestSupport;
 namespace AnalysisMD.Tests
 {
     /// <summary>
-    /// ビューワーのメニュー画面 (frmMenuViwer): 起動時のサーバー確認 (V0)、サーバー接続 (V6)、
-    /// インスタンスの手入力 (V7)、取扱い説明書 (V9)、バージョン情報 (V10)、終了 (V11)。Program.Main と同じく GlobalData を渡して表示する。
+    /// ビューワーのメニュー画面 (frmMenuViwer): 起動時のサーバー確認、サーバー接続、
+    /// インスタンスの手入力、取扱い説明書、バージョン情報、終了。Program.Main と同じく GlobalData を渡して表示する。
     /// サーバー選択は設定ファイル MD8Viwer.enc (テストの出力フォルダの Vendor) に書かれるので、
     /// 各テストは元のファイルを戻して終わる。
     /// </summary>
@@ -106,7 +106,7 @@ namespace AnalysisMD.Tests
         #endregion
 
         /// <summary>
-        /// V0: 接続できるインスタンスなら、タイトルはサーバー名 (\MD8DATA を除く) でボタンは使える。
+        /// 接続できるインスタンスなら、タイトルはサーバー名 (\MD8DATA を除く) でボタンは使える。
         /// 接続できなければサーバーエラーを出し、5つのボタンを使えなくする。
         /// </summary>
         [Fact]
@@ -143,7 +143,7 @@ namespace AnalysisMD.Tests
         }
 
         /// <summary>
-        /// V6: サーバー検索で選んだインスタンスを保存し、そのインスタンスを確かめてボタンを使えるようにする
+        /// サーバー検索で選んだインスタンスを保存し、そのインスタンスを確かめてボタンを使えるようにする
         /// </summary>
         [Fact]
         public void ServerSearch_SavesTheChosenInstanceAndEnablesTheButtons()
@@ -181,7 +181,7 @@ namespace AnalysisMD.Tests
         }
 
         /// <summary>
-        /// V7: 手入力したインスタンスを保存し、確認はそのインスタンスに対して行う
+        /// 手入力したインスタンスを保存し、確認はそのインスタンスに対して行う
         /// (既定のインスタンスは接続できるので、確認が既定のインスタンスを見るとボタンが使えるままになる)
         /// </summary>
         [Fact]
@@ -220,7 +220,7 @@ namespace AnalysisMD.Tests
             }
         }
 
-        /// <summary>V9 / A24 取扱い説明書の表示: PDF が無い時はプログラムのメッセージを出す</summary>
+        /// <summary>取扱い説明書の表示: PDF が無い時はプログラムのメッセージを出す</summary>
         [Fact]
         public void Manual_MissingPdf_ShowsTheMessage()
         {
@@ -243,7 +243,7 @@ namespace AnalysisMD.Tests
             }
         }
 
-        /// <summary>V10 バージョン情報: ビューワーのバージョン</summary>
+        /// <summary>バージョン情報: ビューワーのバージョン</summary>
         [Fact]
         public void Version_ShowsTheViewerVersion()
         {
@@ -262,7 +262,7 @@ namespace AnalysisMD.Tests
             }
         }
 
-        /// <summary>V11 終了: 「いいえ」なら開いたまま、「はい」なら開いている画面ごと閉じる</summary>
+        /// <summary>終了: 「いいえ」なら開いたまま、「はい」なら開いている画面ごと閉じる</summary>
         [Fact]
         public void Exit_NoKeepsTheWindow_YesClosesItWithItsScreens()
         {
