@@ -1,6 +1,6 @@
 namespace AnalysisMD.dsLogDataTableAdapters
 {
-    // LogDataDB.3.cs は using AnalysisMD.ds; だけで dsLogDataTableAdapters.XxxTableAdapter と書くため、
+    // LogDataDb.SettingsReceiversTransmitters.cs は using AnalysisMD.ds; だけで dsLogDataTableAdapters.XxxTableAdapter と書くため、
     // 名前空間 AnalysisMD.dsLogDataTableAdapters に同じ名前の TableAdapter を置く。(中身は AnalysisMD.ds.dsLogDataTableAdapters のもの)
 
     public class 設定データTableAdapter : AnalysisMD.ds.dsLogDataTableAdapters.設定データTableAdapter

@@ -492,7 +492,7 @@ namespace AnalysisMD.Tests
                 Assert.Contains("[ID:10001  冷蔵庫]\r\n「受信器」で警報を更新しました。", text.Text);
                 Assert.Contains("[ID:10002  ]\r\n「無し」", text.Text);
 
-                //メール送信の流れ (frmMenu.3.cs のデータ欠損メール送信 Inflow(true)、送信失敗 Inflow(false))
+                //メール送信の流れ (frmMenu.MailAndCommunication.cs のデータ欠損メール送信 Inflow(true)、送信失敗 Inflow(false))
                 form.BeginInvoke((MethodInvoker)delegate { m.Forms.Warning.Inflow(true); });
                 form.BeginInvoke((MethodInvoker)delegate { m.Forms.Warning.Inflow(false); });
                 TextBox mail = FormDriver.Find<TextBox>(form, "txtMail");

@@ -96,7 +96,7 @@ namespace AnalysisMD.Tests
             return node;
         }
 
-        /// <summary>SaveLogData で収録データを保存する (frmMenu.5.cs と同じ呼び方)</summary>
+        /// <summary>SaveLogData で収録データを保存する (frmMenu.LogRead.cs と同じ呼び方)</summary>
         public static string Save(PCData pc, params ExTreeNode[] terminals)
         {
             DataBaseData data = new DataBaseData();
@@ -372,7 +372,7 @@ namespace AnalysisMD.Tests
                 Assert.Equal(T0.AddMinutes(30), node.LogData.LossStartDate);
                 Assert.Equal(T0.AddMinutes(50), node.LogData.LossEnddate);
 
-                // 起動時の送信器設定の読み直しと全送信器の欠測 (frmMenu.6.cs と同じ呼び方)
+                // 起動時の送信器設定の読み直しと全送信器の欠測 (frmMenu.DataLossAndStart.cs と同じ呼び方)
                 DataBaseData ids = new DataBaseData();
                 ids.p_pc = new PCData();
                 op.TransmitterIDMdbData(ids);

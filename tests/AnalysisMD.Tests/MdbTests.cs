@@ -86,7 +86,7 @@ namespace AnalysisMD.Tests
                     mdb.CommitTransaction();
                     mdb.Disconnect();
 
-                    // 起動時の移行 (frmMenu.6.cs InitProcess と同じ呼び方)
+                    // 起動時の移行 (frmMenu.DataLossAndStart.cs InitProcess と同じ呼び方)
                     db.IsMDBExist = db.LogFileCheck(dir, true);
                     Assert.True(db.IsMDBExist);
                     db.Data.PC.Interface = "USB";
