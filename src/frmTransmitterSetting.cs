@@ -390,7 +390,7 @@ namespace AnalysisMD
         private void cmbScalingDecimal_SelectedIndexChanged(object sender, EventArgs e)
         {
             // The combo only holds "0" to "3", so the parse cannot fail.
-            int num = Convert.ToInt32(this.cmbScalingDecimal.Text);
+            int decimals = Convert.ToInt32(this.cmbScalingDecimal.Text);
             if (this.cmbScalingDecimal.Text == "0")
             {
                 this.txty1.pDecimal = false;
@@ -416,35 +416,35 @@ namespace AnalysisMD
             clsCulc culc = new clsCulc();
             // Clamp y1/y2 to the new range first. The rounding below then works on values already
             // in range.
-            this.ScalingMaxMinSsetting(num);
-            this.txty1.pDecimalLength = num;
+            this.ScalingMaxMinSsetting(decimals);
+            this.txty1.pDecimalLength = decimals;
             // Round up to the new precision. For example, 12.345 at 1 decimal becomes 12.4.
-            this.txty1.Text = culc.ToRoundUp(Convert.ToDouble(this.txty1.Text.ToString()), num).ToString();
+            this.txty1.Text = culc.ToRoundUp(Convert.ToDouble(this.txty1.Text.ToString()), decimals).ToString();
             this.txty1.FormatPrepares();
-            this.txty2.pDecimalLength = num;
-            this.txty2.Text = culc.ToRoundUp(Convert.ToDouble(this.txty2.Text.ToString()), num).ToString();
+            this.txty2.pDecimalLength = decimals;
+            this.txty2.Text = culc.ToRoundUp(Convert.ToDouble(this.txty2.Text.ToString()), decimals).ToString();
             this.txty2.FormatPrepares();
             // The coefficients are shown with one more decimal than the scaled values. With 2
             // decimals, A and B display 3.
-            this.lblSpan.pDecimalLength = num + 1;
+            this.lblSpan.pDecimalLength = decimals + 1;
             this.lblSpan.FormatPrepares();
-            this.lblZero.pDecimalLength = num + 1;
+            this.lblZero.pDecimalLength = decimals + 1;
             this.lblZero.FormatPrepares();
             // Coefficients and alarm limits are recomputed last, because both depend on the
             // reformatted y values.
             this.ZeroSpanCulc();
             this.AlarmMaxMinSetting();
-            this.ucCH2.txtHiHi.pDecimalLength = num;
+            this.ucCH2.txtHiHi.pDecimalLength = decimals;
             this.ucCH2.txtHiHi.FormatPrepares();
-            this.ucCH2.txtHi.pDecimalLength = num;
+            this.ucCH2.txtHi.pDecimalLength = decimals;
             this.ucCH2.txtHi.FormatPrepares();
-            this.ucCH2.txtLow.pDecimalLength = num;
+            this.ucCH2.txtLow.pDecimalLength = decimals;
             this.ucCH2.txtLow.FormatPrepares();
-            this.ucCH2.txtLowLow.pDecimalLength = num;
+            this.ucCH2.txtLowLow.pDecimalLength = decimals;
             this.ucCH2.txtLowLow.FormatPrepares();
-            this.ucCH2.txtUpDev.pDecimalLength = num;
+            this.ucCH2.txtUpDev.pDecimalLength = decimals;
             this.ucCH2.txtUpDev.FormatPrepares();
-            this.ucCH2.txtDownDev.pDecimalLength = num;
+            this.ucCH2.txtDownDev.pDecimalLength = decimals;
             this.ucCH2.txtDownDev.FormatPrepares();
         }
 
@@ -597,26 +597,26 @@ namespace AnalysisMD
         /// </summary>
         private void AlarmMaxMinSetting()
         {
-            decimal num = Convert.ToDecimal(this.lblSpan.Text);
-            decimal num2 = Convert.ToDecimal(this.lblZero.Text);
-            double[] numArray1 = this.ScalingAlarmLimit(num, num2, (int) this.txty1.pDecimalLength);
-            this.ucCH2.txtHiHi.pMinNum = numArray1[0];
-            this.ucCH2.txtHiHi.pMaxNum = numArray1[1];
+            decimal coefA = Convert.ToDecimal(this.lblSpan.Text);
+            decimal coefB = Convert.ToDecimal(this.lblZero.Text);
+            double[] limits = this.ScalingAlarmLimit(coefA, coefB, (int) this.txty1.pDecimalLength);
+            this.ucCH2.txtHiHi.pMinNum = limits[0];
+            this.ucCH2.txtHiHi.pMaxNum = limits[1];
             this.ucCH2.txtHiHi.FormatMaxMin();
-            this.ucCH2.txtHi.pMinNum = numArray1[0];
-            this.ucCH2.txtHi.pMaxNum = numArray1[1];
+            this.ucCH2.txtHi.pMinNum = limits[0];
+            this.ucCH2.txtHi.pMaxNum = limits[1];
             this.ucCH2.txtHi.FormatMaxMin();
-            this.ucCH2.txtLow.pMinNum = numArray1[0];
-            this.ucCH2.txtLow.pMaxNum = numArray1[1];
+            this.ucCH2.txtLow.pMinNum = limits[0];
+            this.ucCH2.txtLow.pMaxNum = limits[1];
             this.ucCH2.txtLow.FormatMaxMin();
-            this.ucCH2.txtLowLow.pMinNum = numArray1[0];
-            this.ucCH2.txtLowLow.pMaxNum = numArray1[1];
+            this.ucCH2.txtLowLow.pMinNum = limits[0];
+            this.ucCH2.txtLowLow.pMaxNum = limits[1];
             this.ucCH2.txtLowLow.FormatMaxMin();
-            this.ucCH2.txtUpDev.pMinNum = numArray1[2];
-            this.ucCH2.txtUpDev.pMaxNum = numArray1[3];
+            this.ucCH2.txtUpDev.pMinNum = limits[2];
+            this.ucCH2.txtUpDev.pMaxNum = limits[3];
             this.ucCH2.txtUpDev.FormatMaxMin();
-            this.ucCH2.txtDownDev.pMinNum = numArray1[2];
-            this.ucCH2.txtDownDev.pMaxNum = numArray1[3];
+            this.ucCH2.txtDownDev.pMinNum = limits[2];
+            this.ucCH2.txtDownDev.pMaxNum = limits[3];
             this.ucCH2.txtDownDev.FormatMaxMin();
         }
 
@@ -703,12 +703,12 @@ namespace AnalysisMD
         /// </summary>
         private bool DataCheck()
         {
-            double num = 0.0;
-            double num2 = 0.0;
-            double num3 = 0.0;
-            double num4 = 0.0;
+            double absMax = 0.0;
+            double absMin = 0.0;
+            double rateMax = 0.0;
+            double rateMin = 0.0;
             ucCH[] chArray = new ucCH[] { this.ucCH1, this.ucCH2 };
-            bool flag = true;
+            bool checkOffset = true;
             for (int i = 0; i < chArray.Length; i++)
             {
                 // Types 5 and 0x15 are voltage-input units. Their limits come from the scaling
@@ -719,77 +719,77 @@ namespace AnalysisMD
                     // no later check runs for this unit.
                     if ((chArray[i].lblunit1.Text == "V") && (i == 0))
                     {
-                        num = 9.999;
-                        num2 = -9.999;
-                        num3 = 2.0;
-                        num4 = 0.002;
-                        flag = false;
+                        absMax = 9.999;
+                        absMin = -9.999;
+                        rateMax = 2.0;
+                        rateMin = 0.002;
+                        checkOffset = false;
                         break;
                     }
-                    decimal num7 = Convert.ToDecimal(this.lblSpan.Text);
-                    decimal num8 = Convert.ToDecimal(this.lblZero.Text);
-                    double[] numArray = this.ScalingAlarmLimit(num7, num8, (int) this.txty1.pDecimalLength);
-                    num2 = numArray[0];
-                    num = numArray[1];
-                    num4 = numArray[2];
-                    num3 = numArray[3];
+                    decimal coefA = Convert.ToDecimal(this.lblSpan.Text);
+                    decimal coefB = Convert.ToDecimal(this.lblZero.Text);
+                    double[] limits = this.ScalingAlarmLimit(coefA, coefB, (int) this.txty1.pDecimalLength);
+                    absMin = limits[0];
+                    absMax = limits[1];
+                    rateMin = limits[2];
+                    rateMax = limits[3];
                 }
                 else
                 {
                     // Other units use fixed ranges by unit string. For example, "℃" allows -200 to
                     // 2000 with a rate of 0.2 to 20.
-                    string text1 = chArray[i].lblunit1.Text;
-                    if (text1 == "℃")
+                    string unit = chArray[i].lblunit1.Text;
+                    if (unit == "℃")
                     {
-                        num = 2000.0;
-                        num2 = -200.0;
-                        num3 = 20.0;
-                        num4 = 0.2;
+                        absMax = 2000.0;
+                        absMin = -200.0;
+                        rateMax = 20.0;
+                        rateMin = 0.2;
                     }
-                    else if (text1 == "%RH")
+                    else if (unit == "%RH")
                     {
-                        num = 100.0;
-                        num2 = 0.0;
-                        num3 = 20.0;
-                        num4 = 2.0;
+                        absMax = 100.0;
+                        absMin = 0.0;
+                        rateMax = 20.0;
+                        rateMin = 2.0;
                     }
                     else
                     {
-                        num = 30000.0;
-                        num2 = -30000.0;
-                        num3 = 20.0;
-                        num4 = 0.2;
+                        absMax = 30000.0;
+                        absMin = -30000.0;
+                        rateMax = 20.0;
+                        rateMin = 0.2;
                     }
                 }
-                if (chArray[i].chkHiHi.Checked && ((Convert.ToDouble(chArray[i].txtHiHi.Text) > num) || (Convert.ToDouble(chArray[i].txtHiHi.Text) < num2)))
+                if (chArray[i].chkHiHi.Checked && ((Convert.ToDouble(chArray[i].txtHiHi.Text) > absMax) || (Convert.ToDouble(chArray[i].txtHiHi.Text) < absMin)))
                 {
                     return false;
                 }
-                if (chArray[i].chkHi.Checked && ((Convert.ToDouble(chArray[i].txtHi.Text) > num) || (Convert.ToDouble(chArray[i].txtHi.Text) < num2)))
+                if (chArray[i].chkHi.Checked && ((Convert.ToDouble(chArray[i].txtHi.Text) > absMax) || (Convert.ToDouble(chArray[i].txtHi.Text) < absMin)))
                 {
                     return false;
                 }
-                if (chArray[i].chkLow.Checked && ((Convert.ToDouble(chArray[i].txtLow.Text) > num) || (Convert.ToDouble(chArray[i].txtLow.Text) < num2)))
+                if (chArray[i].chkLow.Checked && ((Convert.ToDouble(chArray[i].txtLow.Text) > absMax) || (Convert.ToDouble(chArray[i].txtLow.Text) < absMin)))
                 {
                     return false;
                 }
-                if (chArray[i].chkLowLow.Checked && ((Convert.ToDouble(chArray[i].txtLowLow.Text) > num) || (Convert.ToDouble(chArray[i].txtLowLow.Text) < num2)))
+                if (chArray[i].chkLowLow.Checked && ((Convert.ToDouble(chArray[i].txtLowLow.Text) > absMax) || (Convert.ToDouble(chArray[i].txtLowLow.Text) < absMin)))
                 {
                     return false;
                 }
-                // Rate-of-change alarms are checked against num4..num3, not against the absolute
+                // Rate-of-change alarms are checked against rateMin..rateMax, not against the absolute
                 // range.
-                if (chArray[i].chkUpDev.Checked && ((Convert.ToDouble(chArray[i].txtUpDev.Text) > num3) || (Convert.ToDouble(chArray[i].txtUpDev.Text) < num4)))
+                if (chArray[i].chkUpDev.Checked && ((Convert.ToDouble(chArray[i].txtUpDev.Text) > rateMax) || (Convert.ToDouble(chArray[i].txtUpDev.Text) < rateMin)))
                 {
                     return false;
                 }
-                if (chArray[i].chkDownDev.Checked && ((Convert.ToDouble(chArray[i].txtDownDev.Text) > num3) || (Convert.ToDouble(chArray[i].txtDownDev.Text) < num4)))
+                if (chArray[i].chkDownDev.Checked && ((Convert.ToDouble(chArray[i].txtDownDev.Text) > rateMax) || (Convert.ToDouble(chArray[i].txtDownDev.Text) < rateMin)))
                 {
                     return false;
                 }
                 // The ±10 offset check is skipped only when the loop ended on the "V" branch, but
                 // that branch leaves the loop before reaching here.
-                if (flag)
+                if (checkOffset)
                 {
                     if ((Convert.ToDouble(chArray[i].txtOffset.Text) > 10.0) || (Convert.ToDouble(chArray[i].txtOffset.Text) < -10.0))
                     {
@@ -865,12 +865,12 @@ namespace AnalysisMD
         /// </summary>
         private void dgvSelect_SelectionChanged(object sender, EventArgs e)
         {
-            int num = -1;
+            int rowIndex = -1;
             foreach (DataGridViewCell cell in this.dgvSelect.SelectedCells)
             {
-                num = cell.RowIndex;
+                rowIndex = cell.RowIndex;
             }
-            switch (num)
+            switch (rowIndex)
             {
                 case 0:
                     this.pnLog.Visible = true;
@@ -962,42 +962,42 @@ namespace AnalysisMD
         {
             // The progress estimate is in seconds. For example, level 1 gives 3+110 = 113 and
             // level 2 gives 3+360 = 363. Levels 3–7 use fixed values. Any other level leaves 3.
-            int num7 = 3;
+            int progressMax = 3;
             switch (this.m_terminallevel)
             {
                 case 1:
-                    num7 += 110;
+                    progressMax += 110;
                     break;
 
                 case 2:
-                    num7 += 360;
+                    progressMax += 360;
                     break;
 
                 case 3:
-                    num7 = 504;
+                    progressMax = 504;
                     break;
 
                 case 4:
-                    num7 = 589;
+                    progressMax = 589;
                     break;
 
                 case 5:
-                    num7 = 730;
+                    progressMax = 730;
                     break;
 
                 case 6:
-                    num7 = 815;
+                    progressMax = 815;
                     break;
 
                 case 7:
-                    num7 = 900;
+                    progressMax = 900;
                     break;
             }
             // Hard limit measured from entry. It still applies if IsSetCollect never becomes true,
             // because timerCom is only started once it does.
             const int maxWaitSeconds = 3600;
-            int num2 = 0;
-            progSetting.Maximum = num7;
+            int waitState = 0;
+            progSetting.Maximum = progressMax;
             progSetting.Minimum = 0;
             progSetting.Value = 0;
             progSetting.Step = 1;
@@ -1009,15 +1009,15 @@ namespace AnalysisMD
                 // Touch the user-timeout clock on each pass so the menu form does not log the user
                 // out during a long wait.
                 p_MenuForm.dtUserTimeOut = DateTime.Now;
-                int num3 = ((int) timerCom.ElapsedMilliseconds) / 1000;
+                int comElapsedSec = ((int) timerCom.ElapsedMilliseconds) / 1000;
                 // Elapsed time beyond the estimate leaves the bar full instead of exceeding
                 // Maximum, which would throw.
-                if ((num3 <= num7) && (num3 >= 0))
+                if ((comElapsedSec <= progressMax) && (comElapsedSec >= 0))
                 {
-                    progSetting.Value = num3;
+                    progSetting.Value = comElapsedSec;
                 }
-                int num4 = ((int) timerWatch.ElapsedMilliseconds) / 1000;
-                if (num4 > maxWaitSeconds)
+                int waitElapsedSec = ((int) timerWatch.ElapsedMilliseconds) / 1000;
+                if (waitElapsedSec > maxWaitSeconds)
                 {
                     p_Com.DebugText("\r\n---設定PCTimeOut---\r\n");
                     ComStatus(2);
@@ -1043,14 +1043,14 @@ namespace AnalysisMD
                 // State 0 waits for the collect flag to rise and starts the progress clock. State
                 // 1 waits for it to clear (success) or for the timeout flag. State 2 exits the
                 // loop.
-                switch (num2)
+                switch (waitState)
                 {
                     case 0:
                         if (_transmitter.TotalFlag.IsSetCollect)
                         {
                             timerCom.Start();
                             ComStatus(1);
-                            num2 = 1;
+                            waitState = 1;
                         }
                         break;
 
@@ -1086,11 +1086,11 @@ namespace AnalysisMD
                             {
                                 ComStatus(5);
                             }
-                            num2 = 2;
+                            waitState = 2;
                         }
                         break;
                 }
-                if (num2 == 2)
+                if (waitState == 2)
                 {
                     break;
                 }
@@ -1106,7 +1106,7 @@ namespace AnalysisMD
                 Thread.Sleep(10);
             }
             timerCom.Stop();
-            progSetting.Value = num7;
+            progSetting.Value = progressMax;
             btnCancel.Text = "ツリーに戻る";
             btnCancel.Enabled = true;
             return true;
@@ -1122,86 +1122,86 @@ namespace AnalysisMD
         private double[] ScalingAlarmLimit(decimal a, decimal b, int decimalLength)
         {
             clsCulc culc = new clsCulc();
-            decimal num = 0M;
-            decimal num2 = 0M;
-            decimal num3 = 0M;
-            decimal num4 = 0M;
-            double num5 = 0.0;
-            double num6 = 0.0;
-            double[] numArray1 = new double[4];
+            decimal valueAtMinVolt = 0M;
+            decimal valueAtMaxVolt = 0M;
+            decimal rateSmall = 0M;
+            decimal rateLarge = 0M;
+            double lower = 0.0;
+            double upper = 0.0;
+            double[] limits = new double[4];
             // A negative a makes the -9.999 V end the larger one. The comparison below orders the
             // pair.
-            num = (a * -9.999M) + b;
-            num2 = (a * 9.999M) + b;
-            num3 = a * 0.002M;
-            num4 = a * 2.000M;
-            double num7 = Math.Pow(10.0, decimalLength);
-            double max = 30000.0 / num7;
-            double min = -30000.0 / num7;
-            if (num > num2)
+            valueAtMinVolt = (a * -9.999M) + b;
+            valueAtMaxVolt = (a * 9.999M) + b;
+            rateSmall = a * 0.002M;
+            rateLarge = a * 2.000M;
+            double scale = Math.Pow(10.0, decimalLength);
+            double max = 30000.0 / scale;
+            double min = -30000.0 / scale;
+            if (valueAtMinVolt > valueAtMaxVolt)
             {
-                num5 = culc.ToHalfAdjust((double) num2, (int) decimalLength);
-                num6 = culc.ToHalfAdjust((double) num, (int) decimalLength);
+                lower = culc.ToHalfAdjust((double) valueAtMaxVolt, (int) decimalLength);
+                upper = culc.ToHalfAdjust((double) valueAtMinVolt, (int) decimalLength);
             }
             else
             {
-                num5 = culc.ToHalfAdjust((double) num, (int) decimalLength);
-                num6 = culc.ToHalfAdjust((double) num2, (int) decimalLength);
+                lower = culc.ToHalfAdjust((double) valueAtMinVolt, (int) decimalLength);
+                upper = culc.ToHalfAdjust((double) valueAtMaxVolt, (int) decimalLength);
             }
-            if (num5 < min)
+            if (lower < min)
             {
-                num5 = min;
+                lower = min;
             }
-            if (num6 > max)
+            if (upper > max)
             {
-                num6 = max;
+                upper = max;
             }
             // With the lower limit pinned to zero, no absolute limit may be negative.
             if (this.chkLowLimit.Checked)
             {
-                if (num6 < 0.0)
+                if (upper < 0.0)
                 {
-                    num6 = 0.0;
+                    upper = 0.0;
                 }
-                if (num5 < 0.0)
+                if (lower < 0.0)
                 {
-                    num5 = 0.0;
+                    lower = 0.0;
                 }
             }
-            numArray1[0] = num5;
-            numArray1[1] = num6;
+            limits[0] = lower;
+            limits[1] = upper;
             // Rate limits are magnitudes, so a negative a still yields positive bounds.
-            num3 = Math.Abs(num3);
-            num4 = Math.Abs(num4);
-            if (num3 > num4)
+            rateSmall = Math.Abs(rateSmall);
+            rateLarge = Math.Abs(rateLarge);
+            if (rateSmall > rateLarge)
             {
-                num5 = culc.ToHalfAdjust((double) num3, (int) decimalLength);
-                num6 = culc.ToHalfAdjust((double) num4, (int) decimalLength);
+                lower = culc.ToHalfAdjust((double) rateSmall, (int) decimalLength);
+                upper = culc.ToHalfAdjust((double) rateLarge, (int) decimalLength);
             }
             else
             {
-                num5 = culc.ToHalfAdjust((double) num3, (int) decimalLength);
-                num6 = culc.ToHalfAdjust((double) num4, (int) decimalLength);
+                lower = culc.ToHalfAdjust((double) rateSmall, (int) decimalLength);
+                upper = culc.ToHalfAdjust((double) rateLarge, (int) decimalLength);
             }
-            if (num5 < min)
+            if (lower < min)
             {
-                num5 = min;
+                lower = min;
             }
-            else if (num5 > max)
+            else if (lower > max)
             {
-                num5 = max;
+                lower = max;
             }
-            if (num6 > max)
+            if (upper > max)
             {
-                num6 = max;
+                upper = max;
             }
-            else if (num6 < min)
+            else if (upper < min)
             {
-                num6 = min;
+                upper = min;
             }
-            numArray1[2] = num5;
-            numArray1[3] = num6;
-            return numArray1;
+            limits[2] = lower;
+            limits[3] = upper;
+            return limits;
         }
 
         /// <summary>
@@ -1210,31 +1210,31 @@ namespace AnalysisMD
         /// </summary>
         private bool ABlimit()
         {
-            float num = Convert.ToSingle(this.txtA.Text);
-            float num2 = Convert.ToSingle(this.txtB.Text);
-            int num3 = Convert.ToInt32(this.cmbScalingDecimal.Text);
-            int num4 = num3 + 1;
-            int num5 = (int) Math.Pow(10.0, (double) num4);
-            double num6 = 30000 / num5;
-            double num7 = -30000 / num5;
-            if (num > num6)
+            float coefA = Convert.ToSingle(this.txtA.Text);
+            float coefB = Convert.ToSingle(this.txtB.Text);
+            int decimals = Convert.ToInt32(this.cmbScalingDecimal.Text);
+            int coefDecimals = decimals + 1;
+            int scale = (int) Math.Pow(10.0, (double) coefDecimals);
+            double upperLimit = 30000 / scale;
+            double lowerLimit = -30000 / scale;
+            if (coefA > upperLimit)
             {
-                base.m_msg.MessageShowDefault1(this, "係数Aが最大値" + num6.ToString("F" + num4.ToString()) + "を超えています。", "スケーリング設定", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                base.m_msg.MessageShowDefault1(this, "係数Aが最大値" + upperLimit.ToString("F" + coefDecimals.ToString()) + "を超えています。", "スケーリング設定", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return false;
             }
-            if (num < num7)
+            if (coefA < lowerLimit)
             {
-                base.m_msg.MessageShowDefault1(this, "係数Aが最小値" + num7.ToString("F" + num4.ToString()) + "を超えています。", "スケーリング設定", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                base.m_msg.MessageShowDefault1(this, "係数Aが最小値" + lowerLimit.ToString("F" + coefDecimals.ToString()) + "を超えています。", "スケーリング設定", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return false;
             }
-            if (num2 > num6)
+            if (coefB > upperLimit)
             {
-                base.m_msg.MessageShowDefault1(this, "係数Bが最大値" + num6.ToString("F" + num4.ToString()) + "を超えています。", "スケーリング設定", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                base.m_msg.MessageShowDefault1(this, "係数Bが最大値" + upperLimit.ToString("F" + coefDecimals.ToString()) + "を超えています。", "スケーリング設定", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return false;
             }
-            if (num2 < num7)
+            if (coefB < lowerLimit)
             {
-                base.m_msg.MessageShowDefault1(this, "係数Bが最小値" + num7.ToString("F" + num4.ToString()) + "を超えています。", "スケーリング設定", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                base.m_msg.MessageShowDefault1(this, "係数Bが最小値" + lowerLimit.ToString("F" + coefDecimals.ToString()) + "を超えています。", "スケーリング設定", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return false;
             }
             return true;
@@ -1249,43 +1249,43 @@ namespace AnalysisMD
         private bool ScalingDatalimit()
         {
             clsCulc culc = new clsCulc();
-            decimal num = Convert.ToDecimal(this.txtA.Text);
-            decimal num2 = Convert.ToDecimal(this.txtB.Text);
-            int num3 = Convert.ToInt32(this.cmbScalingDecimal.Text);
-            double num4 = Math.Pow(10.0, (double) num3);
-            double num5 = 30000.0 / num4;
-            double num6 = -30000.0 / num4;
-            if (num > 0M)
+            decimal coefA = Convert.ToDecimal(this.txtA.Text);
+            decimal coefB = Convert.ToDecimal(this.txtB.Text);
+            int decimals = Convert.ToInt32(this.cmbScalingDecimal.Text);
+            double scale = Math.Pow(10.0, (double) decimals);
+            double upperLimit = 30000.0 / scale;
+            double lowerLimit = -30000.0 / scale;
+            if (coefA > 0M)
             {
-                decimal num7 = (num * 9.999M) + num2;
-                num7 = (decimal) culc.ToHalfAdjust((double) num7, num3);
-                if (num7 > ((decimal) num5))
+                decimal scaledValue = (coefA * 9.999M) + coefB;
+                scaledValue = (decimal) culc.ToHalfAdjust((double) scaledValue, decimals);
+                if (scaledValue > ((decimal) upperLimit))
                 {
-                    base.m_msg.MessageShowDefault1(this, "設定した係数では電圧が最大値9.999Vになった時、\r\nスケーリング値が上限値" + num5.ToString("F" + num3.ToString()) + "を超えてしまいます。\r\n再度係数を設定して下さい。", "スケーリング設定", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    base.m_msg.MessageShowDefault1(this, "設定した係数では電圧が最大値9.999Vになった時、\r\nスケーリング値が上限値" + upperLimit.ToString("F" + decimals.ToString()) + "を超えてしまいます。\r\n再度係数を設定して下さい。", "スケーリング設定", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
-                num7 = (num * -9.999M) + num2;
-                num7 = (decimal) culc.ToHalfAdjust((double) num7, num3);
-                if (num7 < ((decimal) num6))
+                scaledValue = (coefA * -9.999M) + coefB;
+                scaledValue = (decimal) culc.ToHalfAdjust((double) scaledValue, decimals);
+                if (scaledValue < ((decimal) lowerLimit))
                 {
-                    base.m_msg.MessageShowDefault1(this, "設定した係数では電圧が最小値-9.999Vになった時、\r\nスケーリング値が下限値" + num6.ToString("F" + num3.ToString()) + "を超えてしまいます。\r\n再度係数を設定して下さい。", "スケーリング設定", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    base.m_msg.MessageShowDefault1(this, "設定した係数では電圧が最小値-9.999Vになった時、\r\nスケーリング値が下限値" + lowerLimit.ToString("F" + decimals.ToString()) + "を超えてしまいます。\r\n再度係数を設定して下さい。", "スケーリング設定", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
             }
-            else if (num < 0M)
+            else if (coefA < 0M)
             {
-                decimal num8 = (num * -9.999M) + num2;
-                num8 = (decimal) culc.ToHalfAdjust((double) num8, num3);
-                if (num8 > ((decimal) num5))
+                decimal scaledValue = (coefA * -9.999M) + coefB;
+                scaledValue = (decimal) culc.ToHalfAdjust((double) scaledValue, decimals);
+                if (scaledValue > ((decimal) upperLimit))
                 {
-                    base.m_msg.MessageShowDefault1(this, "設定した係数では電圧が最小値-9.999Vになった時、\r\nスケーリング値が上限値" + num5.ToString("F" + num3.ToString()) + "を超えてしまいます。\r\n再度係数を設定して下さい。", "スケーリング設定", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    base.m_msg.MessageShowDefault1(this, "設定した係数では電圧が最小値-9.999Vになった時、\r\nスケーリング値が上限値" + upperLimit.ToString("F" + decimals.ToString()) + "を超えてしまいます。\r\n再度係数を設定して下さい。", "スケーリング設定", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
-                num8 = (num * 9.999M) + num2;
-                num8 = (decimal) culc.ToHalfAdjust((double) num8, num3);
-                if (num8 < ((decimal) num6))
+                scaledValue = (coefA * 9.999M) + coefB;
+                scaledValue = (decimal) culc.ToHalfAdjust((double) scaledValue, decimals);
+                if (scaledValue < ((decimal) lowerLimit))
                 {
-                    base.m_msg.MessageShowDefault1(this, "設定した係数では電圧が最大値9.999Vになった時、\r\nスケーリング値が下限値" + num6.ToString("F" + num3.ToString()) + "を超えてしまいます。\r\n再度係数を設定して下さい。", "スケーリング設定", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    base.m_msg.MessageShowDefault1(this, "設定した係数では電圧が最大値9.999Vになった時、\r\nスケーリング値が下限値" + lowerLimit.ToString("F" + decimals.ToString()) + "を超えてしまいます。\r\n再度係数を設定して下さい。", "スケーリング設定", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
             }
@@ -1298,28 +1298,28 @@ namespace AnalysisMD
         /// </summary>
         private void ScalingMaxMinSsetting(int _decimal)
         {
-            double num = Math.Pow(10.0, (double) _decimal);
-            double num2 = 30000.0 / num;
-            double num3 = -30000.0 / num;
-            this.txty1.pMaxNum = num2;
-            this.txty1.pMinNum = num3;
-            this.txty2.pMaxNum = num2;
-            this.txty2.pMinNum = num3;
-            if (this.txty1.dValue > num2)
+            double scale = Math.Pow(10.0, (double) _decimal);
+            double upperLimit = 30000.0 / scale;
+            double lowerLimit = -30000.0 / scale;
+            this.txty1.pMaxNum = upperLimit;
+            this.txty1.pMinNum = lowerLimit;
+            this.txty2.pMaxNum = upperLimit;
+            this.txty2.pMinNum = lowerLimit;
+            if (this.txty1.dValue > upperLimit)
             {
-                this.txty1.Text = num2.ToString();
+                this.txty1.Text = upperLimit.ToString();
             }
-            else if (this.txty1.dValue < num3)
+            else if (this.txty1.dValue < lowerLimit)
             {
-                this.txty1.Text = num3.ToString();
+                this.txty1.Text = lowerLimit.ToString();
             }
-            if (this.txty2.dValue > num2)
+            if (this.txty2.dValue > upperLimit)
             {
-                this.txty2.Text = num2.ToString();
+                this.txty2.Text = upperLimit.ToString();
             }
-            else if (this.txty2.dValue < num3)
+            else if (this.txty2.dValue < lowerLimit)
             {
-                this.txty2.Text = num3.ToString();
+                this.txty2.Text = lowerLimit.ToString();
             }
             this.txty1.FormatPrepares();
             this.txty2.FormatPrepares();
@@ -1396,8 +1396,8 @@ namespace AnalysisMD
                     Thread.Sleep(10);
                     Application.DoEvents();
                 }
-                bool flag = this.ComWait();
-                if (!flag)
+                bool success = this.ComWait();
+                if (!success)
                 {
                     return;
                 }
@@ -1409,8 +1409,8 @@ namespace AnalysisMD
                     // EEPROM in two blocks, numbered 1 and 2.
                     if (!this.p_MenuForm.AllVersion1IDCheck(this.m_transmitter.Type))
                     {
-                        flag = this.p_Com.SettingTriggerWrite(this.m_transmitter.ID, this.m_transmitter.Version, 1, ref str);
-                        if (!flag)
+                        success = this.p_Com.SettingTriggerWrite(this.m_transmitter.ID, this.m_transmitter.Version, 1, ref str);
+                        if (!success)
                         {
                             this.p_MenuForm.WatchComError();
                             return;
@@ -1420,8 +1420,8 @@ namespace AnalysisMD
                     {
                         for (int i = 0; i < 2; i++)
                         {
-                            flag = this.p_Com.SettingTriggerReadEEPROM(this.m_transmitter.ID, i + 1, ref str);
-                            if (!flag)
+                            success = this.p_Com.SettingTriggerReadEEPROM(this.m_transmitter.ID, i + 1, ref str);
+                            if (!success)
                             {
                                 this.p_MenuForm.WatchComError();
                                 return;
@@ -1440,9 +1440,9 @@ namespace AnalysisMD
                     this.p_MenuForm.m_isFlagCheck = true;
                     this.p_MenuForm.p_IsTerminalFlagRead = true;
                 }
-                catch (Exception exception)
+                catch (Exception ex)
                 {
-                    this.m_debug.DebugLog("TransmitterSettingRead", exception);
+                    this.m_debug.DebugLog("TransmitterSettingRead", ex);
                 }
                 finally
                 {
@@ -1466,16 +1466,16 @@ namespace AnalysisMD
                 this.p_MenuForm.ThreadingMonitorEnter();
                 try
                 {
-                    flag = this.p_Com.TransmitterDataRead(this.m_transmitter);
-                    if (!flag)
+                    success = this.p_Com.TransmitterDataRead(this.m_transmitter);
+                    if (!success)
                     {
                         this.p_MenuForm.WatchComError();
                         return;
                     }
                 }
-                catch (Exception exception2)
+                catch (Exception ex)
                 {
-                    this.m_debug.DebugLog("TransmitterSettingRead", exception2);
+                    this.m_debug.DebugLog("TransmitterSettingRead", ex);
                 }
                 finally
                 {
@@ -1515,15 +1515,15 @@ namespace AnalysisMD
             this.dtKansiStart.LostFocus += new EventHandler(this.dtKansiStart_LostFocus);
             this.dtKansiEnd.LostFocus -= new EventHandler(this.dtKansiEnd_LostFocus);
             this.dtKansiEnd.LostFocus += new EventHandler(this.dtKansiEnd_LostFocus);
-            int num = transmitter.ID;
+            int transmitterId = transmitter.ID;
             // Group number 1–6 picks the stored name and colour. Other values leave the label as
             // it was.
-            AnalysisMD.ds.dsLogData.送信器設定Row[] rowArray = (AnalysisMD.ds.dsLogData.送信器設定Row[]) this.m_PC.TbTrn.Select("送信器ID  = '" + num.ToString() + "'");
+            AnalysisMD.ds.dsLogData.送信器設定Row[] rowArray = (AnalysisMD.ds.dsLogData.送信器設定Row[]) this.m_PC.TbTrn.Select("送信器ID  = '" + transmitterId.ToString() + "'");
             if (rowArray.Length > 0)
             {
                 this.pName = rowArray[0].送信器名称;
-                byte num3 = rowArray[0].グループ番号;
-                switch (num3)
+                byte groupNo = rowArray[0].グループ番号;
+                switch (groupNo)
                 {
                     case 1:
                         this.pGroup = this.m_group.GroupName1;
@@ -1563,34 +1563,34 @@ namespace AnalysisMD
             this.m_initsmapling = transmitter.Sampling.Text;
             this.ucTransmitterCheck1.chkAllTransmitter.Checked = true;
             this.ucTransmitterCheck1.GroupAdd(this.m_group);
-            ucCH[] chArray1 = new ucCH[] { this.ucCH1, this.ucCH2 };
+            ucCH[] chArray = new ucCH[] { this.ucCH1, this.ucCH2 };
             CHData[] chArr = transmitter.GetChs();
             // Single-channel units hide the CH2 row.
             if (transmitter.ChNum < 2)
             {
                 this.dgvSelect.Rows[3].Visible = false;
             }
-            // num11/num12 are the absolute alarm max/min, num13/num14 the rate max/min and
-            // num15/num16 the offset max/min. Branches that do not set one leave it at 0.
+            // absMax/absMin are the absolute alarm max/min, rateMax/rateMin the rate max/min and
+            // offsetMax/offsetMin the offset max/min. Branches that do not set one leave it at 0.
             for (short i = 0; i < transmitter.ChNum; i = (short) (i + 1))
             {
-                double num11 = 0.0;
-                double num12 = 0.0;
-                double num13 = 0.0;
-                double num14 = 0.0;
-                double num15 = 0.0;
-                double num16 = 0.0;
-                double num17 = Math.Pow(10.0, (double) chArr[i].Decimal);
+                double absMax = 0.0;
+                double absMin = 0.0;
+                double rateMax = 0.0;
+                double rateMin = 0.0;
+                double offsetMax = 0.0;
+                double offsetMin = 0.0;
+                double scale = Math.Pow(10.0, (double) chArr[i].Decimal);
                 if ((transmitter.Type == 5) || (transmitter.Type == 0x15))
                 {
                     if ((chArr[i].Unit == "V") && (i == 0))
                     {
-                        num11 = 9.999;
-                        num12 = -9.999;
-                        num13 = 2.0;
-                        num14 = 0.002;
-                        num15 = 1.0;
-                        num16 = -1.0;
+                        absMax = 9.999;
+                        absMin = -9.999;
+                        rateMax = 2.0;
+                        rateMin = 0.002;
+                        offsetMax = 1.0;
+                        offsetMin = -1.0;
                         // The lower-limit-zero option is hidden for communication firmware below
                         // 0x214.
                         if (this.m_com.DetailedVersion < 0x214)
@@ -1620,15 +1620,15 @@ namespace AnalysisMD
                         this.lblScalingUnit1.Text = this.txtScalingUnit.Text;
                         this.lblScalingUnit2.Text = this.txtScalingUnit.Text;
                         dsLogData.スケーリング設定DataTable table = new dsLogData.スケーリング設定DataTable();
-                        LogDataDb db1 = new LogDataDb();
-                        table = db1.ReadScaringData();
-                        AnalysisMD.ds.dsLogData.スケーリング設定Row[] rowArray3 = (AnalysisMD.ds.dsLogData.スケーリング設定Row[]) table.Select("送信器ID  = '" + transmitter.ID.ToString() + "'");
+                        LogDataDb db = new LogDataDb();
+                        table = db.ReadScaringData();
+                        AnalysisMD.ds.dsLogData.スケーリング設定Row[] scalingRows = (AnalysisMD.ds.dsLogData.スケーリング設定Row[]) table.Select("送信器ID  = '" + transmitter.ID.ToString() + "'");
                         // The voltage points are kept only in the local database. Without a row,
                         // the defaults are 0 V and 1 V.
-                        if (rowArray3.Length > 0)
+                        if (scalingRows.Length > 0)
                         {
-                            chArr[i].x1 = rowArray3[0].x1;
-                            chArr[i].x2 = rowArray3[0].x2;
+                            chArr[i].x1 = scalingRows[0].x1;
+                            chArr[i].x2 = scalingRows[0].x2;
                         }
                         else
                         {
@@ -1639,8 +1639,8 @@ namespace AnalysisMD
                         this.txtx1.FormatPrepares();
                         this.txtx2.Text = chArr[i].x2.ToString();
                         this.txtx2.FormatPrepares();
-                        decimal num19 = new decimal();
-                        decimal num20 = new decimal();
+                        decimal coefA = new decimal();
+                        decimal coefB = new decimal();
                         if (chArr[i].CoefficientA != 32771f)
                         {
                             this.chkScaling.Checked = true;
@@ -1648,8 +1648,8 @@ namespace AnalysisMD
                             this.lblSpan.FormatPrepares();
                             this.lblZero.Text = chArr[i].CoefficientB.ToString();
                             this.lblZero.FormatPrepares();
-                            num19 = (decimal) chArr[i].CoefficientA;
-                            num20 = (decimal) chArr[i].CoefficientB;
+                            coefA = (decimal) chArr[i].CoefficientA;
+                            coefB = (decimal) chArr[i].CoefficientB;
                         }
                         else
                         {
@@ -1658,41 +1658,41 @@ namespace AnalysisMD
                             this.lblSpan.FormatPrepares();
                             this.lblZero.Text = "0";
                             this.lblZero.FormatPrepares();
-                            num19 = 1M;
-                            num20 = 0M;
+                            coefA = 1M;
+                            coefB = 0M;
                         }
                         clsCulc culc = new clsCulc();
                         // The displayed y values are derived from the stored coefficients. For
                         // example, A=20, B=0 and x2=5 V give y2=100.
-                        double num21 = (double) (((decimal) chArr[i].x1 * num19) + num20);
-                        double num22 = (double) (((decimal) chArr[i].x2 * num19) + num20);
-                        num21 = culc.ToHalfAdjust(num21, chArr[i].Decimal);
-                        num22 = culc.ToHalfAdjust(num22, chArr[i].Decimal);
-                        this.txty1.Text = num21.ToString();
+                        double scaledY1 = (double) (((decimal) chArr[i].x1 * coefA) + coefB);
+                        double scaledY2 = (double) (((decimal) chArr[i].x2 * coefA) + coefB);
+                        scaledY1 = culc.ToHalfAdjust(scaledY1, chArr[i].Decimal);
+                        scaledY2 = culc.ToHalfAdjust(scaledY2, chArr[i].Decimal);
+                        this.txty1.Text = scaledY1.ToString();
                         this.txty1.FormatPrepares();
-                        this.txty2.Text = num22.ToString();
+                        this.txty2.Text = scaledY2.ToString();
                         this.txty2.FormatPrepares();
                         // Seeds the last-good pairs that ZeroSpanCulc falls back on.
                         this.x1 = (decimal) chArr[i].x1;
-                        this.y1 = (decimal) num21;
+                        this.y1 = (decimal) scaledY1;
                         this.x2 = (decimal) chArr[i].x2;
-                        this.y2 = (decimal) num22;
-                        double[] numArray1 = this.ScalingAlarmLimit(num19, num20, (int) this.txty1.pDecimalLength);
-                        num12 = numArray1[0];
-                        num11 = numArray1[1];
-                        num14 = numArray1[2];
-                        num13 = numArray1[3];
+                        this.y2 = (decimal) scaledY2;
+                        double[] limits = this.ScalingAlarmLimit(coefA, coefB, (int) this.txty1.pDecimalLength);
+                        absMin = limits[0];
+                        absMax = limits[1];
+                        rateMin = limits[2];
+                        rateMax = limits[3];
                         if (this.chkLowLimit.Checked)
                         {
-                            num12 = 0.0;
+                            absMin = 0.0;
                         }
                         this.gpConversion.Visible = true;
                     }
                 }
                 else
                 {
-                    string text1 = chArr[i].Unit;
-                    if (text1 == "℃")
+                    string unit = chArr[i].Unit;
+                    if (unit == "℃")
                     {
                         switch (transmitter.Type)
                         {
@@ -1701,214 +1701,214 @@ namespace AnalysisMD
                                     // For type 0 the range depends on the low 16 bits of the ID.
                                     // IDs 33–21999 or 40000–65500 get -10..50, 22000–39999 get
                                     // -30..60, and everything else -200..800.
-                                    int num18 = transmitter.ID & 0xffff;
-                                    if (((num18 >= 33) && (num18 < 22000)) || ((num18 >= 40000) && (num18 <= 65500)))
+                                    int idLow = transmitter.ID & 0xffff;
+                                    if (((idLow >= 33) && (idLow < 22000)) || ((idLow >= 40000) && (idLow <= 65500)))
                                     {
-                                        num11 = 50.0;
-                                        num12 = -10.0;
+                                        absMax = 50.0;
+                                        absMin = -10.0;
                                     }
-                                    else if ((num18 >= 22000) && (num18 < 40000))
+                                    else if ((idLow >= 22000) && (idLow < 40000))
                                     {
-                                        num11 = 60.0;
-                                        num12 = -30.0;
+                                        absMax = 60.0;
+                                        absMin = -30.0;
                                     }
                                     else
                                     {
-                                        num11 = 800.0;
-                                        num12 = -200.0;
+                                        absMax = 800.0;
+                                        absMin = -200.0;
                                     }
                                     break;
                                 }
 
                             case 0x10:
-                                num11 = 50.0;
-                                num12 = -10.0;
+                                absMax = 50.0;
+                                absMin = -10.0;
                                 break;
 
                             case 1:
                             case 0x11:
-                                num11 = 80.0;
-                                num12 = -40.0;
+                                absMax = 80.0;
+                                absMin = -40.0;
                                 break;
 
                             case 2:
                             case 0x12:
-                                num11 = 60.0;
-                                num12 = -20.0;
+                                absMax = 60.0;
+                                absMin = -20.0;
                                 break;
 
                             case 4:
                             case 20:
-                                num11 = 400.0;
-                                num12 = -200.0;
+                                absMax = 400.0;
+                                absMin = -200.0;
                                 break;
 
                             default:
-                                num11 = 800.0;
-                                num12 = -200.0;
+                                absMax = 800.0;
+                                absMin = -200.0;
                                 break;
                         }
-                        num13 = 20.0;
-                        num14 = 0.2;
-                        num15 = 10.0;
-                        num16 = -10.0;
+                        rateMax = 20.0;
+                        rateMin = 0.2;
+                        offsetMax = 10.0;
+                        offsetMin = -10.0;
                     }
-                    else if (text1 == "%RH")
+                    else if (unit == "%RH")
                     {
-                        num11 = 100.0;
-                        num12 = 0.0;
-                        num13 = 20.0;
-                        num14 = 2.0;
-                        num15 = 10.0;
-                        num16 = -10.0;
+                        absMax = 100.0;
+                        absMin = 0.0;
+                        rateMax = 20.0;
+                        rateMin = 2.0;
+                        offsetMax = 10.0;
+                        offsetMin = -10.0;
                     }
                     else
                     {
                         // Units without a fixed range get ±30000 at the channel's precision. For
                         // example, 2 decimals give ±300. Rate and offset bounds stay 0.
-                        num11 = 30000.0 / num17;
-                        num12 = -30000.0 / num17;
+                        absMax = 30000.0 / scale;
+                        absMin = -30000.0 / scale;
                     }
                 }
                 if (chArr[i].Unit == "cnt")
                 {
-                    chArray1[i].pnPulus.Enabled = true;
+                    chArray[i].pnPulus.Enabled = true;
                 }
                 else
                 {
-                    chArray1[i].pnPulus.Enabled = false;
+                    chArray[i].pnPulus.Enabled = false;
                 }
-                chArray1[i].Unit(chArr[i].Unit);
-                chArray1[i].txtHiHi.pMaxNum = (double) num11;
-                chArray1[i].txtHiHi.pMinNum = (double) num12;
+                chArray[i].Unit(chArr[i].Unit);
+                chArray[i].txtHiHi.pMaxNum = (double) absMax;
+                chArray[i].txtHiHi.pMinNum = (double) absMin;
                 // MaxLength grows by the decimal count on every read, because it is added to the
                 // current value rather than set.
-                chArray1[i].txtHiHi.MaxLength += chArr[i].Decimal;
-                chArray1[i].txtHiHi.pDecimalLength = (int) chArr[i].Decimal;
-                chArray1[i].chkHiHi.Checked = chArr[i].HiHiChk;
-                chArray1[i].txtHiHi.Text = this.Warningtext(chArr[i].HiHiChk, chArr[i].HiHiValue, chArr[i].Decimal);
-                chArray1[i].txtHiHi.FormatPrepares();
-                chArray1[i].txtHi.pMaxNum = (double) num11;
-                chArray1[i].txtHi.pMinNum = (double) num12;
-                chArray1[i].txtHi.MaxLength += chArr[i].Decimal;
-                chArray1[i].txtHi.pDecimalLength = (int) chArr[i].Decimal;
-                chArray1[i].chkHi.Checked = chArr[i].HiChk;
-                chArray1[i].txtHi.Text = this.Warningtext(chArr[i].HiChk, chArr[i].HiValue, chArr[i].Decimal);
-                chArray1[i].txtHi.FormatPrepares();
-                chArray1[i].txtLowLow.pMaxNum = (double) num11;
-                chArray1[i].txtLowLow.pMinNum = (double) num12;
-                chArray1[i].txtLowLow.MaxLength += chArr[i].Decimal;
-                chArray1[i].txtLowLow.pDecimalLength = (int) chArr[i].Decimal;
-                chArray1[i].chkLowLow.Checked = chArr[i].LowLowChk;
-                chArray1[i].txtLowLow.Text = this.Warningtext(chArr[i].LowLowChk, chArr[i].LowLowValue, chArr[i].Decimal);
-                chArray1[i].txtLowLow.FormatPrepares();
-                chArray1[i].txtLow.pMaxNum = (double) num11;
-                chArray1[i].txtLow.pMinNum = (double) num12;
-                chArray1[i].txtLow.MaxLength += chArr[i].Decimal;
-                chArray1[i].txtLow.pDecimalLength = (int) chArr[i].Decimal;
-                chArray1[i].chkLow.Checked = chArr[i].LowChk;
-                chArray1[i].txtLow.Text = this.Warningtext(chArr[i].LowChk, chArr[i].LowValue, chArr[i].Decimal);
-                chArray1[i].txtLow.FormatPrepares();
-                chArray1[i].txtUpDev.pMaxNum = num13;
-                chArray1[i].txtUpDev.pMinNum = num14;
-                chArray1[i].txtUpDev.MaxLength += chArr[i].Decimal;
-                chArray1[i].txtUpDev.pDecimalLength = (int) chArr[i].Decimal;
-                chArray1[i].chkUpDev.Checked = chArr[i].UpDevChk;
-                chArray1[i].txtUpDev.Text = this.Warningtext(chArr[i].UpDevChk, chArr[i].UpDevValue, chArr[i].Decimal);
-                chArray1[i].txtUpDev.FormatPrepares();
-                chArray1[i].txtDownDev.pMaxNum = num13;
-                chArray1[i].txtDownDev.pMinNum = num14;
-                chArray1[i].txtDownDev.MaxLength += chArr[i].Decimal;
-                chArray1[i].txtDownDev.pDecimalLength = (int) chArr[i].Decimal;
-                chArray1[i].chkDownDev.Checked = chArr[i].DownDevChk;
+                chArray[i].txtHiHi.MaxLength += chArr[i].Decimal;
+                chArray[i].txtHiHi.pDecimalLength = (int) chArr[i].Decimal;
+                chArray[i].chkHiHi.Checked = chArr[i].HiHiChk;
+                chArray[i].txtHiHi.Text = this.Warningtext(chArr[i].HiHiChk, chArr[i].HiHiValue, chArr[i].Decimal);
+                chArray[i].txtHiHi.FormatPrepares();
+                chArray[i].txtHi.pMaxNum = (double) absMax;
+                chArray[i].txtHi.pMinNum = (double) absMin;
+                chArray[i].txtHi.MaxLength += chArr[i].Decimal;
+                chArray[i].txtHi.pDecimalLength = (int) chArr[i].Decimal;
+                chArray[i].chkHi.Checked = chArr[i].HiChk;
+                chArray[i].txtHi.Text = this.Warningtext(chArr[i].HiChk, chArr[i].HiValue, chArr[i].Decimal);
+                chArray[i].txtHi.FormatPrepares();
+                chArray[i].txtLowLow.pMaxNum = (double) absMax;
+                chArray[i].txtLowLow.pMinNum = (double) absMin;
+                chArray[i].txtLowLow.MaxLength += chArr[i].Decimal;
+                chArray[i].txtLowLow.pDecimalLength = (int) chArr[i].Decimal;
+                chArray[i].chkLowLow.Checked = chArr[i].LowLowChk;
+                chArray[i].txtLowLow.Text = this.Warningtext(chArr[i].LowLowChk, chArr[i].LowLowValue, chArr[i].Decimal);
+                chArray[i].txtLowLow.FormatPrepares();
+                chArray[i].txtLow.pMaxNum = (double) absMax;
+                chArray[i].txtLow.pMinNum = (double) absMin;
+                chArray[i].txtLow.MaxLength += chArr[i].Decimal;
+                chArray[i].txtLow.pDecimalLength = (int) chArr[i].Decimal;
+                chArray[i].chkLow.Checked = chArr[i].LowChk;
+                chArray[i].txtLow.Text = this.Warningtext(chArr[i].LowChk, chArr[i].LowValue, chArr[i].Decimal);
+                chArray[i].txtLow.FormatPrepares();
+                chArray[i].txtUpDev.pMaxNum = rateMax;
+                chArray[i].txtUpDev.pMinNum = rateMin;
+                chArray[i].txtUpDev.MaxLength += chArr[i].Decimal;
+                chArray[i].txtUpDev.pDecimalLength = (int) chArr[i].Decimal;
+                chArray[i].chkUpDev.Checked = chArr[i].UpDevChk;
+                chArray[i].txtUpDev.Text = this.Warningtext(chArr[i].UpDevChk, chArr[i].UpDevValue, chArr[i].Decimal);
+                chArray[i].txtUpDev.FormatPrepares();
+                chArray[i].txtDownDev.pMaxNum = rateMax;
+                chArray[i].txtDownDev.pMinNum = rateMin;
+                chArray[i].txtDownDev.MaxLength += chArr[i].Decimal;
+                chArray[i].txtDownDev.pDecimalLength = (int) chArr[i].Decimal;
+                chArray[i].chkDownDev.Checked = chArr[i].DownDevChk;
                 // DownDevValue is stored negative. It is shown as a positive magnitude, and
                 // SetTransmitter negates it back.
-                chArray1[i].txtDownDev.Text = this.Warningtext(chArr[i].DownDevChk, -chArr[i].DownDevValue, chArr[i].Decimal);
-                chArray1[i].txtDownDev.FormatPrepares();
+                chArray[i].txtDownDev.Text = this.Warningtext(chArr[i].DownDevChk, -chArr[i].DownDevValue, chArr[i].Decimal);
+                chArray[i].txtDownDev.FormatPrepares();
                 if (this.m_RootVersion >= 2)
                 {
                     // Accumulated alarms are offered only for "℃" channels on units whose first
                     // channel is not "V".
                     if ((chArr[i].Unit == "℃") && (chArr[0].Unit != "V"))
                     {
-                        chArray1[i].chkAddition.Visible = true;
-                        chArray1[i].cmbAddition.Visible = true;
-                        chArray1[i].txtAddition.Visible = true;
-                        chArray1[i].lblAdddf.Visible = true;
-                        chArray1[i].txtAdditiondf.Visible = true;
-                        chArray1[i].lblAddLow.Visible = true;
-                        chArray1[i].lblAdd.Visible = true;
-                        chArray1[i].txtAddition.pMaxNum = 5000.0;
-                        chArray1[i].txtAddition.pMinNum = 0.0;
-                        chArray1[i].txtAddition.MaxLength += chArr[i].Decimal;
-                        chArray1[i].txtAddition.pDecimalLength = (int) chArr[i].Decimal;
-                        chArray1[i].chkAddition.Checked = chArr[i].AdditionLowChk || chArr[i].AdditionHighChk;
+                        chArray[i].chkAddition.Visible = true;
+                        chArray[i].cmbAddition.Visible = true;
+                        chArray[i].txtAddition.Visible = true;
+                        chArray[i].lblAdddf.Visible = true;
+                        chArray[i].txtAdditiondf.Visible = true;
+                        chArray[i].lblAddLow.Visible = true;
+                        chArray[i].lblAdd.Visible = true;
+                        chArray[i].txtAddition.pMaxNum = 5000.0;
+                        chArray[i].txtAddition.pMinNum = 0.0;
+                        chArray[i].txtAddition.MaxLength += chArr[i].Decimal;
+                        chArray[i].txtAddition.pDecimalLength = (int) chArr[i].Decimal;
+                        chArray[i].chkAddition.Checked = chArr[i].AdditionLowChk || chArr[i].AdditionHighChk;
                         // Only one direction can be active. If neither Low nor High is set, the
                         // combo shows High with an empty value.
                         if (chArr[i].AdditionLowChk)
                         {
-                            chArray1[i].cmbAddition.SelectedIndex = 0;
-                            chArray1[i].txtAddition.Text = this.Warningtext(chArr[i].AdditionLowChk, chArr[i].AdditionLowValue, chArr[i].Decimal);
+                            chArray[i].cmbAddition.SelectedIndex = 0;
+                            chArray[i].txtAddition.Text = this.Warningtext(chArr[i].AdditionLowChk, chArr[i].AdditionLowValue, chArr[i].Decimal);
                         }
                         else
                         {
-                            chArray1[i].cmbAddition.SelectedIndex = 1;
-                            chArray1[i].txtAddition.Text = this.Warningtext(chArr[i].AdditionHighChk, chArr[i].AdditionHighValue, chArr[i].Decimal);
+                            chArray[i].cmbAddition.SelectedIndex = 1;
+                            chArray[i].txtAddition.Text = this.Warningtext(chArr[i].AdditionHighChk, chArr[i].AdditionHighValue, chArr[i].Decimal);
                         }
-                        chArray1[i].txtAddition.FormatPrepares();
-                        chArray1[i].lblAddLow.Text = chArr[i].Unit + "・Day";
+                        chArray[i].txtAddition.FormatPrepares();
+                        chArray[i].lblAddLow.Text = chArr[i].Unit + "・Day";
                         if (chArr[i].AdditionLowChk || chArr[i].AdditionHighChk)
                         {
-                            chArray1[i].txtAdditiondf.Enabled = true;
+                            chArray[i].txtAdditiondf.Enabled = true;
                         }
-                        chArray1[i].txtAdditiondf.pMaxNum = num11;
-                        chArray1[i].txtAdditiondf.pMinNum = num12;
-                        chArray1[i].txtAdditiondf.MaxLength += chArr[i].Decimal;
-                        chArray1[i].txtAdditiondf.pDecimalLength = (int) chArr[i].Decimal;
-                        chArray1[i].txtAdditiondf.Text = this.Warningtext(chArr[i].AdditionLowChk || chArr[i].AdditionHighChk, chArr[i].AdditionRefValue, chArr[i].Decimal);
-                        chArray1[i].txtAdditiondf.FormatPrepares();
-                        chArray1[i].lblAdddf.Text = chArr[i].Unit;
+                        chArray[i].txtAdditiondf.pMaxNum = absMax;
+                        chArray[i].txtAdditiondf.pMinNum = absMin;
+                        chArray[i].txtAdditiondf.MaxLength += chArr[i].Decimal;
+                        chArray[i].txtAdditiondf.pDecimalLength = (int) chArr[i].Decimal;
+                        chArray[i].txtAdditiondf.Text = this.Warningtext(chArr[i].AdditionLowChk || chArr[i].AdditionHighChk, chArr[i].AdditionRefValue, chArr[i].Decimal);
+                        chArray[i].txtAdditiondf.FormatPrepares();
+                        chArray[i].lblAdddf.Text = chArr[i].Unit;
                     }
                     else
                     {
-                        chArray1[i].chkAddition.Visible = false;
-                        chArray1[i].cmbAddition.Visible = false;
-                        chArray1[i].txtAddition.Visible = false;
-                        chArray1[i].lblAdddf.Visible = false;
-                        chArray1[i].txtAdditiondf.Visible = false;
-                        chArray1[i].lblAddLow.Visible = false;
-                        chArray1[i].lblAdd.Visible = false;
-                        chArray1[i].lblUpDownNum.Visible = false;
-                        chArray1[i].lblAddLow.Text = string.Empty;
-                        chArray1[i].lblAdddf.Text = string.Empty;
+                        chArray[i].chkAddition.Visible = false;
+                        chArray[i].cmbAddition.Visible = false;
+                        chArray[i].txtAddition.Visible = false;
+                        chArray[i].lblAdddf.Visible = false;
+                        chArray[i].txtAdditiondf.Visible = false;
+                        chArray[i].lblAddLow.Visible = false;
+                        chArray[i].lblAdd.Visible = false;
+                        chArray[i].lblUpDownNum.Visible = false;
+                        chArray[i].lblAddLow.Text = string.Empty;
+                        chArray[i].lblAdddf.Text = string.Empty;
                     }
-                    chArray1[i].lblUpDownNum.Visible = true;
-                    chArray1[i].numUpDown.Visible = true;
-                    chArray1[i].lblUpDownUnit.Visible = true;
-                    chArray1[i].lblUpDownUnit.Visible = true;
-                    chArray1[i].numUpDown.Text = chArr[i].UpandDownNum.ToString();
+                    chArray[i].lblUpDownNum.Visible = true;
+                    chArray[i].numUpDown.Visible = true;
+                    chArray[i].lblUpDownUnit.Visible = true;
+                    chArray[i].lblUpDownUnit.Visible = true;
+                    chArray[i].numUpDown.Text = chArr[i].UpandDownNum.ToString();
                 }
                 else
                 {
-                    chArray1[i].chkAddition.Visible = false;
-                    chArray1[i].cmbAddition.Visible = false;
-                    chArray1[i].txtAddition.Visible = false;
-                    chArray1[i].lblAdddf.Visible = false;
-                    chArray1[i].txtAdditiondf.Visible = false;
-                    chArray1[i].lblAddLow.Visible = false;
-                    chArray1[i].lblAdd.Visible = false;
-                    chArray1[i].lblUpDownNum.Visible = false;
-                    chArray1[i].numUpDown.Visible = false;
-                    chArray1[i].lblUpDownUnit.Visible = false;
-                    chArray1[i].lblUpDownUnit.Visible = false;
+                    chArray[i].chkAddition.Visible = false;
+                    chArray[i].cmbAddition.Visible = false;
+                    chArray[i].txtAddition.Visible = false;
+                    chArray[i].lblAdddf.Visible = false;
+                    chArray[i].txtAdditiondf.Visible = false;
+                    chArray[i].lblAddLow.Visible = false;
+                    chArray[i].lblAdd.Visible = false;
+                    chArray[i].lblUpDownNum.Visible = false;
+                    chArray[i].numUpDown.Visible = false;
+                    chArray[i].lblUpDownUnit.Visible = false;
+                    chArray[i].lblUpDownUnit.Visible = false;
                 }
-                chArray1[i].txtOffset.pMaxNum = num15;
-                chArray1[i].txtOffset.pMinNum = num16;
-                chArray1[i].txtOffset.MaxLength += chArr[i].Decimal;
-                chArray1[i].txtOffset.pDecimalLength = (int) chArr[i].Decimal;
-                chArray1[i].txtOffset.Text = this.Warningtext(true, chArr[i].Offset, chArr[i].Decimal);
-                chArray1[i].txtOffset.FormatPrepares();
-                chArray1[i].numWarningNum.Text = chArr[i].WarningNum.ToString();
+                chArray[i].txtOffset.pMaxNum = offsetMax;
+                chArray[i].txtOffset.pMinNum = offsetMin;
+                chArray[i].txtOffset.MaxLength += chArr[i].Decimal;
+                chArray[i].txtOffset.pDecimalLength = (int) chArr[i].Decimal;
+                chArray[i].txtOffset.Text = this.Warningtext(true, chArr[i].Offset, chArr[i].Decimal);
+                chArray[i].txtOffset.FormatPrepares();
+                chArray[i].numWarningNum.Text = chArr[i].WarningNum.ToString();
             }
             if (this.m_RootVersion >= 2)
             {
@@ -2039,8 +2039,8 @@ namespace AnalysisMD
         private bool IsShiftJis(string checkString)
         {
             byte[] bytes = Encoding.GetEncoding("shift_jis").GetBytes(checkString);
-            string str = Encoding.GetEncoding("shift_jis").GetString(bytes);
-            return (checkString != str);
+            string roundTrip = Encoding.GetEncoding("shift_jis").GetString(bytes);
+            return (checkString != roundTrip);
         }
 
         /// <summary>
@@ -2049,13 +2049,13 @@ namespace AnalysisMD
         /// </summary>
         private short GetPrecision(decimal price)
         {
-            string str = price.ToString().TrimEnd(new char[] { '0' });
-            int index = str.IndexOf('.');
+            string trimmed = price.ToString().TrimEnd(new char[] { '0' });
+            int index = trimmed.IndexOf('.');
             if (index == -1)
             {
                 return 0;
             }
-            return (short) str.Substring(index + 1).Length;
+            return (short) trimmed.Substring(index + 1).Length;
         }
 
         private void InitializeComponent()
@@ -3256,14 +3256,14 @@ namespace AnalysisMD
                 }
                 // An empty down-rate field keeps the marker unchanged. A real value is stored
                 // negated, mirroring SetControl.
-                float single1 = this.TextWarning(chArray[i].txtDownDev.Text);
-                if (single1 != 32771f)
+                float downDev = this.TextWarning(chArray[i].txtDownDev.Text);
+                if (downDev != 32771f)
                 {
-                    chArr[i].DownDevValue = -single1;
+                    chArr[i].DownDevValue = -downDev;
                 }
                 else
                 {
-                    chArr[i].DownDevValue = single1;
+                    chArr[i].DownDevValue = downDev;
                 }
                 chArr[i].WarningNum = Convert.ToInt16(chArray[i].numWarningNum.Value);
             }
@@ -3303,36 +3303,36 @@ namespace AnalysisMD
             this.m_transmitter.WarninWatchTime1 = this.dtKansiStart.Value;
             this.m_transmitter.WarninWatchTime2 = this.dtKansiEnd.Value;
             // Builds the day mask. For example, Monday, Wednesday and Friday give 2+8+32 = 42.
-            short num3 = 0;
+            short weekMask = 0;
             if (this.chkSunday.Checked)
             {
-                num3 = (short) (num3 + 1);
+                weekMask = (short) (weekMask + 1);
             }
             if (this.chkMonday.Checked)
             {
-                num3 = (short) (num3 + 2);
+                weekMask = (short) (weekMask + 2);
             }
             if (this.chkTuesday.Checked)
             {
-                num3 = (short) (num3 + 4);
+                weekMask = (short) (weekMask + 4);
             }
             if (this.chkWednesday.Checked)
             {
-                num3 = (short) (num3 + 8);
+                weekMask = (short) (weekMask + 8);
             }
             if (this.chkThursday.Checked)
             {
-                num3 = (short) (num3 + 0x10);
+                weekMask = (short) (weekMask + 0x10);
             }
             if (this.chkFriday.Checked)
             {
-                num3 = (short) (num3 + 0x20);
+                weekMask = (short) (weekMask + 0x20);
             }
             if (this.chkSaturday.Checked)
             {
-                num3 = (short) (num3 + 0x40);
+                weekMask = (short) (weekMask + 0x40);
             }
-            this.m_transmitter.WarninWatchWeek = num3;
+            this.m_transmitter.WarninWatchWeek = weekMask;
             this.m_transmitter.WatchAlways = this.rdoWatchAlways.Checked;
         }
 
@@ -3422,8 +3422,8 @@ namespace AnalysisMD
         /// </summary>
         private bool InvalidData(double data)
         {
-            int num = -32765;
-            if (data == num)
+            int invalidValue = -32765;
+            if (data == invalidValue)
             {
                 return false;
             }
@@ -3442,15 +3442,15 @@ namespace AnalysisMD
             if (transmitter.Syuroku != transmittertarget.Syuroku)
             {
                 str = str + "収録モード設定：";
-                string str2 = str;
-                objArray = new object[] { str2, transmitter.Syuroku, " → ", transmittertarget.Syuroku, "\r\n" };
+                string prefix = str;
+                objArray = new object[] { prefix, transmitter.Syuroku, " → ", transmittertarget.Syuroku, "\r\n" };
                 str = string.Concat(objArray);
             }
             if (transmitter.Sampling.Text != transmittertarget.Sampling.Text)
             {
                 str = str + "収録間隔：";
-                object obj2 = str;
-                str = string.Concat(new object[] { obj2, transmitter.Sampling.Text, " → ", transmittertarget.Sampling.Text, "\r\n" });
+                object prefix = str;
+                str = string.Concat(new object[] { prefix, transmitter.Sampling.Text, " → ", transmittertarget.Sampling.Text, "\r\n" });
             }
             if (transmitter.KeyLock != transmittertarget.KeyLock)
             {
@@ -3464,29 +3464,29 @@ namespace AnalysisMD
                     str = str + "無効 → 有効\r\n";
                 }
             }
-            CHData[] chDataArray = transmitter.GetChs();
-            CHData[] chDataArray2 = this.m_transmitter.GetChs();
-            for (short i = 0; i < chDataArray.Length; i = (short) (i + 1))
+            CHData[] beforeChs = transmitter.GetChs();
+            CHData[] afterChs = this.m_transmitter.GetChs();
+            for (short i = 0; i < beforeChs.Length; i = (short) (i + 1))
             {
                 // Channels beyond ChNum are not compared.
                 if ((i + 1) > transmitter.ChNum)
                 {
                     break;
                 }
-                string str3 = string.Empty;
-                string str4 = string.Empty;
-                float[] numArray = new float[] { chDataArray[i].HiHiValue, chDataArray[i].HiValue, chDataArray[i].LowValue, chDataArray[i].LowLowValue, chDataArray[i].UpDevValue, Math.Abs(chDataArray[i].DownDevValue) };
-                float[] numArray2 = new float[] { chDataArray2[i].HiHiValue, chDataArray2[i].HiValue, chDataArray2[i].LowValue, chDataArray2[i].LowLowValue, chDataArray2[i].UpDevValue, Math.Abs(chDataArray2[i].DownDevValue) };
-                bool[] flagArray = new bool[] { chDataArray[i].HiHiChk, chDataArray[i].HiChk, chDataArray[i].LowChk, chDataArray[i].LowLowChk, chDataArray[i].UpDevChk, chDataArray[i].DownDevChk };
-                bool[] flagArray2 = new bool[] { chDataArray2[i].HiHiChk, chDataArray2[i].HiChk, chDataArray2[i].LowChk, chDataArray2[i].LowLowChk, chDataArray2[i].UpDevChk, chDataArray2[i].DownDevChk };
-                string[] strArray = new string[] { "上上限警報", "上限警報", "下限警報", "下下限警報", "上昇変化率", "下降変化率" };
-                for (int j = 0; j < numArray.Length; j++)
+                string beforeText = string.Empty;
+                string afterText = string.Empty;
+                float[] beforeValues = new float[] { beforeChs[i].HiHiValue, beforeChs[i].HiValue, beforeChs[i].LowValue, beforeChs[i].LowLowValue, beforeChs[i].UpDevValue, Math.Abs(beforeChs[i].DownDevValue) };
+                float[] afterValues = new float[] { afterChs[i].HiHiValue, afterChs[i].HiValue, afterChs[i].LowValue, afterChs[i].LowLowValue, afterChs[i].UpDevValue, Math.Abs(afterChs[i].DownDevValue) };
+                bool[] beforeChecks = new bool[] { beforeChs[i].HiHiChk, beforeChs[i].HiChk, beforeChs[i].LowChk, beforeChs[i].LowLowChk, beforeChs[i].UpDevChk, beforeChs[i].DownDevChk };
+                bool[] afterChecks = new bool[] { afterChs[i].HiHiChk, afterChs[i].HiChk, afterChs[i].LowChk, afterChs[i].LowLowChk, afterChs[i].UpDevChk, afterChs[i].DownDevChk };
+                string[] alarmNames = new string[] { "上上限警報", "上限警報", "下限警報", "下下限警報", "上昇変化率", "下降変化率" };
+                for (int j = 0; j < beforeValues.Length; j++)
                 {
                     // Both sides are formatted with the snapshot's decimals, so a decimals change
                     // alone does not show as a value change here.
-                    str3 = this.Warningtext(flagArray[j], numArray[j], chDataArray[i].Decimal);
-                    str4 = this.Warningtext(flagArray2[j], numArray2[j], chDataArray[i].Decimal);
-                    if (flagArray[j] != flagArray2[j])
+                    beforeText = this.Warningtext(beforeChecks[j], beforeValues[j], beforeChs[i].Decimal);
+                    afterText = this.Warningtext(afterChecks[j], afterValues[j], beforeChs[i].Decimal);
+                    if (beforeChecks[j] != afterChecks[j])
                     {
                         if (i == 0)
                         {
@@ -3496,23 +3496,23 @@ namespace AnalysisMD
                         {
                             str = str + "CH2";
                         }
-                        str = str + strArray[j] + "：";
-                        if (flagArray[j])
+                        str = str + alarmNames[j] + "：";
+                        if (beforeChecks[j])
                         {
-                            string str5 = str;
-                            str = str5 + "有効 警報値[" + str3 + chDataArray[i].Unit + "]";
+                            string prefix = str;
+                            str = prefix + "有効 警報値[" + beforeText + beforeChs[i].Unit + "]";
                             str = str + " → 無効\r\n";
                         }
                         else
                         {
                             str = str + "無効 → ";
-                            string str6 = str;
-                            str = str6 + "有効 警報値[" + str4 + chDataArray2[i].Unit + "]\r\n";
+                            string prefix = str;
+                            str = prefix + "有効 警報値[" + afterText + afterChs[i].Unit + "]\r\n";
                         }
                     }
                     // A value line is added only when both sides are enabled, since Warningtext
                     // returns empty for a disabled alarm.
-                    if (((str3 != string.Empty) && (str4 != string.Empty)) && (numArray[j] != numArray2[j]))
+                    if (((beforeText != string.Empty) && (afterText != string.Empty)) && (beforeValues[j] != afterValues[j]))
                     {
                         if (i == 0)
                         {
@@ -3522,16 +3522,16 @@ namespace AnalysisMD
                         {
                             str = str + "CH2";
                         }
-                        str = str + strArray[j] + "値：";
-                        object obj3 = str;
-                        str = string.Concat(new object[] { obj3, " [", str3, chDataArray[i].Unit, "] → [", str4, chDataArray2[i].Unit, "]\r\n" });
+                        str = str + alarmNames[j] + "値：";
+                        object prefix = str;
+                        str = string.Concat(new object[] { prefix, " [", beforeText, beforeChs[i].Unit, "] → [", afterText, afterChs[i].Unit, "]\r\n" });
                     }
                 }
                 if (this.m_RootVersion >= 2)
                 {
-                    str3 = this.Warningtext(chDataArray[i].AdditionLowChk, chDataArray[i].AdditionLowValue, chDataArray[i].Decimal);
-                    str4 = this.Warningtext(chDataArray2[i].AdditionLowChk, chDataArray2[i].AdditionLowValue, chDataArray[i].Decimal);
-                    if (chDataArray[i].AdditionLowChk != chDataArray2[i].AdditionLowChk)
+                    beforeText = this.Warningtext(beforeChs[i].AdditionLowChk, beforeChs[i].AdditionLowValue, beforeChs[i].Decimal);
+                    afterText = this.Warningtext(afterChs[i].AdditionLowChk, afterChs[i].AdditionLowValue, beforeChs[i].Decimal);
+                    if (beforeChs[i].AdditionLowChk != afterChs[i].AdditionLowChk)
                     {
                         if (i == 0)
                         {
@@ -3543,20 +3543,20 @@ namespace AnalysisMD
                         }
                         str = str + "積算警報Low：";
                         // Before/after are chosen by the edited side's flag.
-                        if (!chDataArray2[i].AdditionLowChk)
+                        if (!afterChs[i].AdditionLowChk)
                         {
-                            string str7 = str;
-                            str = str7 + "有効 警報値[" + str3 + chDataArray[i].Unit + "・Day]";
+                            string prefix = str;
+                            str = prefix + "有効 警報値[" + beforeText + beforeChs[i].Unit + "・Day]";
                             str = str + " → 無効\r\n";
                         }
                         else
                         {
                             str = str + "無効 → ";
-                            string str8 = str;
-                            str = str8 + "有効 警報値[" + str4 + chDataArray2[i].Unit + "・Day]\r\n";
+                            string prefix = str;
+                            str = prefix + "有効 警報値[" + afterText + afterChs[i].Unit + "・Day]\r\n";
                         }
                     }
-                    if (((chDataArray[i].AdditionLowChk == chDataArray2[i].AdditionLowChk) && (chDataArray[i].AdditionLowValue != chDataArray2[i].AdditionLowValue)) && chDataArray2[i].AdditionLowChk)
+                    if (((beforeChs[i].AdditionLowChk == afterChs[i].AdditionLowChk) && (beforeChs[i].AdditionLowValue != afterChs[i].AdditionLowValue)) && afterChs[i].AdditionLowChk)
                     {
                         if (i == 0)
                         {
@@ -3567,13 +3567,13 @@ namespace AnalysisMD
                             str = str + "CH2";
                         }
                         str = str + "積算警報値Low：";
-                        str = str + "[" + str3 + chDataArray[i].Unit + "・Day]";
-                        string str9 = str;
-                        str = str9 + " → [" + str4 + chDataArray2[i].Unit + "・Day]\r\n";
+                        str = str + "[" + beforeText + beforeChs[i].Unit + "・Day]";
+                        string prefix = str;
+                        str = prefix + " → [" + afterText + afterChs[i].Unit + "・Day]\r\n";
                     }
-                    str3 = this.Warningtext(chDataArray[i].AdditionHighChk, chDataArray[i].AdditionHighValue, chDataArray[i].Decimal);
-                    str4 = this.Warningtext(chDataArray2[i].AdditionHighChk, chDataArray2[i].AdditionHighValue, chDataArray[i].Decimal);
-                    if (chDataArray[i].AdditionHighChk != chDataArray2[i].AdditionHighChk)
+                    beforeText = this.Warningtext(beforeChs[i].AdditionHighChk, beforeChs[i].AdditionHighValue, beforeChs[i].Decimal);
+                    afterText = this.Warningtext(afterChs[i].AdditionHighChk, afterChs[i].AdditionHighValue, beforeChs[i].Decimal);
+                    if (beforeChs[i].AdditionHighChk != afterChs[i].AdditionHighChk)
                     {
                         if (i == 0)
                         {
@@ -3584,20 +3584,20 @@ namespace AnalysisMD
                             str = str + "CH2";
                         }
                         str = str + "積算警報High：";
-                        if (!chDataArray2[i].AdditionHighChk)
+                        if (!afterChs[i].AdditionHighChk)
                         {
-                            string str10 = str;
-                            str = str10 + "有効 警報値[" + str3 + chDataArray[i].Unit + "・Day]";
+                            string prefix = str;
+                            str = prefix + "有効 警報値[" + beforeText + beforeChs[i].Unit + "・Day]";
                             str = str + " → 無効\r\n";
                         }
                         else
                         {
                             str = str + "無効 → ";
-                            string str11 = str;
-                            str = str11 + "有効 警報値[" + str4 + chDataArray2[i].Unit + "・Day]\r\n";
+                            string prefix = str;
+                            str = prefix + "有効 警報値[" + afterText + afterChs[i].Unit + "・Day]\r\n";
                         }
                     }
-                    if (((chDataArray[i].AdditionHighChk == chDataArray2[i].AdditionHighChk) && (chDataArray[i].AdditionHighValue != chDataArray2[i].AdditionHighValue)) && chDataArray2[i].AdditionHighChk)
+                    if (((beforeChs[i].AdditionHighChk == afterChs[i].AdditionHighChk) && (beforeChs[i].AdditionHighValue != afterChs[i].AdditionHighValue)) && afterChs[i].AdditionHighChk)
                     {
                         if (i == 0)
                         {
@@ -3608,17 +3608,17 @@ namespace AnalysisMD
                             str = str + "CH2";
                         }
                         str = str + "積算警報値High：";
-                        str = str + "[" + str3 + chDataArray[i].Unit + "・Day]";
-                        string str12 = str;
-                        str = str12 + " → [" + str4 + chDataArray2[i].Unit + "・Day]\r\n";
+                        str = str + "[" + beforeText + beforeChs[i].Unit + "・Day]";
+                        string prefix = str;
+                        str = prefix + " → [" + afterText + afterChs[i].Unit + "・Day]\r\n";
                     }
                     // The base value is reported only if an accumulated alarm is on after the
                     // edit.
-                    if (chDataArray2[i].AdditionLowChk || chDataArray2[i].AdditionHighChk)
+                    if (afterChs[i].AdditionLowChk || afterChs[i].AdditionHighChk)
                     {
-                        str3 = this.Warningtext(chDataArray[i].AdditionLowChk || chDataArray[i].AdditionHighChk, chDataArray[i].AdditionRefValue, chDataArray[i].Decimal);
-                        str4 = this.Warningtext(chDataArray2[i].AdditionLowChk || chDataArray2[i].AdditionHighChk, chDataArray2[i].AdditionRefValue, chDataArray[i].Decimal);
-                        if (chDataArray[i].AdditionRefValue != chDataArray2[i].AdditionRefValue)
+                        beforeText = this.Warningtext(beforeChs[i].AdditionLowChk || beforeChs[i].AdditionHighChk, beforeChs[i].AdditionRefValue, beforeChs[i].Decimal);
+                        afterText = this.Warningtext(afterChs[i].AdditionLowChk || afterChs[i].AdditionHighChk, afterChs[i].AdditionRefValue, beforeChs[i].Decimal);
+                        if (beforeChs[i].AdditionRefValue != afterChs[i].AdditionRefValue)
                         {
                             if (i == 0)
                             {
@@ -3629,15 +3629,15 @@ namespace AnalysisMD
                                 str = str + "CH2";
                             }
                             str = str + "積算基準値：";
-                            if (chDataArray[i].AdditionLowChk && chDataArray[i].AdditionHighChk)
+                            if (beforeChs[i].AdditionLowChk && beforeChs[i].AdditionHighChk)
                             {
-                                string str13 = str;
-                                str = str13 + " [無効] → [" + str4 + chDataArray2[i].Unit + "]\r\n";
+                                string prefix = str;
+                                str = prefix + " [無効] → [" + afterText + afterChs[i].Unit + "]\r\n";
                             }
                             else
                             {
-                                string str14 = str;
-                                str = str14 + " [" + str3 + chDataArray[i].Unit + "] → [" + str4 + chDataArray2[i].Unit + "]\r\n";
+                                string prefix = str;
+                                str = prefix + " [" + beforeText + beforeChs[i].Unit + "] → [" + afterText + afterChs[i].Unit + "]\r\n";
                             }
                         }
                     }
@@ -3647,54 +3647,54 @@ namespace AnalysisMD
                     {
                         if (i == 1)
                         {
-                            if (chDataArray[i].CoefficientA != chDataArray2[i].CoefficientA)
+                            if (beforeChs[i].CoefficientA != afterChs[i].CoefficientA)
                             {
                                 str = str + "スケーリング機能：";
-                                if (chDataArray[i].CoefficientA == 32771f)
+                                if (beforeChs[i].CoefficientA == 32771f)
                                 {
                                     str = str + "スケーリング機能を使用しない → スケーリング機能を使用する\r\n";
                                 }
-                                else if (chDataArray2[i].CoefficientA == 32771f)
+                                else if (afterChs[i].CoefficientA == 32771f)
                                 {
                                     str = str + "スケーリング機能を使用する → スケーリング機能を使用しない\r\n";
                                 }
                                 str = str + "係数A：";
-                                if (chDataArray[i].CoefficientA == 32771f)
+                                if (beforeChs[i].CoefficientA == 32771f)
                                 {
-                                    str = str + " [" + chDataArray2[i].CoefficientA.ToString() + "]\r\n";
+                                    str = str + " [" + afterChs[i].CoefficientA.ToString() + "]\r\n";
                                 }
                                 else
                                 {
-                                    str = str + " [" + chDataArray[i].CoefficientA.ToString() + "] → ";
-                                    str = str + " [" + chDataArray2[i].CoefficientA.ToString() + "]\r\n";
+                                    str = str + " [" + beforeChs[i].CoefficientA.ToString() + "] → ";
+                                    str = str + " [" + afterChs[i].CoefficientA.ToString() + "]\r\n";
                                 }
                                 str = str + "係数B：";
-                                if (chDataArray[i].CoefficientB == 32771f)
+                                if (beforeChs[i].CoefficientB == 32771f)
                                 {
-                                    str = str + " [" + chDataArray2[i].CoefficientB.ToString() + "]\r\n";
+                                    str = str + " [" + afterChs[i].CoefficientB.ToString() + "]\r\n";
                                 }
                                 else
                                 {
-                                    str = str + " [" + chDataArray[i].CoefficientB.ToString() + "] → ";
-                                    str = str + " [" + chDataArray2[i].CoefficientB.ToString() + "]\r\n";
+                                    str = str + " [" + beforeChs[i].CoefficientB.ToString() + "] → ";
+                                    str = str + " [" + afterChs[i].CoefficientB.ToString() + "]\r\n";
                                 }
                             }
-                            if (chDataArray[i].Decimal != chDataArray2[i].Decimal)
+                            if (beforeChs[i].Decimal != afterChs[i].Decimal)
                             {
                                 str = str + "スケーリング変換値小数点位置：";
-                                object obj4 = str;
-                                str = string.Concat(new object[] { obj4, " [", chDataArray[i].Decimal, "] →  [", chDataArray2[i].Decimal, "]\r\n" });
+                                object prefix = str;
+                                str = string.Concat(new object[] { prefix, " [", beforeChs[i].Decimal, "] →  [", afterChs[i].Decimal, "]\r\n" });
                             }
-                            if (chDataArray[i].Unit != chDataArray2[i].Unit)
+                            if (beforeChs[i].Unit != afterChs[i].Unit)
                             {
                                 str = str + "スケーリング変換値単位：";
-                                string str15 = str;
-                                str = str15 + " [" + chDataArray[i].Unit + "] →  [" + chDataArray2[i].Unit + "]\r\n";
+                                string prefix = str;
+                                str = prefix + " [" + beforeChs[i].Unit + "] →  [" + afterChs[i].Unit + "]\r\n";
                             }
-                            if (chDataArray[i].LowerLimitZero != chDataArray2[i].LowerLimitZero)
+                            if (beforeChs[i].LowerLimitZero != afterChs[i].LowerLimitZero)
                             {
                                 str = str + "下限をゼロにする：";
-                                if (chDataArray[i].LowerLimitZero)
+                                if (beforeChs[i].LowerLimitZero)
                                 {
                                     str = str + "有効 → 無効\r\n";
                                 }
@@ -3706,9 +3706,9 @@ namespace AnalysisMD
                         }
                     }
                 }
-                str3 = this.Warningtext(true, chDataArray[i].Offset, chDataArray[i].Decimal);
-                str4 = this.Warningtext(true, chDataArray2[i].Offset, chDataArray[i].Decimal);
-                if (chDataArray[i].Offset != chDataArray2[i].Offset)
+                beforeText = this.Warningtext(true, beforeChs[i].Offset, beforeChs[i].Decimal);
+                afterText = this.Warningtext(true, afterChs[i].Offset, beforeChs[i].Decimal);
+                if (beforeChs[i].Offset != afterChs[i].Offset)
                 {
                     if (i == 0)
                     {
@@ -3719,14 +3719,14 @@ namespace AnalysisMD
                         str = str + "CH2";
                     }
                     str = str + "オフセット：";
-                    object obj5 = str;
-                    str = string.Concat(new object[] { obj5, "[", str3, chDataArray[i].Unit, "]" });
-                    object obj6 = str;
-                    str = string.Concat(new object[] { obj6, " → [", str4, chDataArray2[i].Unit, "]\r\n" });
+                    object prefix = str;
+                    str = string.Concat(new object[] { prefix, "[", beforeText, beforeChs[i].Unit, "]" });
+                    object prefixWithBefore = str;
+                    str = string.Concat(new object[] { prefixWithBefore, " → [", afterText, afterChs[i].Unit, "]\r\n" });
                 }
-                str3 = chDataArray[i].WarningNum.ToString();
-                str4 = chDataArray2[i].WarningNum.ToString();
-                if (chDataArray[i].WarningNum != chDataArray2[i].WarningNum)
+                beforeText = beforeChs[i].WarningNum.ToString();
+                afterText = afterChs[i].WarningNum.ToString();
+                if (beforeChs[i].WarningNum != afterChs[i].WarningNum)
                 {
                     if (i == 0)
                     {
@@ -3737,14 +3737,14 @@ namespace AnalysisMD
                         str = str + "CH2";
                     }
                     str = str + "警報遅延回数：";
-                    str = str + "[" + str3 + "回]";
-                    str = str + " → [" + str4 + "回]\r\n";
+                    str = str + "[" + beforeText + "回]";
+                    str = str + " → [" + afterText + "回]\r\n";
                 }
                 if (this.m_RootVersion >= 2)
                 {
-                    str3 = chDataArray[i].UpandDownNum.ToString();
-                    str4 = chDataArray2[i].UpandDownNum.ToString();
-                    if (chDataArray[i].UpandDownNum != chDataArray2[i].UpandDownNum)
+                    beforeText = beforeChs[i].UpandDownNum.ToString();
+                    afterText = afterChs[i].UpandDownNum.ToString();
+                    if (beforeChs[i].UpandDownNum != afterChs[i].UpandDownNum)
                     {
                         if (i == 0)
                         {
@@ -3755,14 +3755,14 @@ namespace AnalysisMD
                             str = str + "CH2";
                         }
                         str = str + "変化率警報成立条件：";
-                        str = str + "[" + str3 + "回]";
-                        str = str + " → [" + str4 + "回]\r\n";
+                        str = str + "[" + beforeText + "回]";
+                        str = str + " → [" + afterText + "回]\r\n";
                     }
                 }
             }
-            // flag records that the watch mode switched, so a newly entered time window is logged
+            // watchModeChanged records that the watch mode switched, so a newly entered time window is logged
             // in full rather than as a diff.
-            bool flag = false;
+            bool watchModeChanged = false;
             if (transmitter.WatchAlways != transmittertarget.WatchAlways)
             {
                 str = str + "警報監視時間：";
@@ -3774,22 +3774,22 @@ namespace AnalysisMD
                 {
                     str = str + "時間指定 → 24時間監視設定\r\n";
                 }
-                flag = true;
+                watchModeChanged = true;
             }
             if (!transmittertarget.WatchAlways)
             {
-                if (flag)
+                if (watchModeChanged)
                 {
                     str = str + "警報監視時間指定：";
-                    object obj7 = str;
-                    objArray = new object[] { obj7, transmittertarget.WarninWatchTime1.ToString("HH:mm"), "～", transmittertarget.WarninWatchTime2.ToString("HH:mm"), "\r\n" };
+                    object prefix = str;
+                    objArray = new object[] { prefix, transmittertarget.WarninWatchTime1.ToString("HH:mm"), "～", transmittertarget.WarninWatchTime2.ToString("HH:mm"), "\r\n" };
                     str = string.Concat(objArray);
                 }
                 else if ((((transmitter.WarninWatchTime1.Hour != transmittertarget.WarninWatchTime1.Hour) || (transmitter.WarninWatchTime1.Minute != transmittertarget.WarninWatchTime1.Minute)) || (transmitter.WarninWatchTime2.Hour != transmittertarget.WarninWatchTime2.Hour)) || (transmitter.WarninWatchTime2.Minute != transmittertarget.WarninWatchTime2.Minute))
                 {
                     str = str + "警報監視時間指定：";
-                    object obj8 = str;
-                    objArray = new object[] { obj8, transmitter.WarninWatchTime1.ToString("HH:mm"), "～", transmitter.WarninWatchTime2.ToString("HH:mm"), " → ", transmittertarget.WarninWatchTime1.ToString("HH:mm"), "～", transmittertarget.WarninWatchTime2.ToString("HH:mm"), "\r\n" };
+                    object prefix = str;
+                    objArray = new object[] { prefix, transmitter.WarninWatchTime1.ToString("HH:mm"), "～", transmitter.WarninWatchTime2.ToString("HH:mm"), " → ", transmittertarget.WarninWatchTime1.ToString("HH:mm"), "～", transmittertarget.WarninWatchTime2.ToString("HH:mm"), "\r\n" };
                     str = string.Concat(objArray);
                 }
             }
@@ -3848,12 +3848,12 @@ namespace AnalysisMD
                 this.m_backTransmitter = this.m_transmitter.Clone();
             }
             this.SetTransmitter();
-            string text1 = string.Empty;
+            string changeText = string.Empty;
             if (!this.m_data.IsTestMode)
             {
                 // The diff is taken before sending, so it is available for the history even though
                 // m_transmitter may change while the exchange runs.
-                text1 = this.TransmitterSettingChangeCheck(this.m_backTransmitter, this.m_transmitter);
+                changeText = this.TransmitterSettingChangeCheck(this.m_backTransmitter, this.m_transmitter);
                 this.pnALL.Enabled = false;
                 this.btnRead.Enabled = false;
                 this.btnWrite.Enabled = false;
@@ -3875,9 +3875,9 @@ namespace AnalysisMD
                 this.p_MenuForm.ThreadingMonitorEnter();
                 try
                 {
-                    string str2 = string.Empty;
-                    bool flag2 = this.p_Com.TransmitterDataWrite(this.m_transmitter);
-                    if (!flag2)
+                    string triggerReply = string.Empty;
+                    bool success = this.p_Com.TransmitterDataWrite(this.m_transmitter);
+                    if (!success)
                     {
                         this.WriteComError();
                         this.p_MenuForm.WatchComError();
@@ -3887,8 +3887,8 @@ namespace AnalysisMD
                     // EEPROM blocks for the version-1 set.
                     if (!this.p_MenuForm.AllVersion1IDCheck(this.m_transmitter.Type))
                     {
-                        flag2 = this.p_Com.SettingTriggerWrite(this.m_transmitter.ID, this.m_transmitter.Version, 2, ref str2);
-                        if (!flag2)
+                        success = this.p_Com.SettingTriggerWrite(this.m_transmitter.ID, this.m_transmitter.Version, 2, ref triggerReply);
+                        if (!success)
                         {
                             this.WriteComError();
                             this.p_MenuForm.WatchComError();
@@ -3897,10 +3897,10 @@ namespace AnalysisMD
                     }
                     else
                     {
-                        for (int num2 = 0; num2 < 2; num2++)
+                        for (int block = 0; block < 2; block++)
                         {
-                            flag2 = this.p_Com.SettingTriggerWriteEEPROM(this.m_transmitter.ID, this.m_transmitter.Version, num2 + 1, ref str2);
-                            if (!flag2)
+                            success = this.p_Com.SettingTriggerWriteEEPROM(this.m_transmitter.ID, this.m_transmitter.Version, block + 1, ref triggerReply);
+                            if (!success)
                             {
                                 this.WriteComError();
                                 this.p_MenuForm.WatchComError();
@@ -3908,7 +3908,7 @@ namespace AnalysisMD
                             }
                         }
                     }
-                    if (str2 != string.Empty)
+                    if (triggerReply != string.Empty)
                     {
                         base.m_msg.MessageShow(Message.Select.ComTrigger, "", "送信器設定");
                         this.WriteComError();
@@ -3918,9 +3918,9 @@ namespace AnalysisMD
                     this.p_MenuForm.m_isFlagCheck = true;
                     this.p_MenuForm.p_IsTerminalFlagRead = true;
                 }
-                catch (Exception exception1)
+                catch (Exception ex)
                 {
-                    this.m_debug.DebugLog("送信器データ書き込み", exception1);
+                    this.m_debug.DebugLog("送信器データ書き込み", ex);
                 }
                 finally
                 {
@@ -3950,17 +3950,17 @@ namespace AnalysisMD
             }
             // Reached after a confirmed write, or directly in test mode. Voltage-input units also
             // store the unit text and voltage points locally, then reload the transmitter table.
-            using (LogDataDb db2 = new LogDataDb())
+            using (LogDataDb db = new LogDataDb())
             {
                 if ((this.m_transmitter.Type == 5) || (this.m_transmitter.Type == 0x15))
                 {
-                    db2.UpdateTransmitterUnit(this.m_transmitter.ID, this.txtScalingUnit.Text);
-                    db2.UpdateScaring(this.m_transmitter.ID, Convert.ToSingle(this.txtx1.Text), Convert.ToSingle(this.txtx2.Text));
-                    this.m_PC.TbTrn = db2.ReadTransmitterData();
+                    db.UpdateTransmitterUnit(this.m_transmitter.ID, this.txtScalingUnit.Text);
+                    db.UpdateScaring(this.m_transmitter.ID, Convert.ToSingle(this.txtx1.Text), Convert.ToSingle(this.txtx2.Text));
+                    this.m_PC.TbTrn = db.ReadTransmitterData();
                 }
-                if (text1 != string.Empty)
+                if (changeText != string.Empty)
                 {
-                    db2.InsertOperationHistory(this.m_user.UserID, this.m_user.FullName, "送信器設定", "送信器ID：「" + this.m_transmitter.ID.ToString("X") + "」 設定変更", this.m_data.User.Comment, "送信器名称：" + this.pName + "\r\n" + text1);
+                    db.InsertOperationHistory(this.m_user.UserID, this.m_user.FullName, "送信器設定", "送信器ID：「" + this.m_transmitter.ID.ToString("X") + "」 設定変更", this.m_data.User.Comment, "送信器名称：" + this.pName + "\r\n" + changeText);
                 }
             }
             // The written interval becomes the new baseline for SamplingCheck's change prompt.
@@ -3985,32 +3985,32 @@ namespace AnalysisMD
             {
                 if (chArray[i].Enabled)
                 {
-                    bool flag = false;
+                    bool conflict = false;
                     if ((chArray[i].chkHiHi.Checked && chArray[i].chkHi.Checked) && (Convert.ToDouble(chArray[i].txtHiHi.Text) <= Convert.ToDouble(chArray[i].txtHi.Text)))
                     {
-                        flag = true;
+                        conflict = true;
                     }
                     if ((chArray[i].chkLow.Checked && chArray[i].chkLowLow.Checked) && (Convert.ToDouble(chArray[i].txtLow.Text) <= Convert.ToDouble(chArray[i].txtLowLow.Text)))
                     {
-                        flag = true;
+                        conflict = true;
                     }
                     if ((chArray[i].chkHiHi.Checked && chArray[i].chkLow.Checked) && (Convert.ToDouble(chArray[i].txtHiHi.Text) <= Convert.ToDouble(chArray[i].txtLow.Text)))
                     {
-                        flag = true;
+                        conflict = true;
                     }
                     if ((chArray[i].chkHiHi.Checked && chArray[i].chkLowLow.Checked) && (Convert.ToDouble(chArray[i].txtHiHi.Text) <= Convert.ToDouble(chArray[i].txtLowLow.Text)))
                     {
-                        flag = true;
+                        conflict = true;
                     }
                     if ((chArray[i].chkHi.Checked && chArray[i].chkLow.Checked) && (Convert.ToDouble(chArray[i].txtHi.Text) <= Convert.ToDouble(chArray[i].txtLow.Text)))
                     {
-                        flag = true;
+                        conflict = true;
                     }
                     if ((chArray[i].chkHi.Checked && chArray[i].chkLowLow.Checked) && (Convert.ToDouble(chArray[i].txtHi.Text) <= Convert.ToDouble(chArray[i].txtLowLow.Text)))
                     {
-                        flag = true;
+                        conflict = true;
                     }
-                    if (flag)
+                    if (conflict)
                     {
                         str = str + "CH" + (i + 1).ToString() + "の設定警報値に矛盾があります\n";
                     }
@@ -4053,8 +4053,8 @@ namespace AnalysisMD
         private string WarningWatchChangeCheck(int week, int before, int after)
         {
             string str = string.Empty;
-            int num = before & week;
-            int num2 = after & week;
+            int beforeBit = before & week;
+            int afterBit = after & week;
             switch (week)
             {
                 case 1:
@@ -4088,15 +4088,15 @@ namespace AnalysisMD
                 default:
                     return str;
             }
-            if ((num == week) && (num2 != week))
+            if ((beforeBit == week) && (afterBit != week))
             {
                 str = str + "監視 → 監視しない\r\n";
             }
-            else if ((num != week) && (num2 == week))
+            else if ((beforeBit != week) && (afterBit == week))
             {
                 str = str + "監視しない → 監視\r\n";
             }
-            else if ((num == week) && (num2 == week))
+            else if ((beforeBit == week) && (afterBit == week))
             {
                 str = str + "監視 → 監視\r\n";
             }
@@ -4112,12 +4112,12 @@ namespace AnalysisMD
         /// </summary>
         private void YCulc(decimal a, decimal b, decimal x1, decimal x2)
         {
-            decimal d = (a * x1) + b;
-            decimal num2 = (a * x2) + b;
+            decimal newY1 = (a * x1) + b;
+            decimal newY2 = (a * x2) + b;
             clsCulc culc = new clsCulc();
-            this.txty1.Text = culc.ToHalfAdjust((double) d, (int) this.txty1.pDecimalLength).ToString();
+            this.txty1.Text = culc.ToHalfAdjust((double) newY1, (int) this.txty1.pDecimalLength).ToString();
             this.txty1.FormatPrepares();
-            this.txty2.Text = culc.ToHalfAdjust((double) num2, (int) this.txty1.pDecimalLength).ToString();
+            this.txty2.Text = culc.ToHalfAdjust((double) newY2, (int) this.txty1.pDecimalLength).ToString();
             this.txty2.FormatPrepares();
         }
 
@@ -4133,23 +4133,23 @@ namespace AnalysisMD
             {
                 return;
             }
-            decimal x = (decimal) this.txtx1.dValue;
-            decimal num2 = (decimal) this.txty1.dValue;
-            decimal num3 = (decimal) this.txtx2.dValue;
-            decimal num4 = (decimal) this.txty2.dValue;
+            decimal newX1 = (decimal) this.txtx1.dValue;
+            decimal newY1 = (decimal) this.txty1.dValue;
+            decimal newX2 = (decimal) this.txtx2.dValue;
+            decimal newY2 = (decimal) this.txty2.dValue;
             decimal ceofa = new decimal(0);
             decimal ceofb = new decimal(0);
             clsCulc culc = new clsCulc();
             // The combo only holds "0" to "3", so the parse cannot fail.
-            int num7 = Convert.ToInt32(this.cmbScalingDecimal.Text) + 1;
-            if ((num3 - x) == 0M)
+            int coefDecimals = Convert.ToInt32(this.cmbScalingDecimal.Text) + 1;
+            if ((newX2 - newX1) == 0M)
             {
                 this.x2 += 1M;
-                this.txtx2.Text = num3.ToString();
+                this.txtx2.Text = newX2.ToString();
             }
-            ceofa = (num4 - num2) / (num3 - x);
-            ceofa = (decimal) culc.ToHalfAdjust((double) ((num4 - num2) / (num3 - x)), num7);
-            ceofb = (decimal) culc.ToHalfAdjust((double) (num2 - (ceofa * x)), num7);
+            ceofa = (newY2 - newY1) / (newX2 - newX1);
+            ceofa = (decimal) culc.ToHalfAdjust((double) ((newY2 - newY1) / (newX2 - newX1)), coefDecimals);
+            ceofb = (decimal) culc.ToHalfAdjust((double) (newY1 - (ceofa * newX1)), coefDecimals);
             // A zero slope, for example from equal y values, is rejected by restoring the last
             // good pairs. Coefficients and limits keep their previous values.
             if (ceofa == 0M)
@@ -4165,10 +4165,10 @@ namespace AnalysisMD
             }
             else
             {
-                this.x1 = x;
-                this.y1 = num2;
-                this.x2 = num3;
-                this.y2 = num4;
+                this.x1 = newX1;
+                this.y1 = newY1;
+                this.x2 = newX2;
+                this.y2 = newY2;
                 this.lblSpan.Text = culc.ToHalfAdjust((double) ceofa, (int) this.lblSpan.pDecimalLength).ToString();
                 this.lblSpan.FormatPrepares();
                 this.lblZero.Text = culc.ToHalfAdjust((double) ceofb, (int) this.lblZero.pDecimalLength).ToString();
