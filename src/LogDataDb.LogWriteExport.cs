@@ -227,22 +227,22 @@ namespace AnalysisMD
                             // insertable time as the two ends of a gap. That gap is bridged with
                             // time-gap markers.
                             var db = adp.GetDataByBeforeDate(log.ID, dt);
-                            AnalysisMD.ds.dsLogData.収録データ_SQLServerRow[] dr2 = (AnalysisMD.ds.dsLogData.収録データ_SQLServerRow[])db.Select();
-                            if (dr2.Length > 0)
+                            AnalysisMD.ds.dsLogData.収録データ_SQLServerRow[] nearRows = (AnalysisMD.ds.dsLogData.収録データ_SQLServerRow[])db.Select();
+                            if (nearRows.Length > 0)
                             {
-                                AddSpaceDataSQLServer((DateTime)dt, (DateTime)dr2[0].日付, log, DgInsert);
+                                AddSpaceDataSQLServer((DateTime)dt, (DateTime)nearRows[0].日付, log, DgInsert);
                             }
                             // The end of the batch is taken as the last element of LogRecordDate,
                             // so the list is expected to be in ascending time order.
                             dt = System.Convert.ToDateTime(log.LogRecordDate[log.LogRecordDate.Count - 1]);
 
                             db = adp.GetDataByAfterDate(log.ID, dt);
-                            dr2 = (AnalysisMD.ds.dsLogData.収録データ_SQLServerRow[])db.Select();
-                            if (dr2.Length > 0)
+                            nearRows = (AnalysisMD.ds.dsLogData.収録データ_SQLServerRow[])db.Select();
+                            if (nearRows.Length > 0)
                             {
                                 // Here the stored row after the batch is the later end and the
                                 // batch's last time is the earlier end.
-                                AddSpaceDataSQLServer((DateTime)dr2[0].日付, dt, log, DgInsert);
+                                AddSpaceDataSQLServer((DateTime)nearRows[0].日付, dt, log, DgInsert);
                             }
 
                             //初回は一件だけのため
@@ -651,8 +651,8 @@ namespace AnalysisMD
 
                 var tbTransmitter = drutb.GetDataByID(terminals[i].Transmitter.ID);
 
-                AnalysisMD.ds.dsLogData.送信器単位一覧Row[] dr2 = (AnalysisMD.ds.dsLogData.送信器単位一覧Row[])tbTransmitter.Select();
-                foreach (AnalysisMD.ds.dsLogData.送信器単位一覧Row dr in dr2)
+                AnalysisMD.ds.dsLogData.送信器単位一覧Row[] unitRows = (AnalysisMD.ds.dsLogData.送信器単位一覧Row[])tbTransmitter.Select();
+                foreach (AnalysisMD.ds.dsLogData.送信器単位一覧Row dr in unitRows)
                 {
                     string _unit = dr.単位;
 

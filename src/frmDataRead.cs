@@ -274,9 +274,9 @@ namespace AnalysisMD
 				if (Convert.ToBoolean(dgvTransmitterItiran.Rows[i].Cells[0].Value) && terminals[i].Transmitter.ID == Convert.ToInt32(dgvTransmitterItiran.Rows[i].Cells[2].Value.ToString(), 16))
 				{
 					arrayList.Add(terminals[i]);
-					string text2 = text;
+					string prevText = text;
 					int iD = terminals[i].Transmitter.ID;
-					text = text2 + "送信器ID：" + iD.ToString("X").PadRight(8) + "　送信器名称：" + terminals[i].Transmitter.Name + "\r\n";
+					text = prevText + "送信器ID：" + iD.ToString("X").PadRight(8) + "　送信器名称：" + terminals[i].Transmitter.Name + "\r\n";
 				}
 			}
 			ExTreeNode[] array = (ExTreeNode[])arrayList.ToArray(typeof(ExTreeNode));
@@ -293,17 +293,17 @@ namespace AnalysisMD
 				return;
 			}
 			bool flag = false;
-			int num2 = 0;
-			int num3 = 0;
+			int saveEnabled = 0;
+			int undoEnabled = 0;
 			try
 			{
 				DateTime dt = default(DateTime);
 				DateTime dt2 = default(DateTime);
-				// Invoke is synchronous, so dt, dt2, num2, num3 and flag are set before the worker
+				// Invoke is synchronous, so dt, dt2, saveEnabled, undoEnabled and flag are set before the worker
 				// reads them. Seconds are always forced to "00".
 				Invoke((Delegate)(MethodInvoker)delegate
 				{
-					string text3 = "00";
+					string seconds = "00";
 					string[] obj = new string[6];
 					DateTime value2 = ucPeriod.dtStart.Value;
 					obj[0] = value2.Date.ToString("yyyy/MM/dd ");
@@ -311,13 +311,13 @@ namespace AnalysisMD
 					obj[2] = ":";
 					obj[3] = ucPeriod.ucStartTime.cmbMin.Text;
 					obj[4] = ":";
-					obj[5] = text3;
+					obj[5] = seconds;
 					dt = DateTime.Parse(string.Concat(obj));
-					dt2 = DateTime.Parse(ucPeriod.dtEnd.Value.Date.ToString("yyyy/MM/dd ") + ucPeriod.ucEndTime.cmbHour.Text + ":" + ucPeriod.ucEndTime.cmbMin.Text + ":" + text3);
+					dt2 = DateTime.Parse(ucPeriod.dtEnd.Value.Date.ToString("yyyy/MM/dd ") + ucPeriod.ucEndTime.cmbHour.Text + ":" + ucPeriod.ucEndTime.cmbMin.Text + ":" + seconds);
 					// The current enabled state of Save and Undo is captured here so the finally
 					// block can restore it after the menus are disabled for the run.
-					num3 = (p_MenuForm.元に戻すToolStripMenuItem.Enabled ? 1 : 0);
-					num2 = (p_MenuForm.保存ToolStripMenuItem.Enabled ? 1 : 0);
+					undoEnabled = (p_MenuForm.元に戻すToolStripMenuItem.Enabled ? 1 : 0);
+					saveEnabled = (p_MenuForm.保存ToolStripMenuItem.Enabled ? 1 : 0);
 					btnRead.Enabled = false;
 					dgvTransmitterItiran.Columns[0].ReadOnly = true;
 					dgvTransmitterItiran.DefaultCellStyle.SelectionBackColor = Color.Transparent;
@@ -368,11 +368,11 @@ namespace AnalysisMD
 					gpSelect.Enabled = true;
 					gpperiod.Enabled = true;
 					p_MenuForm.p_IsManualLogCollected = false;
-					p_MenuForm.保存ToolStripMenuItem.Enabled = ((num2 != 0) ? true : false);
-					p_MenuForm.元に戻すToolStripMenuItem.Enabled = ((num3 != 0) ? true : false);
+					p_MenuForm.保存ToolStripMenuItem.Enabled = ((saveEnabled != 0) ? true : false);
+					p_MenuForm.元に戻すToolStripMenuItem.Enabled = ((undoEnabled != 0) ? true : false);
 					p_MenuForm.ImportExportMenuEnable();
-					int num4 = array.Length - 1;
-					for (int j = 0; j <= num4; j++)
+					int lastIndex = array.Length - 1;
+					for (int j = 0; j <= lastIndex; j++)
 					{
 						DateTime dateTime = default(DateTime);
 						// A LossStartDate other than default(DateTime) means a gap was recorded.
@@ -399,8 +399,8 @@ namespace AnalysisMD
 			DataTable dataTable = new DataTable();
 			DataRow[] _logs = new DataRow[0];
 			string text = string.Empty;
-			string text2 = string.Empty;
-			string text3 = string.Empty;
+			string tooOldList = string.Empty;
+			string overMaxList = string.Empty;
 			// The all-data mode needs no database lookup, so dataTable stays empty in that case.
 			if (rdoPeriod.Checked || rdoDataNum.Checked)
 			{
@@ -425,13 +425,13 @@ namespace AnalysisMD
 					if (_logs.Length >= 1)
 					{
 						Convert.ToDateTime(_logs[0]["日付"].ToString());
-						short num2 = Convert.ToInt16(_logs[0]["収録間隔"].ToString());
+						short interval = Convert.ToInt16(_logs[0]["収録間隔"].ToString());
 						// The +1 counts both endpoints. The interval is taken from the newest PC
 						// record, because the rows are sorted 日付 DESC.
-						int totalSec = Convert.ToInt32((_dt2 - _dt1).TotalSeconds / (double)num2) + 1;
+						int totalSec = Convert.ToInt32((_dt2 - _dt1).TotalSeconds / (double)interval) + 1;
 						_logterminals[i].LogData.TotalNum = totalSec;
 						_logterminals[i].LogData.Is00Data = false;
-						text3 += MaxDataCheck(_logterminals[i]);
+						overMaxList += MaxDataCheck(_logterminals[i]);
 					}
 					else if (_logterminals[i].LogData.LastDate.CompareTo(DateTime.MinValue) != 0)
 					{
@@ -442,7 +442,7 @@ namespace AnalysisMD
 							// interval is used to estimate the count.
 							_logterminals[i].LogData.TotalNum = Convert.ToInt32(totalSec / (double)_logterminals[i].LogData.LastSampling.TotalSec) + 1;
 							_logterminals[i].LogData.Is00Data = false;
-							text3 += MaxDataCheck(_logterminals[i]);
+							overMaxList += MaxDataCheck(_logterminals[i]);
 						}
 						else
 						{
@@ -456,20 +456,20 @@ namespace AnalysisMD
 							DataTable beforeTable = dataBaseData2.p_TableSQL;
 							if (beforeTable.Rows.Count > 0)
 							{
-								short num3 = Convert.ToInt16(beforeTable.Rows[0]["収録間隔"].ToString());
-								_logterminals[i].LogData.TotalNum = Convert.ToInt32(totalSec / (double)num3) + 1;
+								short interval = Convert.ToInt16(beforeTable.Rows[0]["収録間隔"].ToString());
+								_logterminals[i].LogData.TotalNum = Convert.ToInt32(totalSec / (double)interval) + 1;
 								_logterminals[i].LogData.Is00Data = false;
-								text3 += MaxDataCheck(_logterminals[i]);
+								overMaxList += MaxDataCheck(_logterminals[i]);
 							}
 							else if (_logterminals[i].Transmitter.Name != string.Empty)
 							{
-								text2 = text2 + "送信器名称:" + _logterminals[i].Transmitter.Name + "\r\n";
+								tooOldList = tooOldList + "送信器名称:" + _logterminals[i].Transmitter.Name + "\r\n";
 								_logterminals[i].LogData.TotalNum = 2000;
 								_logterminals[i].LogData.Is00Data = true;
 							}
 							else
 							{
-								text2 = text2 + "送信器ID:" + _logterminals[i].Transmitter.ID.ToString("X") + "\r\n";
+								tooOldList = tooOldList + "送信器ID:" + _logterminals[i].Transmitter.ID.ToString("X") + "\r\n";
 								_logterminals[i].LogData.TotalNum = 2000;
 								_logterminals[i].LogData.Is00Data = true;
 							}
@@ -504,13 +504,13 @@ namespace AnalysisMD
 			}
 			// The messages are modal and are shown before collection starts. This order is fixed:
 			// too old, then over capacity, then new.
-			if (text2 != string.Empty)
+			if (tooOldList != string.Empty)
 			{
-				m_msg.MessageShowDefault1(this, "PC内の一番古い収録データより過去の範囲が指定されました。\r\n送信器に保存されているデータの先頭から2,000データを収集します。\r\n" + text2, "収録データ収集", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				m_msg.MessageShowDefault1(this, "PC内の一番古い収録データより過去の範囲が指定されました。\r\n送信器に保存されているデータの先頭から2,000データを収集します。\r\n" + tooOldList, "収録データ収集", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			}
-			if (text3 != string.Empty)
+			if (overMaxList != string.Empty)
 			{
-				m_msg.MessageShowDefault1(this, "範囲が送信器記憶容量16,000データを超えました。\r\n期間範囲の先頭から16,000データを収集します。\r\n" + text3, "収録データ収集", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				m_msg.MessageShowDefault1(this, "範囲が送信器記憶容量16,000データを超えました。\r\n期間範囲の先頭から16,000データを収集します。\r\n" + overMaxList, "収録データ収集", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			}
 			if (text != string.Empty)
 			{
@@ -653,8 +653,8 @@ namespace AnalysisMD
 				{
 					dgvTransmitterItiran.Rows.Clear();
 				}
-				int num2 = terminals.Length - 1;
-				for (int i = 0; i <= num2; i++)
+				int lastIndex = terminals.Length - 1;
+				for (int i = 0; i <= lastIndex; i++)
 				{
 					if (isterminalcount)
 					{

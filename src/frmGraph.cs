@@ -1994,16 +1994,16 @@ namespace AnalysisMD
                         // A transmitter with no rows in the period is still listed when the
                         // transmitter table shows it has recorded data in a matching unit. Its
                         // channel then appears with zero statistics.
-                        DataRow[] row2 = m_data.PC.TbTrn.Select(terminals[t].Transmitter.ID.ToString() + " = 送信器ID");
+                        DataRow[] trnRows = m_data.PC.TbTrn.Select(terminals[t].Transmitter.ID.ToString() + " = 送信器ID");
                         bool flg = false;
                         for (int i = 0; i < 2; i++)
                         {
                             string unit = string.Empty;
                             chs[i].Enabled = false;
-                            if (row2.Length > 0)
+                            if (trnRows.Length > 0)
                             {
-                                int cnt = Convert.ToInt32(row2[0]["収録データ数"]);
-                                unit = row2[0]["単位" + (i + 1).ToString()].ToString();
+                                int cnt = Convert.ToInt32(trnRows[0]["収録データ数"]);
+                                unit = trnRows[0]["単位" + (i + 1).ToString()].ToString();
                                 if (cnt > 0)
                                 {
                                     if (graph.Measurement1 == unit || graph.Measurement2 == unit)
@@ -2071,7 +2071,7 @@ namespace AnalysisMD
 
                     for (int t = 0; t < terminals.Length; t++)
                     {
-                        DataRow[] row2 = m_data.PC.TbTrn.Select(terminals[t].Transmitter.ID.ToString() + " = 送信器ID");
+                        DataRow[] trnRows = m_data.PC.TbTrn.Select(terminals[t].Transmitter.ID.ToString() + " = 送信器ID");
 
                         td = new TransmitterData();
                         td.ID = terminals[t].Transmitter.ID;
@@ -2084,10 +2084,10 @@ namespace AnalysisMD
                         {
                             string unit = string.Empty;
                             chs[i].Enabled = false;
-                            if (row2.Length > 0)
+                            if (trnRows.Length > 0)
                             {
-                                int cnt = Convert.ToInt32(row2[0]["収録データ数"]);
-                                unit = row2[0]["単位" + (i + 1).ToString()].ToString();
+                                int cnt = Convert.ToInt32(trnRows[0]["収録データ数"]);
+                                unit = trnRows[0]["単位" + (i + 1).ToString()].ToString();
                                 if (cnt > 0)
                                 {
                                     if (graph.Measurement1 == unit || graph.Measurement2 == unit)

@@ -365,8 +365,8 @@ namespace AnalysisMD
         // Overall limit of 21600 s (6 h). The stopwatch restarts from zero each time a terminal
         // finishes, so the limit applies to the time since the most recent completion rather than
         // to the whole run.
-        int num1 = (int) stopwatch.ElapsedMilliseconds / 1000;
-        if (num1 > 21600)
+        int elapsedSec = (int) stopwatch.ElapsedMilliseconds / 1000;
+        if (elapsedSec > 21600)
         {
           this.m_logtimeout = true;
           this.LogTotalCount = 0;
@@ -375,19 +375,19 @@ namespace AnalysisMD
         }
         for (int index = 0; index < terminals.Length; ++index)
         {
-          int num2 = (int) this.m_logsw.ElapsedMilliseconds / 1000;
-          int num3 = (int) this.m_logendsw.ElapsedMilliseconds / 1000;
+          int sinceTriggerSec = (int) this.m_logsw.ElapsedMilliseconds / 1000;
+          int sinceEndSec = (int) this.m_logendsw.ElapsedMilliseconds / 1000;
           // Cancellation and both timeouts end the whole loop. Limits: 3600 s since the last
           // trigger with no completion, and 7200 s since the last completion. The logged LogStep
           // is that of the terminal that happened to be current when the stop occurred.
-          if (this.m_logcancel || this.m_tree.p_isLogCancel || (num2 > 3600 || num3 > 7200))
+          if (this.m_logcancel || this.m_tree.p_isLogCancel || (sinceTriggerSec > 3600 || sinceEndSec > 7200))
           {
             int logTotalCount1 = this.LogTotalCount;
-            int num4 = (int) terminals[index].Transmitter.TotalFlag.LogStep;
+            int logStep = (int) terminals[index].Transmitter.TotalFlag.LogStep;
             terminals[index].LogData.TotalNum = 0;
             terminals[index].Transmitter.TotalFlag.LogStep = 0;
             this.LogTotalCount = 0;
-            if (num2 > 3600)
+            if (sinceTriggerSec > 3600)
             {
               this.m_logtimeout = true;
               this.BeginInvoke(new MethodInvoker(() =>
@@ -397,17 +397,17 @@ namespace AnalysisMD
               }));
               return;
             }
-            if (num3 > 7200)
+            if (sinceEndSec > 7200)
             {
               string text = string.Empty;
               for (int TerminalNo = 0; TerminalNo < terminals.Length; ++TerminalNo)
               {
-                text = text + "送信器ID：" + terminals[TerminalNo].Transmitter.ID.ToString("X") + "\r\nIsLogCollect：" + terminals[TerminalNo].Transmitter.TotalFlag.IsLogCollect.ToString() + "\r\nIsLogTimeout：" + terminals[TerminalNo].Transmitter.TotalFlag.IsLogTimeout.ToString() + "\r\nIsLogTrigger：" + terminals[TerminalNo].Transmitter.TotalFlag.IsLogTrigger.ToString() + "\r\nTotalNum：" + terminals[TerminalNo].LogData.TotalNum.ToString() + "\r\nLogStatus：" + terminals[TerminalNo].LogData.LogStatus.ToString() + "\r\nLogStep：" + num4.ToString() + "\r\nIsLogEnd：" + terminals[TerminalNo].Transmitter.TotalFlag.IsLogEnd.ToString() + "\r\n\r\n";
+                text = text + "送信器ID：" + terminals[TerminalNo].Transmitter.ID.ToString("X") + "\r\nIsLogCollect：" + terminals[TerminalNo].Transmitter.TotalFlag.IsLogCollect.ToString() + "\r\nIsLogTimeout：" + terminals[TerminalNo].Transmitter.TotalFlag.IsLogTimeout.ToString() + "\r\nIsLogTrigger：" + terminals[TerminalNo].Transmitter.TotalFlag.IsLogTrigger.ToString() + "\r\nTotalNum：" + terminals[TerminalNo].LogData.TotalNum.ToString() + "\r\nLogStatus：" + terminals[TerminalNo].LogData.LogStatus.ToString() + "\r\nLogStep：" + logStep.ToString() + "\r\nIsLogEnd：" + terminals[TerminalNo].Transmitter.TotalFlag.IsLogEnd.ToString() + "\r\n\r\n";
               }
               this.m_logtimeout = true;
-              string str1 = text + "m_logtriggercnt：" + this.m_logtriggercnt.ToString() + "\r\nLogTotalCount:" + logTotalCount1.ToString();
-              string str2 = str1 + "\r\n収集終了端末数：" + endcount.ToString() + "\r\n";
-              text = str2;
+              string withCounts = text + "m_logtriggercnt：" + this.m_logtriggercnt.ToString() + "\r\nLogTotalCount:" + logTotalCount1.ToString();
+              string withEndCount = withCounts + "\r\n収集終了端末数：" + endcount.ToString() + "\r\n";
+              text = withEndCount;
               this.BeginInvoke(new MethodInvoker(() => this.NotifyLogEndTimeout(text)));
             }
             return;
@@ -619,37 +619,37 @@ namespace AnalysisMD
 
       if (templog.DataNum > 0)
       {
-        int num1 = 0;
+        int readCount = 0;
         if (templog.LossStartNum > 0 && _terminal.LogData.Retry > 0)
         {
           // LossStartNum is 1-based, so the samples before the loss point number LossStartNum - 1.
           // Example: with TotalNum 5000 and LossStartNum 301, 300 samples are counted as read,
           // TotalNum becomes 4700, and the loss point is read again on the next retry.
-          int num2 = _terminal.LogData.LossStartNum - 1;
+          int beforeLoss = _terminal.LogData.LossStartNum - 1;
           int totalNum = _terminal.LogData.TotalNum;
-          int num3 = num2;
-          int num4 = totalNum - num3;
-          _terminal.LogData.TotalNum = num4;
-          num1 = num2;
+          int consumed = beforeLoss;
+          int remaining = totalNum - consumed;
+          _terminal.LogData.TotalNum = remaining;
+          readCount = beforeLoss;
           --_terminal.LogData.Retry;
           _terminal.LogData.IsEnableDeficit = false;
         }
         else if (templog.DataNum < 2000)
         {
-          num1 = _terminal.LogData.TotalNum;
+          readCount = _terminal.LogData.TotalNum;
           _terminal.LogData.TotalNum = 0;
         }
         else
         {
           // A full batch removes exactly Num from the remaining count, and the terminal is
           // triggered again for the rest.
-          num1 = _terminal.LogData.Num;
+          readCount = _terminal.LogData.Num;
           int totalNum = _terminal.LogData.TotalNum;
-          int num2 = num1;
-          int num3 = totalNum - num2;
-          _terminal.LogData.TotalNum = num3;
+          int consumed = readCount;
+          int remaining = totalNum - consumed;
+          _terminal.LogData.TotalNum = remaining;
         }
-        this.LogTotalCount -= num1;
+        this.LogTotalCount -= readCount;
       }
       else
       {

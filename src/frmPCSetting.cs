@@ -2037,8 +2037,8 @@ namespace AnalysisMD
 				pc.PopUserID = this.pPopUserID;
 				pc.PopPassword = this.pPopPassword;
 
-				string str1 = string.Empty;
-				string str2 = string.Empty;
+				string sentList = string.Empty;
+				string badList = string.Empty;
 				string msg = string.Empty;
 				string strerr = string.Empty;
 				bool isalltrue = false;
@@ -2065,31 +2065,31 @@ namespace AnalysisMD
 					if (uc[i].chkEnable.Checked)
 					{
 						// isalltrue records that at least one recipient was enabled, even if its
-						// address then failed the check. Invalid addresses are listed in str2 and
+						// address then failed the check. Invalid addresses are listed in badList and
 						// are not sent to.
 						isalltrue = true;
 						m = re.Match(uc[i].txtaddress.Text);
 						if (m.Success)
 						{
 							tos.Add(uc[i].txtaddress.Text);
-							if (str1 == string.Empty)
+							if (sentList == string.Empty)
 							{
-								str1 += "送信先" + (i + 1).ToString();
+								sentList += "送信先" + (i + 1).ToString();
 							}
 							else
 							{
-								str1 += "、" + (i + 1).ToString();
+								sentList += "、" + (i + 1).ToString();
 							}
 						}
 						else
 						{
-							if (str2 == string.Empty)
+							if (badList == string.Empty)
 							{
-								str2 += "送信先" + (i + 1).ToString();
+								badList += "送信先" + (i + 1).ToString();
 							}
 							else
 							{
-								str2 += "、" + (i + 1).ToString();
+								badList += "、" + (i + 1).ToString();
 							}
 						}
 					}
@@ -2111,15 +2111,15 @@ namespace AnalysisMD
 					m_msg.MessageShowDefault1(this, "送信先が選択されていません。\r\n送信先を選択してテストメール一斉送信を行って下さい。",
 						"電子メールアドレス", MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
-				if (str2 != string.Empty)
+				if (badList != string.Empty)
 				{
-					m_msg.MessageShowDefault1(this, str2 + "の電子メールアドレスが正しくありません。", "電子メールアドレス", MessageBoxButtons.OK, MessageBoxIcon.Information);
+					m_msg.MessageShowDefault1(this, badList + "の電子メールアドレスが正しくありません。", "電子メールアドレス", MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
 				if (msg == string.Empty)
 				{
-					if (str1 != string.Empty)
+					if (sentList != string.Empty)
 					{
-						m_msg.MessageShowDefault1(this, str1 + "へテストメールを送信しました。", "電子メールアドレス", MessageBoxButtons.OK, MessageBoxIcon.Information);
+						m_msg.MessageShowDefault1(this, sentList + "へテストメールを送信しました。", "電子メールアドレス", MessageBoxButtons.OK, MessageBoxIcon.Information);
 					}
 					if (strerr != string.Empty)
 					{
