@@ -203,6 +203,8 @@ namespace AnalysisMD.Tests
                 try
                 {
                     GlobalData data = (GlobalData)Field(menu, "m_data");
+                    //起動し直したばかりのスタンドインでも、2時間分より多く記録されてから収集させる
+                    FormDriver.PumpUntil(() => DateTime.Now > m_fx.Started.AddSeconds(70), 90000);
                     //収集時刻でない確認を経て (m_logonecollect)、分が変わる前に受信器の時刻を収集時刻にする
                     FormDriver.PumpUntil(() => data.PC.BaseTime.Year > 2000 && data.PC.BaseTime.Second < 40 && data.Terminals.Length >= 3 && (bool)Field(menu, "m_logonecollect"), 60000);
                     DateTime due = data.PC.BaseTime;

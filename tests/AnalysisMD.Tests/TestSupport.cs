@@ -203,6 +203,8 @@ namespace AnalysisMD.Tests
     {
         public string Port { get; private set; }
         public string SilentPort { get; private set; }
+        /// <summary>最後に起動した時刻 (送信器の記録はその2時間前から1分毎)</summary>
+        public DateTime Started { get; private set; }
         private readonly string m_dir;
         private readonly string m_run;
         private readonly int m_jobSeconds;
@@ -246,6 +248,7 @@ namespace AnalysisMD.Tests
         public void Restart()
         {
             Port = Script("start.sh", "--job-seconds " + m_jobSeconds).Split('\n')[0].Trim();
+            Started = DateTime.Now;
         }
 
         private string Script(string name, string args)
