@@ -338,13 +338,9 @@ namespace AnalysisMD.Tests
             }
         }
 
-        [Fact]
-        public void ManualCom_WritesTheRouteAndShowsTheTransmitterInfo()
+        //ツリーと同じ親子: パソコン → 受信器 → 送信器T1 (経路1、中継なし)
+        private static ExTreeNode RouteOneTerminal()
         {
-            GlobalData data = new GlobalData();
-            ComMD com = Com();
-            TotalFlag flag = new TotalFlag();
-            // ツリーと同じ親子: パソコン → 受信器 → 送信器T1 (経路1、中継なし)
             ExTreeNode pc = new ExTreeNode();
             ExTreeNode receiver = new ExTreeNode();
             receiver.ImageIndex = 1;
@@ -353,6 +349,28 @@ namespace AnalysisMD.Tests
             terminal.Transmitter.ID = T1;
             pc.Nodes.Add(receiver);
             receiver.Nodes.Add(terminal);
+            return terminal;
+        }
+
+        //無線テスト通信ToolStripMenuItem1_Click と同じ渡し方で開く
+        private static void ShowManualCom(frmManualCom form, ExTreeNode terminal, TotalFlag flag, frmMenu menu, ComMD com, GlobalData data)
+        {
+            form.Terminal = terminal;
+            form.Flag = flag;
+            form.p_MenuForm = menu;
+            form.p_Com = com;
+            form.p_data = data;
+            form.TerminalLevel = terminal.Level - 1;
+            form.Show();
+        }
+
+        [Fact]
+        public void ManualCom_WritesTheRouteAndShowsTheTransmitterInfo()
+        {
+            GlobalData data = new GlobalData();
+            ComMD com = Com();
+            TotalFlag flag = new TotalFlag();
+            ExTreeNode terminal = RouteOneTerminal();
             using (frmMenu menu = Menu(data))
             using (frmManualCom form = new frmManualCom())
             using (System.Windows.Forms.Timer watch = new System.Windows.Forms.Timer())
@@ -374,14 +392,7 @@ namespace AnalysisMD.Tests
                     }
                 };
                 watch.Start();
-                // 無線テスト通信ToolStripMenuItem1_Click と同じ渡し方
-                form.Terminal = terminal;
-                form.Flag = flag;
-                form.p_MenuForm = menu;
-                form.p_Com = com;
-                form.p_data = data;
-                form.TerminalLevel = terminal.Level - 1;
-                form.Show();
+                ShowManualCom(form, terminal, flag, menu, com, data);
                 FormDriver.PumpUntil(() => cancel.Text == "閉じる", 30000);
                 watch.Stop();
 
@@ -398,14 +409,7 @@ namespace AnalysisMD.Tests
             GlobalData data = new GlobalData();
             ComMD com = Com();
             TotalFlag flag = new TotalFlag();
-            ExTreeNode pc = new ExTreeNode();
-            ExTreeNode receiver = new ExTreeNode();
-            receiver.ImageIndex = 1;
-            ExTreeNode terminal = new ExTreeNode();
-            terminal.ImageIndex = 2;
-            terminal.Transmitter.ID = T1;
-            pc.Nodes.Add(receiver);
-            receiver.Nodes.Add(terminal);
+            ExTreeNode terminal = RouteOneTerminal();
             using (frmMenu menu = Menu(data))
             using (frmManualCom form = new frmManualCom())
             using (System.Windows.Forms.Timer watch = new System.Windows.Forms.Timer())
@@ -426,13 +430,7 @@ namespace AnalysisMD.Tests
                     }
                 };
                 watch.Start();
-                form.Terminal = terminal;
-                form.Flag = flag;
-                form.p_MenuForm = menu;
-                form.p_Com = com;
-                form.p_data = data;
-                form.TerminalLevel = terminal.Level - 1;
-                form.Show();
+                ShowManualCom(form, terminal, flag, menu, com, data);
                 FormDriver.PumpUntil(() => form.IsDisposed, 30000);
                 watch.Stop();
 
