@@ -13,6 +13,8 @@ namespace AnalysisMD
         private bool TreeRegProcess()
         {
             bool blnRet;
+            // Only the call that set the busy flag clears it.
+            bool isregowner = false;
 
             // ツリー更新処理
             try
@@ -31,7 +33,7 @@ namespace AnalysisMD
 
                     // Set before any device work so a reentrant call during the waits or DoEvents
                     // below returns early instead of rebuilding the tree twice.
-                    m_isregduring = true;
+                    m_isregduring = isregowner = true;
 
                     // 送受信接続
                     if (m_isReconnection)
@@ -134,9 +136,10 @@ namespace AnalysisMD
             }
             finally
             {
-                // The finally clears the busy flag on every exit, including the early returns and
-                // the nested branch, so a failed update never blocks later ones.
-                m_isregduring = false;
+                // The finally clears the busy flag on every exit of the call that set it, including
+                // the early returns and the nested branch, so a failed update never blocks later
+                // ones, and a call that returned because an update runs leaves it set.
+                if (isregowner) m_isregduring = false;
             }
             return true;
         }
@@ -637,12 +640,18 @@ namespace AnalysisMD
                             return true;
 
                         // The flag and the status text bracket the read so import and export stay
-                        // disabled while collection runs.
+                        // disabled while collection runs, and are restored even when it throws.
                         p_IsAutoLogCollected = true;
                         LogAutoStatus(false);
-                        LogDataAutoRead(m_data.Terminals);
-                        p_IsAutoLogCollected = false;
-                        LogAutoStatus(true);
+                        try
+                        {
+                            LogDataAutoRead(m_data.Terminals);
+                        }
+                        finally
+                        {
+                            p_IsAutoLogCollected = false;
+                            LogAutoStatus(true);
+                        }
                         // The completion time is taken from the base time and saved, so the
                         // restart check compares against the last finished run.
                         m_data.PC.dtLogAutoTime = m_data.PC.BaseTime;
@@ -742,11 +751,11 @@ namespace AnalysisMD
                 var iCnt = pc.LogDay;
 
                 // 月の最終日を調べる
-                if ((iCnt == 31) || (iCnt == 30))
+                if (iCnt >= 29)
                 {
-                    // The month is taken from the PC clock while the year comes from the base
-                    // time, so the two can differ across a month or year boundary.
-                    var t = DateTime.Now;
+                    // The month and year both come from the base time, the date that is parsed
+                    // below.
+                    var t = txtTime;
                     var noM = t.Month;
 
                     switch (noM)
@@ -766,8 +775,8 @@ namespace AnalysisMD
                         case 9:
                         case 11:
                             // Example: a setting of 31 becomes 30 in April and 28 or 29 in
-                            // February.
-                            iCnt = 30;
+                            // February; 29 and 30 stay.
+                            iCnt = Math.Min(iCnt, 30);
                             break;
                     }
                 }
@@ -834,9 +843,9 @@ namespace AnalysisMD
                 var iCnt = pc.LogDay;
 
                 // 月の最終日を調べる
-                if ((iCnt == 31) || (iCnt == 30))
+                if (iCnt >= 29)
                 {
-                    var t = DateTime.Now;
+                    var t = txtTime;
                     var noM = t.Month;
 
                     switch (noM)
@@ -855,7 +864,7 @@ namespace AnalysisMD
                         case 6:
                         case 9:
                         case 11:
-                            iCnt = 30;
+                            iCnt = Math.Min(iCnt, 30);
                             break;
                     }
                 }

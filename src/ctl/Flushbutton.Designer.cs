@@ -11,6 +11,10 @@ namespace AnalysisMD.ctl {
 				if (disposing && components != null) {
 					components.Dispose();
 				}
+				//点滅タイマも止める
+				if (disposing) {
+					m_tmrWatch.Dispose();
+				}
 			} finally {
 				base.Dispose(disposing);
 			}

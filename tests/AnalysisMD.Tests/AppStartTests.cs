@@ -251,6 +251,30 @@ namespace AnalysisMD.Tests
         }
 
         /// <summary>
+        /// 収録データ自動収集 (1ヶ月): その月に無い収集日 (平年の2月の29日) は月の最終日に収集し、
+        /// 起動時の再設定も止まらない。29日のある月は29日のまま
+        /// </summary>
+        [Fact]
+        public void MonthlyCollectionOnADayTheMonthLacksRunsOnItsLastDay()
+        {
+            GlobalData data = new GlobalData();
+            data.PC.LogCycle = "1ヶ月";
+            data.PC.LogDay = 29;
+            data.PC.LogTime = new DateTime(2027, 1, 1, 9, 30, 0);
+            data.PC.dtLogAutoTime = new DateTime(2027, 1, 29, 9, 30, 0);
+            using (frmMenu menu = new frmMenu(data, 1, string.Empty))
+            {
+                data.PC.BaseTime = new DateTime(2027, 2, 10, 12, 0, 0);
+                Call(menu, "LogAutoCollectionRestart");
+                Assert.False((bool)Field(menu, "m_islogDataAuto"));
+                data.PC.BaseTime = new DateTime(2027, 2, 28, 9, 30, 0);
+                Assert.True((bool)Call(menu, "LogAutoCollectionTrigger"));
+                data.PC.BaseTime = new DateTime(2027, 4, 29, 9, 30, 0);
+                Assert.True((bool)Call(menu, "LogAutoCollectionTrigger"));
+            }
+        }
+
+        /// <summary>
         /// CSV自動出力: 受信器の時刻が出力時刻になると、出力範囲 (範囲終了時刻までの24時間) の
         /// 監視中の送信器の収録データを自動保存パスのCSVファイルに書く
         /// </summary>
@@ -339,6 +363,38 @@ namespace AnalysisMD.Tests
                     Exit(menu);
                 }
             }
+        }
+
+        /// <summary>
+        /// ツリーの更新中に届いた更新は何もせずに戻り、更新中の印を消さない
+        /// </summary>
+        [Fact]
+        public void TreeUpdateArrivingDuringAnUpdateLeavesItMarkedBusy()
+        {
+            using (frmMenu menu = new frmMenu(new GlobalData(), 1, string.Empty))
+            {
+                typeof(frmMenu).GetField("m_counter", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(menu, new frmMenu.Counter());
+                FieldInfo busy = typeof(frmMenu).GetField("m_isregduring", BindingFlags.NonPublic | BindingFlags.Instance);
+                busy.SetValue(menu, true);
+                ((TotalFlag)Field(menu, "m_flag")).TerminalCount = 1;
+                Assert.True((bool)Call(menu, "TreeRegProcess"));
+                Assert.True((bool)busy.GetValue(menu));
+            }
+        }
+
+        /// <summary>
+        /// 点滅中の警報ボタンが破棄されると点滅タイマも止まる
+        /// </summary>
+        [Fact]
+        public void BlinkingButtonDisposedStopsItsTimer()
+        {
+            ctl.FlushButton button = new ctl.FlushButton();
+            button.Interval = 50;
+            button.Blink = true;
+            button.FlushStart();
+            button.Dispose();
+            System.Threading.Timer timer = (System.Threading.Timer)Field(button, "m_tmrWatch");
+            Assert.Throws<ObjectDisposedException>(() => timer.Change(0, 50));
         }
 
         /// <summary>
