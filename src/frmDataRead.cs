@@ -82,14 +82,14 @@ namespace AnalysisMD
 			DateTime dateTime = Convert.ToDateTime("2050/12/31 00:00:00");
 			if (baseTime < dateTime)
 			{
-				ucPeriod.dtStart.Value = baseTime;
+				ucPeriod.dtStart.Value = baseTime.AddHours(-1.0);
 			}
 			else
 			{
 				ucPeriod.dtStart.Value = dateTime.AddDays(-1.0);
 			}
-			// The start hour is one hour before BaseTime, so the default period covers the last
-			// hour. cmbHour is set after dtStart.
+			// The start is one hour before BaseTime, on the previous day when BaseTime is in hour 0,
+			// so the default period covers the last hour. cmbHour is set after dtStart.
 			ucPeriod.ucStartTime.cmbHour.Text = baseTime.AddHours(-1.0).Hour.ToString("00");
 			if (Convert.ToDateTime("2050/12/31 00:00:00") > baseTime)
 			{

@@ -91,6 +91,13 @@ namespace AnalysisMD.Tests
                     Assert.True((bool)Call(f.DataRead, "InitDataSetting", chosen, T0.AddMinutes(35), T0.AddMinutes(55)));
                     Assert.Equal(new[] { 3, 5 }, new[] { chosen[0].LogData.TotalNum, chosen[1].LogData.TotalNum });
 
+                    // 基準時刻が0時台なら、期間の初期値は前日の23時から
+                    data.PC.BaseTime = new DateTime(2026, 12, 2, 0, 30, 0);
+                    Call(f.DataRead, "frmDataRead_Load");
+                    uc.ucPeriod period = (uc.ucPeriod)Field(f.DataRead, "ucPeriod");
+                    Assert.Equal(new DateTime(2026, 12, 1), period.dtStart.Value.Date);
+                    Assert.Equal("23", period.ucStartTime.cmbHour.Text);
+
                     // ステータスバー
                     ToolStripStatusLabel status = (ToolStripStatusLabel)Field(menu, "statuslabel1");
                     string[] enter = { "一覧", "データ収集", "CSV出力", "トレンドグラフ", "終了" };
