@@ -1170,8 +1170,7 @@ namespace AnalysisMD
             filedialog.p_InitialDirectory = @"C:\";
             filedialog.p_Filter = "MD8システムデータ復元ファイル|*.mdbak";
             // CheckFileExists is false, so a typed name that does not exist comes back as a path.
-            // The failure then surfaces in DecryptFile, after the database has already been
-            // deleted.
+            // The failure then surfaces in DecryptFile, before the database is deleted.
             filedialog.p_CheckFileExists = false;
             filedialog.p_Title = "復元するファイルを選択してください";
 
@@ -1200,11 +1199,11 @@ namespace AnalysisMD
                     //ここでDBを削除するからここで通信系のものの開放したい
                     m_tmrWatch.Dispose();
 
+                    //★mdbak,mdb作成 (復号できないファイルでは今のデータベースを消さない)
+                    if (!com.DecryptFile(filepath1, DecryptFile, LogDataDb.PasswardSQLServer)) return;
+
                     //★初期化インスタンス
                     db.DeleteDB();
-
-                    //★mdbak,mdb作成
-                    com.DecryptFile(filepath1, DecryptFile, LogDataDb.PasswardSQLServer);
 
                     db.RestoreDB(DecryptFile);
 
