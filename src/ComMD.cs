@@ -2705,9 +2705,11 @@ namespace AnalysisMD
             }
             catch (ObjectDisposedException)
             {
+                return false;
             }
             catch (Exception)
             {
+                return false;
             }
             finally
             {
