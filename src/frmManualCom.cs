@@ -266,6 +266,9 @@ namespace AnalysisMD
                 if (comTimer > timeoutmsec)
                 {
                     p_Com.DebugText("\r\n---設定PCTimeOut---\r\n");
+                    ComStatus(COMTIMEOUT);
+                    progSetting.Value = 0;
+                    return false;
                 }
 
                 // State 0 waits for the device to raise the collect flag. State 1 waits for it to
